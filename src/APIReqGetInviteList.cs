@@ -1,0 +1,6 @@
+/// <summary>
+/// Request for the invite list; it carries no fields.
+/// </summary>
+public class APIReqGetInviteList : APIRequest
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Request for today's mission; it carries no fields.
+/// </summary>
+public class APIReqGetTodayMission : APIRequest
+{
+}

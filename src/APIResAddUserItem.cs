@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Add-item response with no fields.
+/// </summary>
+public class APIResAddUserItem : APIResponse
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Game money purchase response with no fields.
+/// </summary>
+public class APIResBuyGameMoney : APIResponse
+{
+
+}

@@ -1,0 +1,16 @@
+public class APIResGetTutorialFlagList : APIResponse
+{
+	public int[] param;
+
+	public APIResGetTutorialFlagList()
+	{
+	}
+
+	public override void SetServerData()
+	{
+		for (int i = 0; i < ServerData.checkedTutorial.Length; i++)
+		{
+			ServerData.checkedTutorial[i] = (this.param[i] != 0);
+		}
+	}
+}

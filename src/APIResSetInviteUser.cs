@@ -1,0 +1,6 @@
+/// <summary>
+/// Invite response with no fields.
+/// </summary>
+public class APIResSetInviteUser : APIResponse
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Start-of-session response with no fields of its own.
+/// </summary>
+public class APIResStaratInGame : APIResponse
+{
+}

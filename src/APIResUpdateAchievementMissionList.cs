@@ -1,0 +1,6 @@
+/// <summary>
+/// Achievement update response with no fields.
+/// </summary>
+public class APIResUpdateAchievementMissionList : APIResponse
+{
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+
+public class DeviceLocalization : MonoBehaviour {
+
+	static public event System.Action OnChangeLanguage;
+	
+	void Start() {
+		SetLanguage();
+	}
+	
+	void OnApplicationPause (bool pause) {
+		if(!pause) {
+			// Re-checked on resume because the device language may have changed while the app was
+			// in the background.
+			if(SetLanguage() && OnChangeLanguage != null) {
+				OnChangeLanguage();
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Returns true only when the language in effect changed. Unsupported system languages fall
+	/// back to the starting language.
+	/// </summary>
+	static public bool SetLanguage() {
+		string language1 = Localization.instance.currentLanguage;
+		string language2 = Application.systemLanguage.ToString();
+		{
+			bool isContain = false;
+			foreach (TextAsset item in Localization.instance.languages) {
+				if(language2 == item.name) {
+					isContain = true;
+					break;
+				}
+			}
+			
+			if(!isContain) {
+				language2 = Localization.instance.startingLanguage;
+			}
+			
+			Localization.instance.currentLanguage = language2;
+		}
+		
+		return (language1 != language2) ? true : false;		
+	}
+}

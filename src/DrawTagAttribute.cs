@@ -1,0 +1,21 @@
+using System;
+
+[AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+public class DrawTagAttribute : Attribute, IAttributeReplaceDrawing
+{
+	public DrawTagAttribute()
+	{
+	}
+
+	/// <summary>
+	/// Always replaces the default drawing.
+	/// </summary>
+	public bool IsReplace(AttributeVariable variable)
+	{
+		return true;
+	}
+
+	public void DrawReplace(AttributeVariable variable)
+	{
+	}
+}

@@ -1,0 +1,62 @@
+using UnityEngine;
+
+[EventObjectSetting("UIGridの子を整頓します", 300)]
+public class EventUIGridRepositonNow : EventObject
+{
+	public enum RepositonTiming
+	{
+		[DisplayName("確実に")]
+		Surely,
+		
+		[DisplayName("今すぐに")]
+		Immediate,
+		
+		[DisplayName("次のフレームで")]
+		NextFrame,
+	}
+	
+	[DisplayName("UIGrid")]
+	[DisallowNullOrEmpty]
+	public UIGrid grid;
+	
+	private bool repositionNow;
+	
+	[DisplayName("整頓タイミング")]
+	public RepositonTiming timing = RepositonTiming.NextFrame;
+	
+	public override bool Execute()
+	{
+		// Only raises a flag; the actual reposition happens in LateUpdate, after other Update
+		// calls this frame have changed the children.
+		this.repositionNow = true;
+		return true;
+	}
+
+	// Update is called once per frame
+	void LateUpdate()
+	{
+		if(this.repositionNow == true)
+		{
+			switch(this.timing)
+			{
+				// Surely lays out now and again next frame, to cover children that change after
+				// this LateUpdate.
+				case RepositonTiming.Surely:
+					this.grid.Reposition();
+					this.grid.repositionNow = true;
+					break;
+					
+				case RepositonTiming.Immediate:
+					this.grid.Reposition();
+					break;
+					
+				case RepositonTiming.NextFrame:
+					this.grid.repositionNow = true;
+					break;
+			}
+			
+			// Cleared after one pass, so each Execute repositions only once.
+			this.repositionNow = false;
+		}
+	}
+}
