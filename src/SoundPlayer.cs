@@ -294,7 +294,7 @@ public class SoundPlayer : MonoBehaviour {
 		} else {
 			// After the fade, this method runs again with the default 0 and does the actual stop
 			// and unload.
-			me.bgmObject.FadeOut(fade, StopBgm);
+			me.bgmObject.FadeOut(fade, () => StopBgm());
 		}
 	}
 	

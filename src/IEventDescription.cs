@@ -1,0 +1,7 @@
+/// <summary>
+/// EventObjectの説明
+/// </summary>
+public interface IEventDescription
+{
+	string Description { get; }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// EventObjectの実行順序
+/// </summary>
+public interface IEventExecuteOrder
+{
+	int ExecuteOrder { get; }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// 端末のネイティブ情報
+/// </summary>
+public static class NativeAccessor
+{
+	public static string GetBundleVersion()
+	{
+		return ApplicationDefine.BundleVersion;
+	}
+}

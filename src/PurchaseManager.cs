@@ -1,0 +1,9 @@
+/// <summary>
+/// 課金
+/// </summary>
+public static class PurchaseManager
+{
+	public static void Stop()
+	{
+	}
+}

@@ -1,0 +1,106 @@
+// Stand-in for NGUI (a UI library, not rebuilt): widgets keep their fields, tweens play over time
+// and call their finished target, and nothing is drawn.
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+	public Color color = Color.white;
+	public int depth;
+	public float alpha { get { return color.a; } set { color.a = value; } }
+}
+
+public class UILabel : UIWidget
+{
+	public string text = string.Empty;
+	/// <summary>Text that DialogDefine gives a dialog's label in place of its own.</summary>
+	public string replaceText { set { text = value; } }
+}
+
+public class UITexture : UIWidget
+{
+	public Texture mainTexture;
+}
+
+public class UILocalize : MonoBehaviour
+{
+	public string key;
+}
+
+public class UIAnchor : MonoBehaviour
+{
+	public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
+}
+
+public class UICamera : MonoBehaviour
+{
+	/// <summary>Orders the UI cameras by depth; nothing is drawn here, so there is nothing to order.</summary>
+	public static void Sort() { }
+}
+
+public static class NGUITools
+{
+	public static float soundVolume = 1f;
+}
+
+/// <summary>Plays from 0 to 1 (or back) over duration, then calls callWhenFinished on eventReceiver.</summary>
+public abstract class UITweener : MonoBehaviour
+{
+	public float duration = 1f;
+	public GameObject eventReceiver;
+	public string callWhenFinished;
+	float factor;
+	float direction = 1f;
+
+	public float tweenFactor { get { return factor; } set { factor = Mathf.Clamp01(value); } }
+	public float amountPerDelta { get { return duration > 0f ? direction / duration : direction * 1000f; } }
+
+	void Update()
+	{
+		factor = Mathf.Clamp01(factor + amountPerDelta * Time.deltaTime);
+		OnUpdate(factor);
+		if (direction > 0f ? factor >= 1f : factor <= 0f)
+		{
+			enabled = false;
+			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
+				eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	protected abstract void OnUpdate(float value);
+
+	public void Play(bool forward)
+	{
+		direction = forward ? 1f : -1f;
+		enabled = true;
+	}
+
+	public void Reset()
+	{
+		factor = direction > 0f ? 0f : 1f;
+		OnUpdate(factor);
+	}
+}
+
+public class TweenAlpha : UITweener
+{
+	public float from = 1f;
+	public float to = 1f;
+
+	protected override void OnUpdate(float value)
+	{
+		UIWidget widget = GetComponent<UIWidget>();
+		if (widget != null) widget.alpha = Mathf.Lerp(from, to, value);
+	}
+
+	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
+	{
+		TweenAlpha tween = go.GetComponent<TweenAlpha>() ?? go.AddComponent<TweenAlpha>();
+		UIWidget widget = go.GetComponent<UIWidget>();
+		tween.from = widget != null ? widget.alpha : 1f;
+		tween.to = alpha;
+		tween.duration = duration;
+		tween.tweenFactor = 0f;
+		tween.Play(true);
+		return tween;
+	}
+}
