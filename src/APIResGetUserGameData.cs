@@ -1,4 +1,3 @@
-using FarmCommon;
 
 public class APIResGetUserGameData : APIResponse
 {

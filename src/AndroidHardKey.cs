@@ -1,5 +1,4 @@
 using UnityEngine;
-using UTGame;
 
 /// <summary>
 /// Android のハードキーの入力を一元的に制御できるクラス。

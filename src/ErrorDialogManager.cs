@@ -1,5 +1,4 @@
 using UnityEngine;
-using UTGame;
 
 public class ErrorDialogManager
 {

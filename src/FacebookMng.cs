@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
 using Facebook;
-using dwUnityLib;
 using LitJson;
 
 public class FacebookMng : MonoBehaviour {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using dwUnityLib;
 
 public class GlobalCommponent : FU2Behaviour<GlobalCommponent> {
 
@@ -189,7 +188,7 @@ public class GlobalCommponent : FU2Behaviour<GlobalCommponent> {
 		//ミッション設定
 		Mission.Instance.SettingTodayMission();
 
-		APIReqUpdateTodayMission data = new APIReqUpdateTodayMission(isSendOld2Mission : false);
+		APIReqUpdateTodayMission data = new APIReqUpdateTodayMission(clear : false);
 		conUpdateTodayMission = DWRequest.Create("mission/updateTodayMission",data);
 		conUpdateTodayMission.OnResponse += OnUpdateTodayMission;	//コールバック登録
 		conUpdateTodayMission.Send();

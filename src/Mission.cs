@@ -51,7 +51,7 @@ public class Mission : FU2ScriptableObject {
 		public string			title = string.Empty;
 		[DisplayName("報酬")]
 		public Reward			reward = new Reward();
-		[DisplayName("課題"), CallFunction("../../../DrawMisionList", GetFullPath: true)]
+		[DisplayName("課題"), CallFunction("../../../DrawMisionList", elementOnly: true)]
 		public string[]			missionIds = new string[0];
 	};
 
@@ -98,7 +98,7 @@ public class Mission : FU2ScriptableObject {
 	public class ContentList : HashList<ContentData> {}
 
 
-	[CallFunction("../DrawMisionList", GetFullPath: true)]
+	[CallFunction("../DrawMisionList", elementOnly: true)]
 	[DisplayName("課題一覧"), BeginGroup("秘密の課題")]
 	public string[]				secretMissionIds = new string[0];
 

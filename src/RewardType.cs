@@ -1,4 +1,3 @@
-using System.ComponentModel;
 
 /// <summary>
 /// リワードアイテムの種類

@@ -104,3 +104,24 @@ public class TweenAlpha : UITweener
 		return tween;
 	}
 }
+
+public class UISlider : MonoBehaviour
+{
+	public delegate void OnValueChange(float value);
+	public Transform foreground;
+	public OnValueChange onValueChange;
+	float value;
+
+	/// <summary>Setting a new value calls onValueChange.</summary>
+	public float sliderValue
+	{
+		get { return value; }
+		set
+		{
+			float clamped = Mathf.Clamp01(value);
+			if (this.value == clamped) return;
+			this.value = clamped;
+			if (onValueChange != null) onValueChange(clamped);
+		}
+	}
+}

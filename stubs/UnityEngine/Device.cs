@@ -66,6 +66,7 @@ namespace UnityEngine
 	public static class Caching
 	{
 		public static bool CleanCache() { Debug.Log("Caching.CleanCache"); return true; }
+		public static bool IsVersionCached(string url, int version) { return false; }
 	}
 
 	public class Camera : Behaviour
@@ -105,10 +106,16 @@ namespace UnityEngine
 	}
 
 	public class Texture : Object { public int width, height; }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+	/// <summary>Blank: nothing is drawn, so nothing is read or encoded.</summary>
 	public class Texture2D : Texture
 	{
 		public Texture2D() { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		public void ReadPixels(Rect source, int destX, int destY) { }
+		public void Apply() { }
+		public byte[] EncodeToPNG() { return new byte[0]; }
 	}
 	public class Material : Object
 	{

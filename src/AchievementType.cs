@@ -1,0 +1,15 @@
+/// <summary>
+/// 累計実績の種類(サーバーのachievement_type)
+/// </summary>
+public enum AchievementType
+{
+	TotalDistance,
+	TotalPlayCount,
+	TotalPresentSend,
+	TotalPresentReceive,
+	TotalPassingFriends,
+	TotalGetCoin,
+	TotalBonusCount,
+	TotalScore,
+	TotalBook,
+}

@@ -1,0 +1,76 @@
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using Xunit;
+
+[Collection("Game")]
+public class TitleTests
+{
+	readonly GameFixture game;
+	public TitleTests(GameFixture game) { this.game = game; game.AtTop(); }
+
+	[Fact]
+	public void GuestLoginSyncsTheUserAndShowsTheNextButton()
+	{
+		game.GuestLogin();
+		Assert.True(ServerData.userId > 0);
+		Assert.Equal(1000, ServerData.coin);
+		Assert.Equal(5, ServerData.heart);
+		Assert.Equal("Costume001.unity3d", ServerData.costumeAssets["Costume001"]);
+		Assert.Equal(2, ServerData.itemAssets.Count);
+		Assert.Equal("Mission.unity3d", ServerData.missionAsset);
+		Assert.Contains(ServerData.todayMissionId, new[] { "M001", "M002" });
+		Assert.Single(ServerData.weeklyRanking);
+		Assert.NotNull(GameStart.Find("nextButton"));
+		Assert.False(DWConnection.IsConnecting);
+	}
+
+	[Fact]
+	public void FacebookLoginAsksTheRankingForTheFriends()
+	{
+		new HttpClient().PostAsync(game.ServerUrl + "/application/login", new StringContent("{\"terminal_id\":\"fb-friend\"}")).Wait();
+		string account = Path.GetTempFileName();
+		File.WriteAllText(account, "{\"id\":\"fb-me\",\"name\":\"Alice\",\"friends\":[{\"id\":\"fb-friend\",\"name\":\"Bob\"}]}");
+		FB.AccountFile = account;
+		try
+		{
+			game.FreshTop();
+			GameStart.Command("send Top OnSocialLogin");
+			Assert.Equal("fb-me", ApplicationCommon.DeviceId);
+			Assert.Equal(2, ServerData.weeklyRanking.Count);
+			Assert.NotNull(GameStart.Find("nextButton"));
+		}
+		finally { FB.Logout(); FB.AccountFile = null; }
+	}
+
+	[Fact]
+	public void WithTheServerDownTheRetryDialogLogsInOnceItIsBack()
+	{
+		game.FreshTop();
+		NetworkDefine.Data.serverUrl = "http://127.0.0.1:" + GameFixture.FreePort();
+		GameStart.Command("send Top OnGuestLogin");
+		GameStart.Command("close OK");
+		Assert.NotNull(GameStart.Find("Error2(Clone)"));
+		Assert.Null(GameStart.Find("nextButton"));
+
+		NetworkDefine.Data.serverUrl = game.ServerUrl;
+		GameStart.Command("close Retry");
+		Assert.False(DialogManager.IsOpen);
+		Assert.NotNull(GameStart.Find("nextButton"));
+	}
+
+	[Fact]
+	public void TheBackKeyOpensGameEndOnlyWhenNothingElseIsGoingOn()
+	{
+		DWRequest.Create("application/getAssetBundleList", new APIReqGetAssetBundleList()).Send();
+		GameStart.Find("Common").SendMessage("OnBack");
+		Assert.False(DialogManager.IsOpen);
+		GameStart.Settle();
+
+		GameStart.Command("send Common OnBack");
+		Assert.NotNull(GameStart.Find("GameEnd(Clone)"));
+		GameStart.Command("send Common OnBack");
+		GameStart.Command("close No");
+		Assert.False(DialogManager.IsOpen); // a second back opened no second dialog
+	}
+}
