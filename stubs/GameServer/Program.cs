@@ -11,7 +11,7 @@ using System.Text.Json.Nodes;
 
 class ApiError : Exception { public int Code; public ApiError(int code) { Code = code; } }
 
-static class Program
+static partial class Program
 {
 	const int NotTerminalId = 1000, NotUserId = 1001, IllegalParameter = 1002;
 	static JsonElement data;
