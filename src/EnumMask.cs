@@ -28,6 +28,14 @@ public static class EnumMask
 	}
 
 	/// <summary>
+	/// レイヤー名のレイヤーマスク
+	/// </summary>
+	public static int ToLayerMask(string layerName)
+	{
+		return 1 << UnityEngine.LayerMask.NameToLayer(layerName);
+	}
+
+	/// <summary>
 	/// マスクとして扱う列挙型か
 	/// True for a [Flags] enum, or an enum whose defined values are all 0 or a single bit.
 	/// </summary>

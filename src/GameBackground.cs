@@ -41,7 +41,7 @@ public class GameBackground : FU2Behaviour
 		// Y座標を0に固定 高さは必ず地面と面一になる
 		if ( transform.position.y != 0.0f )
 		{
-			transform.Operation().SetPositionY( 0.0f );
+			Utility.Operation.SetPositionY( transform, 0.0f );
 		}
 		
 		// 依存先座標
@@ -63,7 +63,7 @@ public class GameBackground : FU2Behaviour
 		{
 			// 更新と比較用に保存
 			scrollPosition = finalPositionX;
-			transform.Operation().SetLocalPositionX( finalPositionX );
+			Utility.Operation.SetLocalPositionX( transform, finalPositionX );
 		}
 	}
 }

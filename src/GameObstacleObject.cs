@@ -1,5 +1,4 @@
 using UnityEngine;
-using Ionic.Zlib;
 
 
 /// <summary>
@@ -108,7 +107,7 @@ public class GameObstacleObject : FU2Behaviour, IGameMakerObject
 			// 特殊能力
 			if (AbilityGiant.Instance.IsPlaying == true
 				&& this.IsPositive == false
-				&& this.asset.actionType != ObstacleAsset.ActionType.None)
+				&& this.asset.actionType != ObstacleAsset.ActionType.Stop)
 			{
 				useConditionContact = false;
 			}
@@ -129,7 +128,7 @@ public class GameObstacleObject : FU2Behaviour, IGameMakerObject
 			// ※APPENDER 停止回避
 			bool isStopCancel = false;
 			// A stop cancel is checked only for plain stop obstacles that would really be hit.
-			if (useConditionContact == true && this.asset.actionType == ObstacleAsset.ActionType.None)
+			if (useConditionContact == true && this.asset.actionType == ObstacleAsset.ActionType.Stop)
 			{
 				isStopCancel = GameBullet.Instance.IsStopCancel();
 			}
@@ -184,7 +183,7 @@ public class GameObstacleObject : FU2Behaviour, IGameMakerObject
 					ObstacleAsset.Paramater paramater = this.asset.GetParamater();
 
 					// 停止して弾きが終了
-					if (this.asset.actionType == ObstacleAsset.ActionType.None)
+					if (this.asset.actionType == ObstacleAsset.ActionType.Stop)
 					{
 						// 撃ち出す
 						if (isStopCancel == true)

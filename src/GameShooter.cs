@@ -1,6 +1,4 @@
 using UnityEngine;
-using UTGame;
-using DefineEnum;
 
 public class GameShooter : FU2Behaviour<GameShooter> {
 

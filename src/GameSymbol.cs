@@ -1,5 +1,4 @@
 using UnityEngine;
-using UTGame;
 
 public class GameSymbol : FU2Behaviour
 {
@@ -58,7 +57,7 @@ public class GameSymbol : FU2Behaviour
 	{
 		// For example first 100, interval 100 and encounter 3 give 400.
 		float meter = this.firstDistance + ( this.intervalDistance * this.encounter );
-		transform.SetLocalPositionX( meter );
+		Utility.Operation.SetLocalPositionX( transform, meter );
 		var str = Mathf.FloorToInt( meter ).ToString();
 		// Up to four digits (9999) uses the small object; five or more uses the large one.
 		if ( str.Length <= 4 ) {

@@ -1,4 +1,3 @@
-using ShingenRequest.Api;
 using System.Collections.Generic;
 using UnityEngine;
 

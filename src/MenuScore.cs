@@ -1,8 +1,6 @@
 using UnityEngine;
-using SmoothMoves;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 
 /// <summary>
@@ -163,7 +161,7 @@ public class MenuScore : FU2Behaviour
 		}
 		RequestEndInGame();
 
-		AdfurikunUtility.instance.showBannerAd();
+		AdfurikunUtility.instance.showBannerAd(0);
 	}
 
 	/// <summary>
@@ -380,10 +378,10 @@ public class MenuScore : FU2Behaviour
 	/// </summary>
 	void ExecuteQueue()
 	{
-		AdfurikunUtility.instance.hideBannerAd();
+		AdfurikunUtility.instance.hideBannerAd(0);
 		if (events.Count == 1)
 		{
-			AdfurikunUtility.instance.showIntersAd(gameObject);
+			AdfurikunUtility.instance.showIntersAd(gameObject, 0);
 		}
 		else if (0 < events.Count)
 		{

@@ -19,6 +19,37 @@ public static class ObjectManager
 		return obj;
 	}
 
+	/// <summary>parentの子として生成する。syncLocalPositionならprefabのローカル位置・回転・拡大を引き継ぐ</summary>
+	public static GameObject Instantiate(GameObject prefab, Transform parent, bool syncLocalPosition = false)
+	{
+		return Instantiate<GameObject>(prefab, parent, syncLocalPosition);
+	}
+
+	/// <summary>positionに生成してparentの子にする。syncLocalPositionならpositionをローカル位置にする</summary>
+	public static GameObject Instantiate(GameObject prefab, Vector3 position, Transform parent, bool syncLocalPosition = false)
+	{
+		GameObject obj = Instantiate<GameObject>(prefab, parent, syncLocalPosition);
+		if (syncLocalPosition) obj.transform.localPosition = position;
+		else obj.transform.position = position;
+		return obj;
+	}
+
+	public static T Instantiate<T>(T prefab, Transform parent, bool syncLocalPosition = false) where T : Object
+	{
+		T copy = (T)Object.Instantiate(prefab);
+		GameObject obj = copy as GameObject ?? (copy as Component).gameObject;
+		GameObject source = prefab as GameObject ?? (prefab as Component).gameObject;
+		obj.transform.parent = parent;
+		if (syncLocalPosition)
+		{
+			obj.transform.localPosition = source.transform.localPosition;
+			obj.transform.localRotation = source.transform.localRotation;
+			obj.transform.localScale = source.transform.localScale;
+		}
+		created.Add(obj);
+		return copy;
+	}
+
 	public static void Destroy(GameObject obj)
 	{
 		created.Remove(obj);

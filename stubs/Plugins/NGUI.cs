@@ -110,6 +110,8 @@ public class UISlider : MonoBehaviour
 	public delegate void OnValueChange(float value);
 	public Transform foreground;
 	public OnValueChange onValueChange;
+	/// <summary>Another sprite becomes the bar.</summary>
+	public void SetForeground(Transform bar) { foreground = bar; }
 	float value;
 
 	/// <summary>Setting a new value calls onValueChange.</summary>
@@ -125,3 +127,83 @@ public class UISlider : MonoBehaviour
 		}
 	}
 }
+
+public class UIFont : MonoBehaviour { }
+public class UIAtlas : MonoBehaviour
+{
+	public class Sprite { public string name = string.Empty; public Rect outer; }
+	public Material spriteMaterial;
+}
+public class UISprite : UIWidget
+{
+	public UIAtlas atlas;
+	public string spriteName = string.Empty;
+	public UIAtlas.Sprite GetAtlasSprite() { return new UIAtlas.Sprite { name = spriteName }; }
+}
+
+public class UIPanel : MonoBehaviour { public Vector4 clipRange; }
+
+/// <summary>Lays its active children out in cells, a line of maxPerLine at a time (0: one line).</summary>
+public class UIGrid : MonoBehaviour
+{
+	public enum Arrangement { Horizontal, Vertical }
+	public Arrangement arrangement = Arrangement.Horizontal;
+	public int maxPerLine = 0;
+	public float cellWidth = 200f;
+	public float cellHeight = 200f;
+	public bool repositionNow = false;
+
+	void LateUpdate() { if (repositionNow) Reposition(); }
+
+	public void Reposition()
+	{
+		repositionNow = false;
+		int x = 0, y = 0;
+		foreach (Transform child in transform)
+		{
+			if (!child.gameObject.activeSelf) continue;
+			child.localPosition = arrangement == Arrangement.Horizontal
+				? new Vector3(cellWidth * x, -cellHeight * y, 0f) : new Vector3(cellWidth * y, -cellHeight * x, 0f);
+			if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
+		}
+	}
+}
+
+/// <summary>Stacks its active children downwards, each below the last.</summary>
+public class UITable : MonoBehaviour
+{
+	public bool repositionNow = false;
+	public float rowHeight = 100f;
+
+	void LateUpdate() { if (repositionNow) Reposition(); }
+
+	public void Reposition()
+	{
+		repositionNow = false;
+		int row = 0;
+		foreach (Transform child in transform)
+			if (child.gameObject.activeSelf) child.localPosition = new Vector3(0f, -rowHeight * row++, 0f);
+	}
+}
+
+/// <summary>A scroll view: moving it moves its content; nothing is clipped here.</summary>
+public class UIDraggablePanel : MonoBehaviour
+{
+	public delegate void OnStopScroll(UIDraggablePanel panel, Vector4 clipRange);
+	public static event OnStopScroll StopScrollEvent;
+	public Vector3 offset { get; private set; }
+
+	public void MoveRelative(Vector3 relative)
+	{
+		offset += relative;
+		transform.localPosition += relative;
+		if (StopScrollEvent != null) StopScrollEvent(this, GetComponent<UIPanel>() != null ? GetComponent<UIPanel>().clipRange : Vector4.zero);
+	}
+	public void ResetPosition() { transform.localPosition -= offset; offset = Vector3.zero; }
+	public void Resume() { }
+}
+
+public class UIScrollBar : MonoBehaviour { public float scrollValue; }
+public class UIInput : MonoBehaviour { public string text = string.Empty; }
+public class UIImageButton : MonoBehaviour { public bool isEnabled = true; }
+public class UIPopupList : MonoBehaviour { public System.Collections.Generic.List<string> items = new System.Collections.Generic.List<string>(); }

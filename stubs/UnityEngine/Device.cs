@@ -61,6 +61,26 @@ namespace UnityEngine
 		public static int graphicsMemorySize { get { return 0; } }
 	}
 
+	/// <summary>Unity's built-in layer names; an unnamed user layer N answers to "Layer N".</summary>
+	public static class LayerMask
+	{
+		static readonly string[] builtIn = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+		public static int NameToLayer(string layerName)
+		{
+			int index = Array.IndexOf(builtIn, layerName);
+			if (index >= 0 && layerName != "") return index;
+			return layerName.StartsWith("Layer ") && int.TryParse(layerName.Substring(6), out int n) && n < 32 ? n : -1;
+		}
+	}
+
+	/// <summary>Nothing is drawn.</summary>
+	public static class Gizmos
+	{
+		public static Color color;
+		public static void DrawLine(Vector3 from, Vector3 to) { }
+		public static void DrawSphere(Vector3 center, float radius) { }
+	}
+
 	public static class QualitySettings { public static int vSyncCount { get; set; } }
 
 	public static class Caching
@@ -120,7 +140,9 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Texture mainTexture;
+		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
 		public Material() { }
+		public Material(Shader shader) { }
 		public Material(Material source) { mainTexture = source?.mainTexture; }
 	}
 	public class Shader : Object { }
@@ -149,11 +171,44 @@ namespace UnityEngine
 	}
 
 	public class Renderer : Component { public bool enabled = true; public Material material; }
+	public class MeshRenderer : Renderer { }
+	public class TextMesh : Component { public string text = string.Empty; public Color color = Color.white; }
 	public class Collider : Component
 	{
 		public bool enabled = true;
+		public bool isTrigger = true;
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
+	/// <summary>Bounds in world space from the center and radius, scaled as the transform is.</summary>
+	public class SphereCollider : Collider
+	{
+		public Vector3 center = Vector3.zero;
+		public float radius = 0.5f;
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))) * 2f;
+				return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r));
+			}
+		}
+	}
+	public class BoxCollider : Collider
+	{
+		public Vector3 center = Vector3.zero;
+		public Vector3 size = Vector3.one;
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				return new Bounds(transform.TransformPoint(center), new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), Mathf.Abs(size.z * s.z)));
+			}
+		}
+	}
+	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
+	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 	/// <summary>A play ends at once.</summary>
 	public class Animation : Behaviour
 	{
