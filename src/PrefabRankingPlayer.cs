@@ -186,9 +186,9 @@ public class PrefabRankingPlayer : FU2Behaviour {
 			if (ServerData.exp >= FU2ScriptableObject<ClientDatabaseDefine>.Instance.parameterFriend[ServerData.level].exp) {
 				ServerData.level += 1;
 				// After the increment, level-1 is the threshold just passed and level is the next
-				// one. If level now equals the array length, this read throws.
+				// one; at the top level there is none, so the last entry's exp stands in, as on the home screen.
 				FreeValue.Set("MinExp", FU2ScriptableObject<ClientDatabaseDefine>.Instance.parameterFriend[ServerData.level-1].exp);
-				FreeValue.Set("MaxExp", FU2ScriptableObject<ClientDatabaseDefine>.Instance.parameterFriend[ServerData.level].exp);
+				FreeValue.Set("MaxExp", FU2ScriptableObject<ClientDatabaseDefine>.Instance.parameterFriend[Mathf.Min(ServerData.level, FU2ScriptableObject<ClientDatabaseDefine>.Instance.parameterFriend.Length-1)].exp);
 				isCompletedLevel = MissionManager.Instance.AchieveMission(MissionType.ReachedNakayoshiLevel);
 
 				this.levelUp.EventExecute();

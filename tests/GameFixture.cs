@@ -51,9 +51,20 @@ public class GameFixture
 	{
 		Engine.QuitRequested = false;
 		NetworkDefine.Data.serverUrl = ServerUrl;
-		while (DialogManager.IsOpen) { DialogManager.Close(); GameStart.Settle(); }
+		CloseAll();
 		SceneManager.ClearHistory();
 		if (SceneManager.CurrentSceneName != "Top") { SceneManager.LoadScene("Top", false); GameStart.Settle(); }
+	}
+
+	/// <summary>Closes every dialog; a retry that a closed error dialog starts is cancelled.</summary>
+	public void CloseAll()
+	{
+		for (int i = 0; i < 20 && DialogManager.IsOpen; i++)
+		{
+			DialogManager.Close("Close");
+			DWConnection.CancelAll();
+			GameStart.Settle();
+		}
 	}
 
 	/// <summary>A new title screen, as after leaving Top and coming back.</summary>
@@ -64,9 +75,34 @@ public class GameFixture
 		AtTop();
 	}
 
+	/// <summary>The Facebook login of the account given, with its friends' ids.</summary>
+	public void SocialLogin(string id, params string[] friends)
+	{
+		string account = Path.GetTempFileName();
+		File.WriteAllText(account, "{\"id\":\"" + id + "\",\"name\":\"" + id + "\",\"friends\":["
+			+ string.Join(",", Array.ConvertAll(friends, f => "{\"id\":\"" + f + "\",\"name\":\"" + f + "\"}")) + "]}");
+		FB.Logout();
+		FB.AccountFile = account;
+		FreshTop();
+		GameStart.Command("send Top OnSocialLogin");
+	}
+
+	/// <summary>A field of a user's state in the server stand-in, read or written by a test.</summary>
+	public object ServerUser(int id, string field, object value = null)
+	{
+		Type program = Assembly.Load("GameServer").GetType("Program");
+		var users = (System.Collections.IDictionary)program.GetField("users", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		object user = users[id];
+		FieldInfo f = user.GetType().GetField(field);
+		if (value != null) f.SetValue(user, value);
+		return f.GetValue(user);
+	}
+
 	/// <summary>The guest login, as the player taps it and accepts the warning.</summary>
 	public void GuestLogin()
 	{
+		FB.Logout();
+		FB.AccountFile = null;
 		FreshTop();
 		GameStart.Command("send Top OnGuestLogin");
 		GameStart.Command("close OK");

@@ -52,6 +52,9 @@ static partial class Program
 		["ranking/getRanking"] = GetRanking,
 		["user/getSendActionPointList"] = GetSendActionPointList,
 		["user/updateUserName"] = (u, b, now) => { u.name = Str(b, "user_name") ?? throw new ApiError(IllegalParameter); return new JsonObject(); },
+		["message/sendActionPoint"] = SendActionPoint,
+		["user/updateUserReadRanking"] = (u, b, now) => { u.readRanking = Int(b, "readed", 1); return new JsonObject(); },
+		["tutorial/updateTutorialFlag"] = UpdateTutorialFlag,
 	};
 
 	static void Main(string[] args)
@@ -126,8 +129,8 @@ static partial class Program
 		var ids = Strings(b, "friend_id_list");
 		var ranked = users.Values.Where(x => ids.Contains(x.terminalId)).ToList();
 		ranked.ForEach(x => x.Sync(now));
-		// The current week and event list every named user; the last ones only those who played then.
-		ranked = ranked.Where(x => type == 0 || type == 2 || x.ranks[type].played)
+		// The current week lists every named user; an event and the last periods only those who played in them.
+		ranked = ranked.Where(x => type == 0 || x.ranks[type].played)
 			.OrderByDescending(x => x.ranks[type].score).ThenByDescending(x => x.ranks[type].distance).ThenBy(x => x.id).ToList();
 		var rows = new JsonArray();
 		int rank = 0;

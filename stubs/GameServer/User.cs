@@ -71,7 +71,8 @@ class User
 		}
 	}
 
-	public int ApRecoverSec(long now) => ap < apMax ? (int)(now - apSince) : 0;
+	/// <summary>Seconds until the next heart comes back; 0 when full.</summary>
+	public int ApRecoverSec(long now) => ap < apMax ? (int)(apInterval - (now - apSince)) : 0;
 
 	/// <summary>Gives one reward; types as the game sends them: 0 item, 1 seal, 2 heart, 3 coin, 4 obstacle.</summary>
 	public void Give(int type, string itemId, int num)
