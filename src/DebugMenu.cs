@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Belveria;
-using Belveria.Web.API.DaisyWorld;
 
 /// <summary>
 /// Debug menu that calls the server's init API to reset or delete one part of the current user's

@@ -10,4 +10,16 @@ public static class FileAccessor
 	{
 		get { return Application.streamingAssetsPath; }
 	}
+
+	/// <summary>アプリの保存データ</summary>
+	public static string StoragePath
+	{
+		get { return Application.persistentDataPath; }
+	}
+
+	/// <summary>消してよいキャッシュ</summary>
+	public static string CachePath
+	{
+		get { return Application.temporaryCachePath; }
+	}
 }

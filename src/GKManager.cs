@@ -9,4 +9,19 @@ public static class GKManager
 	{
 		Debug.Log("GKManager.Auth: GameCenter is not on this platform");
 	}
+
+	public static void ShowAchievement()
+	{
+		Debug.Log("GKManager.ShowAchievement: GameCenter is not on this platform");
+	}
+
+	public static void ShowLeaderboard()
+	{
+		Debug.Log("GKManager.ShowLeaderboard: GameCenter is not on this platform");
+	}
+
+	public static void ShowLeaderboard(string id, UnityEngine.SocialPlatforms.TimeScope timeScope)
+	{
+		Debug.Log("GKManager.ShowLeaderboard " + id + " " + timeScope + ": GameCenter is not on this platform");
+	}
 }

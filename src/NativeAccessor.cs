@@ -7,4 +7,9 @@ public static class NativeAccessor
 	{
 		return ApplicationDefine.BundleVersion;
 	}
+
+	public static string GetBundleId()
+	{
+		return ApplicationDefine.BundleId;
+	}
 }

@@ -47,6 +47,12 @@ public static class Utility
 		return null;
 	}
 
+	/// <summary>タッチ(マウス)の画面上の位置</summary>
+	public static Vector3 TouchPosition()
+	{
+		return Input.mousePosition;
+	}
+
 	/// <summary>Transformの値の一部だけを書き換える</summary>
 	public static class Operation
 	{
@@ -76,6 +82,13 @@ public static class Utility
 			Vector3 position = transform.localPosition;
 			position.z = z;
 			transform.localPosition = position;
+		}
+
+		public static void SetLocalScaleY(Transform transform, float y)
+		{
+			Vector3 scale = transform.localScale;
+			scale.y = y;
+			transform.localScale = scale;
 		}
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for NGUI (a UI library, not rebuilt): widgets keep their fields, tweens play over time
 // and call their finished target, and nothing is drawn.
+using System.Linq;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -14,6 +15,12 @@ public class UILabel : UIWidget
 	public string text = string.Empty;
 	/// <summary>Text that DialogDefine gives a dialog's label in place of its own.</summary>
 	public string replaceText { set { text = value; } }
+	public UIFont font;
+	/// <summary>The text's size in characters: the longest line by the number of lines.</summary>
+	public Vector2 relativeSize
+	{
+		get { string[] lines = text.Split('\n'); return new Vector2(lines.Max(l => l.Length), lines.Length); }
+	}
 }
 
 public class UITexture : UIWidget
@@ -24,6 +31,8 @@ public class UITexture : UIWidget
 public class UILocalize : MonoBehaviour
 {
 	public string key;
+	/// <summary>The label shows the key's text in the current language.</summary>
+	public void Localize() { UILabel label = GetComponent<UILabel>(); if (label != null) label.text = Localization.instance.Get(key); }
 }
 
 public class UIAnchor : MonoBehaviour
@@ -35,6 +44,19 @@ public class UICamera : MonoBehaviour
 {
 	/// <summary>Orders the UI cameras by depth; nothing is drawn here, so there is nothing to order.</summary>
 	public static void Sort() { }
+	/// <summary>The touch being handled; the start's taps use this one.</summary>
+	public class MouseOrTouch { public bool isDraggable = true; }
+	public static MouseOrTouch currentTouch = new MouseOrTouch();
+	public static RaycastHit lastHit;
+	public Camera cachedCamera { get { return camera; } }
+	/// <summary>The UI camera whose culling mask draws the layer.</summary>
+	public static UICamera FindCameraForLayer(int layer)
+	{
+		foreach (GameObject root in Engine.Roots())
+			foreach (UICamera c in root.GetComponentsInChildren<UICamera>())
+				if (c.camera != null && (c.camera.cullingMask & (1 << layer)) != 0) return c;
+		return null;
+	}
 }
 
 public static class NGUITools

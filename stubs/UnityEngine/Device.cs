@@ -218,6 +218,9 @@ namespace UnityEngine
 		public void Stop() { }
 		public void CrossFade(string animationName) { }
 		public bool IsPlaying(string animationName) { return false; }
+		/// <summary>The clips set on the component; foreach gives a state for each.</summary>
+		public AnimationClip[] animations = new AnimationClip[0];
+		public System.Collections.IEnumerator GetEnumerator() { foreach (AnimationClip c in animations) yield return new AnimationState { name = c.name }; }
 	}
 	/// <summary>A play ends at once.</summary>
 	public class ParticleSystem : Component
