@@ -52,7 +52,7 @@ public class EventPageChange : EventObject
 	{
 		if (this.receiver != null)
 		{
-			this.receiver.SendMessage("OnChangePage", this, SendMessageOptions.DontRequireReceiver);
+			this.receiver.SendMessage("ChangePage", this, SendMessageOptions.DontRequireReceiver);
 		}
 		return true;
 	}

@@ -52,6 +52,21 @@ static partial class Program
 		["ranking/getRanking"] = GetRanking,
 		["user/getSendActionPointList"] = GetSendActionPointList,
 		["user/updateUserName"] = (u, b, now) => { u.name = Str(b, "user_name") ?? throw new ApiError(IllegalParameter); return new JsonObject(); },
+		["init/resetUserActionLevel"] = ResetUserActionLevel,
+		["init/resetUserFriendLevel"] = ResetUserFriendLevel,
+		["init/resetUserFriendExp"] = ResetUserFriendExp,
+		["init/resetUserNewScore"] = ResetUserNewScore,
+		["init/resetUserBestScore"] = ResetUserBestScore,
+		["init/resetUserWorstScore"] = ResetUserWorstScore,
+		["init/resetUserAchievement"] = ResetUserAchievement,
+		["init/resetUserHurdleHit"] = ResetUserHurdleHit,
+		["init/resetUserItemUse"] = ResetUserItemUse,
+		["init/resetUserItemCollect"] = ResetUserItemCollect,
+		["init/resetUserMission"] = ResetUserMission,
+		["init/deleteUserTodayMission"] = DeleteUserTodayMission,
+		["init/resetUserCostumeInventory"] = ResetUserCostumeInventory,
+		["init/deleteUserCostumeInventory"] = DeleteUserCostumeInventory,
+		["init/deleteUserItemInventory"] = DeleteUserItemInventory,
 	};
 
 	static void Main(string[] args)

@@ -21,9 +21,9 @@ namespace UnityEngine
 	/// <summary>Memory figures of this process.</summary>
 	public static class Profiler
 	{
-		public static uint usedHeapSize { get { return (uint)System.GC.GetTotalMemory(false); } }
+		public static uint usedHeapSize { get { return (uint)System.Environment.WorkingSet; } }
 		public static uint GetMonoUsedSize() { return (uint)System.GC.GetTotalMemory(false); }
-		public static uint GetMonoHeapSize() { return (uint)System.GC.GetGCMemoryInfo().HeapSizeBytes; }
+		public static uint GetMonoHeapSize() { return (uint)System.Math.Max(System.GC.GetTotalMemory(false), System.GC.GetGCMemoryInfo().TotalCommittedBytes); }
 	}
 }
 
