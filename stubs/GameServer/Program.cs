@@ -55,6 +55,21 @@ static partial class Program
 		["message/sendActionPoint"] = SendActionPoint,
 		["user/updateUserReadRanking"] = (u, b, now) => { u.readRanking = Int(b, "readed", 1); return new JsonObject(); },
 		["tutorial/updateTutorialFlag"] = UpdateTutorialFlag,
+		["init/resetUserActionLevel"] = ResetUserActionLevel,
+		["init/resetUserFriendLevel"] = ResetUserFriendLevel,
+		["init/resetUserFriendExp"] = ResetUserFriendExp,
+		["init/resetUserNewScore"] = ResetUserNewScore,
+		["init/resetUserBestScore"] = ResetUserBestScore,
+		["init/resetUserWorstScore"] = ResetUserWorstScore,
+		["init/resetUserAchievement"] = ResetUserAchievement,
+		["init/resetUserHurdleHit"] = ResetUserHurdleHit,
+		["init/resetUserItemUse"] = ResetUserItemUse,
+		["init/resetUserItemCollect"] = ResetUserItemCollect,
+		["init/resetUserMission"] = ResetUserMission,
+		["init/deleteUserTodayMission"] = DeleteUserTodayMission,
+		["init/resetUserCostumeInventory"] = ResetUserCostumeInventory,
+		["init/deleteUserCostumeInventory"] = DeleteUserCostumeInventory,
+		["init/deleteUserItemInventory"] = DeleteUserItemInventory,
 	};
 
 	static void Main(string[] args)
