@@ -35,7 +35,8 @@ public class ToggleObject : FU2Behaviour
 		}
 	}
 
-	protected override void OnAwake()
+	// Start: a copy made by Instantiate is put under its group only after Awake
+	protected override void OnStart()
 	{
 		group = Utility.FindParentComponent<ToggleGroup>(transform);
 		if (group != null) group.Add(this);

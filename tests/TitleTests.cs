@@ -17,7 +17,7 @@ public class TitleTests
 		Assert.Equal(1000, ServerData.coin);
 		Assert.Equal(5, ServerData.heart);
 		Assert.Equal("Costume001.unity3d", ServerData.costumeAssets["Costume001"]);
-		Assert.Equal(2, ServerData.itemAssets.Count);
+		Assert.Equal(3, ServerData.itemAssets.Count);
 		Assert.Equal("Mission.unity3d", ServerData.missionAsset);
 		Assert.Contains(ServerData.todayMissionId, new[] { "M001", "M002" });
 		Assert.Single(ServerData.weeklyRanking);

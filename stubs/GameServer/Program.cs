@@ -51,6 +51,7 @@ static partial class Program
 		["tutorial/getTutorialFlagList"] = (u, b, now) => Param(new JsonArray(u.tutorial.Select(f => (JsonNode)f).ToArray())),
 		["ranking/getRanking"] = GetRanking,
 		["user/getSendActionPointList"] = GetSendActionPointList,
+		["application/startInGame"] = StartInGame,
 		["user/updateUserName"] = (u, b, now) => { u.name = Str(b, "user_name") ?? throw new ApiError(IllegalParameter); return new JsonObject(); },
 	};
 
