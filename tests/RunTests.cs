@@ -31,6 +31,7 @@ public class RunTests
 	static void Game(int seed)
 	{
 		UnityEngine.Random.seed = seed;
+		TimeScaleManager.Restore(0);	// a run left in its hit zoom
 		FreeValue.Set("UseItem", "");
 		GameStart.Command("scene Game");
 	}
@@ -84,6 +85,114 @@ public class RunTests
 		GameStart.Command("send Bullet OnRunStart");
 		Frames(600, () => FreeValue.Get<int>("TotalScore") > 0);
 		Assert.Equal(stoppedAt + 5 * books, FreeValue.Get<int>("Distance"), 1f);
+		Assert.Equal(FreeValue.Get<int>("Score") * 10 + FreeValue.Get<int>("Distance"), FreeValue.Get<int>("TotalScore"));
+	}
+
+	[Fact]
+	public void PlayWithNoHeartOpensTheShortageDialogAndSendsNothing()
+	{
+		OpenSetting();
+		int hearts = ServerData.heart;
+		ServerData.heart = 0;
+		GameStart.Command("send Setting(Clone) Play");
+		Assert.NotNull(GameStart.Find("HeartShortage(Clone)"));
+		Assert.Equal("Main", SceneManager.CurrentSceneName);
+		Assert.Equal(hearts, UserData().GetProperty("ap").GetInt32());
+		ServerData.heart = hearts;
+	}
+
+	/// <summary>Taps near a full gauge; returns the gauge's value once its score is added.</summary>
+	static float Press()
+	{
+		var gauge = GameStart.Find("Shooter/powerGaugeSlider").GetComponent<UISlider>();
+		Frames(100, () => gauge.sliderValue > 0.9f);
+		GameStart.Find("Shooter").SendMessage("OnPress");
+		Frames(100, () => FreeValue.Get<int>("Score") > 0);
+		return gauge.sliderValue;
+	}
+	static void Launch() { Press(); Frames(100, () => GameBullet.Instance.IsOperational); }
+
+	[Fact]
+	public void TheLaunchPowerAndItsScoreFollowTheGauge()
+	{
+		Game(1);
+		float g = Press();
+		Assert.Equal(Mathf.FloorToInt(10 * g * 100), FreeValue.Get<int>("Score"));
+		Frames(100, () => GameBullet.Instance.IsOperational);
+		// 5 + g * (30 - 5) at 70° from up, raised 40 % by the costume
+		Assert.Equal((5 + 25 * g) * 1.4f * Mathf.Cos(70 * Mathf.Deg2Rad), GameBullet.Instance.Velocity.y, 1f);
+	}
+
+	[Fact]
+	public void ABoostOrTheGiantAvoidsAWallThatOtherwiseStops()
+	{
+		Game(2);
+		Launch();
+		GameBullet bullet = GameBullet.Instance;
+		var wall = AssetBundleManager.GetObject<ObstacleAsset>(ServerData.obstacleAssets["Obstacle001"]);
+		System.Action hitWall = () =>
+		{
+			Frames(300, () => bullet.IsOperational && !bullet.ProductionState);
+			var obj = (GameObject)Object.Instantiate(Resources.Load("Obstacle"), bullet.transform.position, Quaternion.identity);
+			obj.GetComponent<GameObstacleObject>().Initialize(wall);
+			Frames(2, () => false);
+		};
+		bullet.MoveBoost(new Vector3(10, 5, 0), 0.5f);
+		hitWall();
+		Assert.False(bullet.IsStopped);
+		Frames(30, () => !bullet.IsBoost);
+		AbilityGiant.Instance.Play(5);
+		hitWall();
+		Assert.False(bullet.IsStopped);
+		AbilityGiant.Instance.Stop();
+		hitWall();
+		Assert.True(bullet.IsStopped);
+		Assert.Equal(3, MissionManager.Instance.hitObstacleCounts["Obstacle001"]);
+	}
+
+	[Fact]
+	public void TheComboFactorMultipliesPositiveScoresOnly()
+	{
+		Game(3);
+		FreeValue.Set("Score", 0);
+		FreeValue.Set("ComboCount", 2);
+		GameScore.AddScore(100, true, Vector3.zero);
+		Assert.Equal(150, FreeValue.Get<int>("Score"));
+		FreeValue.Set("ComboCount", 9);	// past the factors: the last one
+		GameScore.AddScore(100, true, Vector3.zero);
+		GameScore.AddScore(100, false, Vector3.zero);
+		Assert.Equal(450, FreeValue.Get<int>("Score"));
+		GameScore.AddScore(-1000, true, Vector3.zero);
+		Assert.Equal(0, FreeValue.Get<int>("Score"));
+	}
+
+	[Fact]
+	public void ItemsArePlacedInTheirHeightBandFromTheWeightedGroups()
+	{
+		Game(4);
+		var items = GameStart.Find("Items").GetComponentsInChildren<GameItemObject>();
+		Assert.NotEmpty(items);
+		var asset = typeof(GameItemObject).GetField("asset", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		foreach (GameItemObject item in items)
+		{
+			// bands -3..1 and 1..5 (split 1:1), less the item's half height 1
+			float y = item.transform.localPosition.y, bottom = item.name.StartsWith("0-") ? -2 : 2;
+			Assert.InRange(y, bottom, bottom + 2);
+			Assert.Contains(((ItemAsset)asset.GetValue(item)).group, new[] { 0, 2 });
+		}
+	}
+
+	[Fact]
+	public void CancellingTheBookRunJumpsToItsEndAndTotalsTheScore()
+	{
+		Game(5);
+		Launch();
+		Frames(1500, () => !GameBullet.Instance.IsOperational);
+		int stoppedAt = FreeValue.Get<int>("Distance");
+		FreeValue.Set("GetRun", 3);
+		GameStart.Find("Bullet").SendMessage("OnRunStart");
+		GameStart.Find("Bullet").SendMessage("OnRunCancel");
+		Assert.Equal(stoppedAt + 15, FreeValue.Get<int>("Distance"));
 		Assert.Equal(FreeValue.Get<int>("Score") * 10 + FreeValue.Get<int>("Distance"), FreeValue.Get<int>("TotalScore"));
 	}
 }
