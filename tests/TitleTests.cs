@@ -16,7 +16,7 @@ public class TitleTests
 		Assert.True(ServerData.userId > 0);
 		Assert.Equal(1000, ServerData.coin);
 		Assert.Equal(5, ServerData.heart);
-		Assert.Equal("Costume001.unity3d", ServerData.costumeAssets["Costume001"]);
+		Assert.Equal("Costume001.unity3d", ServerData.costumeAssets["1"]);
 		Assert.Equal(2, ServerData.itemAssets.Count);
 		Assert.Equal("Mission.unity3d", ServerData.missionAsset);
 		Assert.Contains(ServerData.todayMissionId, new[] { "M001", "M002" });

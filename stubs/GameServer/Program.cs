@@ -52,6 +52,13 @@ static partial class Program
 		["ranking/getRanking"] = GetRanking,
 		["user/getSendActionPointList"] = GetSendActionPointList,
 		["user/updateUserName"] = (u, b, now) => { u.name = Str(b, "user_name") ?? throw new ApiError(IllegalParameter); return new JsonObject(); },
+		["user/updateUserCostume"] = UpdateUserCostume,
+		["shop/upgradeUserCostume"] = UpgradeUserCostume,
+		["shop/upgradeUserAction"] = UpgradeUserAction,
+		["shop/getShopGoodsList"] = GetShopGoodsList,
+		["shop/buyActionPoint"] = (u, b, now) => BuyWithSeals(u, b, 2),
+		["shop/buyGameMoney"] = (u, b, now) => BuyWithSeals(u, b, 3),
+		["shop/buyVirtualMoney"] = BuyVirtualMoney,
 	};
 
 	static void Main(string[] args)
