@@ -71,6 +71,13 @@ static partial class Program
 		["init/resetUserCostumeInventory"] = ResetUserCostumeInventory,
 		["init/deleteUserCostumeInventory"] = DeleteUserCostumeInventory,
 		["init/deleteUserItemInventory"] = DeleteUserItemInventory,
+		["user/updateUserCostume"] = UpdateUserCostume,
+		["shop/upgradeUserCostume"] = UpgradeUserCostume,
+		["shop/upgradeUserAction"] = UpgradeUserAction,
+		["shop/getShopGoodsList"] = GetShopGoodsList,
+		["shop/buyActionPoint"] = (u, b, now) => BuyWithSeals(u, b, 2),
+		["shop/buyGameMoney"] = (u, b, now) => BuyWithSeals(u, b, 3),
+		["shop/buyVirtualMoney"] = BuyVirtualMoney,
 	};
 
 	static void Main(string[] args)
