@@ -6,7 +6,6 @@ using System.Text.Json.Nodes;
 
 static partial class Program
 {
-	const int HeartNotEnough = 2000, CoinNotEnough = 2001, AccessoryNotEnough = 2003;
 
 	/// <summary>
 	/// Spends sub_ap hearts (the stock first, then ap, as the game's ServerData.SubHeart does),

@@ -7,7 +7,6 @@ using System.Text.Json.Nodes;
 
 static partial class Program
 {
-	const int CoinNotEnough = 2001, SealNotEnough = 2002;
 	static readonly HashSet<string> orders = new();
 
 	static JsonObject UpdateUserCostume(User u, JsonElement b, long now)

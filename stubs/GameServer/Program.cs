@@ -14,6 +14,7 @@ class ApiError : Exception { public int Code; public ApiError(int code) { Code =
 static partial class Program
 {
 	const int NotTerminalId = 1000, NotUserId = 1001, IllegalParameter = 1002;
+	const int HeartNotEnough = 2000, CoinNotEnough = 2001, SealNotEnough = 2002, AccessoryNotEnough = 2003;
 	static JsonElement data;
 	static readonly Dictionary<int, User> users = new();
 	static readonly Dictionary<string, Func<User, JsonElement, long, JsonObject>> routes = new()
