@@ -1,4 +1,3 @@
-using ShingenRequest.Api;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -265,7 +264,7 @@ public class MenuMessage : FU2Behaviour<MenuMessage>
 
         for (int i = 0, j = res.param.Length; i < j; i++)
         {
-            APIResOpenReceiveMailList.FU2ResAddMailReward reward = res.param[ i];
+            ItemParam reward = res.param[ i];
 
             //何を取得したか値返す
             switch ((ItemType)reward.item_type)

@@ -68,7 +68,7 @@ public class PrefabInvite : FU2Behaviour
 				}
 				else
 				{
-					this.SetRewards(FU2ScriptableObject<ClientDatabaseDefine>.Instance.GetInviteReward10(i));
+					this.SetRewards(FU2ScriptableObject<ClientDatabaseDefine>.Instance.GetInviteReward10(cycle));
 				}
 			}
 			FacebookMng.Instance.requestInviteCallback_ = null;

@@ -14,14 +14,14 @@ public class PrefabMessage : FU2Behaviour {
 	public int messageId = -1;
 
 	/// <summary>
-	/// Fills one inbox row; index is not used here. Thanks messages get the sender's name and icon,
+	/// Fills one inbox row; index is not used here. Hearts from a friend get the sender's name and icon,
 	/// every other type shows the shared message icon.
 	/// </summary>
 	public void Init(int index, ServerData.MessageObject messageObj) {
 		this.messageId = messageObj.messageId;
 		this.message.text = FU2ScriptableObject<ClientDatabaseDefine>.Instance.GetMessageText(messageObj.messageType);
 
-		if (messageObj.messageType == ServerData.MessageObject.MessageType.Thanks) {
+		if (messageObj.messageType == ServerData.MessageTypes.Friend) {
 			// Every "**" in the template text is replaced by the sender's display name.
 			this.message.text = this.message.text.Replace("**", messageObj.displayName);
 

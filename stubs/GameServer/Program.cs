@@ -51,7 +51,12 @@ static partial class Program
 		["tutorial/getTutorialFlagList"] = (u, b, now) => Param(new JsonArray(u.tutorial.Select(f => (JsonNode)f).ToArray())),
 		["ranking/getRanking"] = GetRanking,
 		["user/getSendActionPointList"] = GetSendActionPointList,
-		["user/updateUserName"] = (u, b, now) => { u.name = Str(b, "user_name") ?? throw new ApiError(IllegalParameter); return new JsonObject(); },
+		["user/updateUserName"] = UpdateUserName,
+		["message/getReceiveMailList"] = GetReceiveMailList,
+		["message/openReceiveMailList"] = OpenReceiveMailList,
+		["event/updateUserNewsList"] = UpdateUserNewsList,
+		["invite/setInviteUser"] = SetInviteUser,
+		["tutorial/updateTutorialFlag"] = UpdateTutorialFlag,
 	};
 
 	static void Main(string[] args)

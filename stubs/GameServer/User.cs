@@ -6,7 +6,7 @@ using System.Text.Json;
 /// <summary>A score record in one ranking period (index = RankingType: Weekly, LastWeekly, Event, LastEvent).</summary>
 class Rec { public int score, distance; public bool played; }
 
-class Mail { public int seq, type, value, priority; public string userName; }
+class Mail { public int seq, type, value, priority, itemType = 2; public string userName, itemId = ""; }	// the reward: value x item (default a heart)
 
 class User
 {
@@ -48,7 +48,7 @@ class User
 		apSince = Now; week = WeekOf(Now);
 		mails.Add(new Mail { seq = nextMailSeq++, type = firstMail.GetProperty("mail_type").GetInt32(),
 			value = firstMail.GetProperty("mail_value").GetInt32(), priority = firstMail.GetProperty("priority").GetInt32(),
-			userName = firstMail.GetProperty("user_name").GetString() });
+			userName = firstMail.GetProperty("user_name").GetString(), itemType = firstMail.GetProperty("item_type").GetInt32() });
 	}
 
 	/// <summary>Brings time-driven state up to now: hearts recovered, weekly ranking rolled over.</summary>

@@ -24,6 +24,12 @@ public class UITexture : UIWidget
 public class UILocalize : MonoBehaviour
 {
 	public string key;
+	/// <summary>Puts the current language's text for key into the label.</summary>
+	public void Localize()
+	{
+		UILabel label = GetComponent<UILabel>();
+		if (label != null && !string.IsNullOrEmpty(key)) label.text = Localization.instance.Get(key);
+	}
 }
 
 public class UIAnchor : MonoBehaviour
@@ -204,6 +210,34 @@ public class UIDraggablePanel : MonoBehaviour
 }
 
 public class UIScrollBar : MonoBehaviour { public float scrollValue; }
-public class UIInput : MonoBehaviour { public string text = string.Empty; }
+public class UIInput : MonoBehaviour
+{
+	public string text = string.Empty;
+	/// <summary>Typed characters, as UICamera sends them.</summary>
+	void OnInput(string input) { text += input; }
+}
 public class UIImageButton : MonoBehaviour { public bool isEnabled = true; }
 public class UIPopupList : MonoBehaviour { public System.Collections.Generic.List<string> items = new System.Collections.Generic.List<string>(); }
+
+/// <summary>The language texts: each TextAsset (named after its language) holds "key = value" lines.</summary>
+public class Localization
+{
+	public static Localization instance = new Localization();
+	public string startingLanguage = "Japanese";
+	public TextAsset[] languages = new TextAsset[0];
+	public string currentLanguage { get; set; }
+	public string Get(string key)
+	{
+		foreach (TextAsset asset in languages)
+			if (asset.name == currentLanguage)
+				foreach (string line in asset.text.Split('\n'))
+				{
+					string[] kv = line.Split(new[] { '=' }, 2);
+					if (kv.Length == 2 && kv[0].Trim() == key) return kv[1].Trim();
+				}
+		return key;
+	}
+}
+
+public class UIRoot : MonoBehaviour { public bool automatic = true; public int manualHeight = 720, minimumHeight = 320, maximumHeight = 1536; }
+public class UIViewport : MonoBehaviour { public Camera sourceCamera; public float fullSize = 1f; }
