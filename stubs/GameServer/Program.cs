@@ -79,6 +79,11 @@ static partial class Program
 		["shop/buyActionPoint"] = (u, b, now) => BuyWithSeals(u, b, 2),
 		["shop/buyGameMoney"] = (u, b, now) => BuyWithSeals(u, b, 3),
 		["shop/buyVirtualMoney"] = BuyVirtualMoney,
+		["user/updateUserName"] = UpdateUserName,
+		["message/getReceiveMailList"] = GetReceiveMailList,
+		["message/openReceiveMailList"] = OpenReceiveMailList,
+		["event/updateUserNewsList"] = UpdateUserNewsList,
+		["invite/setInviteUser"] = SetInviteUser,
 	};
 
 	static void Main(string[] args)

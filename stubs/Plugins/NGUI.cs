@@ -226,6 +226,12 @@ public class UIDraggablePanel : MonoBehaviour
 }
 
 public class UIScrollBar : MonoBehaviour { public float scrollValue; }
-public class UIInput : MonoBehaviour { public string text = string.Empty; }
+public class UIInput : MonoBehaviour
+{
+	public string text = string.Empty;
+	/// <summary>Typed characters, as UICamera sends them.</summary>
+	void OnInput(string input) { text += input; }
+}
 public class UIImageButton : MonoBehaviour { public bool isEnabled = true; }
 public class UIPopupList : MonoBehaviour { public System.Collections.Generic.List<string> items = new System.Collections.Generic.List<string>(); }
+
