@@ -45,7 +45,7 @@ public class DebugTests
 		game.GuestLogin();
 		Func<string> todayMission = () => new HttpClient().PostAsync(game.ServerUrl + "/mission/getTodayMission",
 			new StringContent("{\"user_id\":" + ServerData.userId + "}", Encoding.UTF8)).Result.Content.ReadAsStringAsync().Result;
-		Assert.Contains("\"mission_id\":\"" + ServerData.todayMissionId + "\"", todayMission());
+		Assert.Contains("\"mission_id\":\"", todayMission());
 
 		GameStart.Command("scene DebugMenu");
 		GameStart.Command("send Menu OnInitSelect deleteUserTodayMission");

@@ -44,7 +44,7 @@ public class HomeTests
 	{
 		int friendId = FriendsHome("heart-a", "heart-b");
 		game.CloseAll();
-		PrefabRankingPlayer friendRow = WeeklyRows().Single(r => r.transform.Find("nickname").GetComponent<UILabel>().text == "heart-a");
+		PrefabRankingPlayer friendRow = WeeklyRows().Single(r => !r.transform.Find("myself").gameObject.activeSelf);
 		int mails = ((System.Collections.ICollection)game.ServerUser(friendId, "mails")).Count;
 
 		friendRow.transform.Find("SendHeart").SendMessage("EventExecute");
@@ -80,6 +80,8 @@ public class HomeTests
 	{
 		game.GuestLogin();
 		FreeValue.Set("HeartRecoveryInterval", 2);
+		ServerData.heart = 5;
+		GameStart.Command("frames 1");
 		ServerData.heart = 3;
 		GameStart.Command("frames 61");
 		Assert.Equal(4, ServerData.heart);
