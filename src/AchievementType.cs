@@ -3,7 +3,7 @@
 /// </summary>
 public enum AchievementType
 {
-	TotalDistance,
+	TotalDistance = 1,
 	TotalPlayCount,
 	TotalPresentSend,
 	TotalPresentReceive,

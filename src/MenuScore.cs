@@ -242,6 +242,10 @@ public class MenuScore : FU2Behaviour
 
 		CheckMissionClear();
 		CheckBestScore();
+		if (IsUpdateWeeklyRankingScore())
+		{
+			updateScoreNoticeEvent.EventExecute();
+		}
 		CheckRankingChange();
 
 		// The main transition is always queued last, so ExecuteQueue can tell the final step by
@@ -256,11 +260,6 @@ public class MenuScore : FU2Behaviour
 		ServerData.coinTotal += money;
 		ServerData.friendPassingTotal += MissionManager.passingFriendUserIds.Count;
 		ServerData.scoreTotal += FreeValue.Get<int>("TotalScore");
-
-		if (IsUpdateWeeklyRankingScore())
-		{
-			updateScoreNoticeEvent.EventExecute();
-		}
 	}
 
 	/// <summary>

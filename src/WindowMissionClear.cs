@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class WindowMissionClear : FU2Behaviour<WindowMission>
+public class WindowMissionClear : FU2Behaviour<WindowMissionClear>
 {
 	[SerializeField, BeginGroup( "課題" ), DisplayName( "ミッション用プレバブ" )]
 	GameObject prefabMission;

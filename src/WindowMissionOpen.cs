@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class WindowMissionOpen : FU2Behaviour<WindowMission>
+public class WindowMissionOpen : FU2Behaviour<WindowMissionOpen>
 {
 
 	[SerializeField, DisplayName( "テキスト" )]

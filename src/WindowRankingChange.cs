@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class WindowRankingChange : FU2Behaviour<WindowMission>
+public class WindowRankingChange : FU2Behaviour<WindowRankingChange>
 {
 	[SerializeField, DisplayName("自分")]
 	PrefabLastRanking myRanking;

@@ -84,6 +84,8 @@ static partial class Program
 		["message/openReceiveMailList"] = OpenReceiveMailList,
 		["event/updateUserNewsList"] = UpdateUserNewsList,
 		["invite/setInviteUser"] = SetInviteUser,
+		["application/endInGame"] = EndInGame,
+		["mission/updateAchievementMissionList"] = UpdateAchievementMissionList,
 	};
 
 	static void Main(string[] args)

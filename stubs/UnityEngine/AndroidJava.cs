@@ -1,5 +1,5 @@
 // Stand-in for the Android device's Java bridge (not rebuilt): every call answers a default value,
-// and a static call on a class that the ad stand-in handles goes to it (AndroidJavaClass.Handlers).
+// and a call on a class that the ad stand-in handles goes to it (AndroidJavaClass.Handlers).
 using System;
 using System.Collections.Generic;
 
@@ -9,7 +9,7 @@ namespace UnityEngine
 	{
 		public readonly string className;
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
-		public void Call(string methodName, params object[] args) { }
+		public void Call(string methodName, params object[] args) { CallStatic(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return Default<T>(); }
 		public T Get<T>(string fieldName) { return Default<T>(); }
 		public T GetStatic<T>(string fieldName) { return Default<T>(); }
@@ -25,7 +25,7 @@ namespace UnityEngine
 
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		/// <summary>Static calls by Java class name, for the stand-ins of the SDKs behind them.</summary>
+		/// <summary>Static (and void instance) calls by Java class name, for the stand-ins of the SDKs behind them.</summary>
 		public static readonly Dictionary<string, Action<string, object[]>> Handlers = new Dictionary<string, Action<string, object[]>>();
 		public AndroidJavaClass(string className) : base(className) { }
 	}
