@@ -36,7 +36,7 @@ public class RunTests
 		GameStart.Command("scene Game");
 	}
 
-	static int Frames(int n, System.Func<bool> until)
+	internal static int Frames(int n, System.Func<bool> until)
 	{
 		for (int i = 0; i < n; i++) { Engine.Step(); if (until()) return i; }
 		return n;
@@ -110,7 +110,7 @@ public class RunTests
 		Frames(100, () => FreeValue.Get<int>("Score") > 0);
 		return gauge.sliderValue;
 	}
-	static void Launch() { Press(); Frames(100, () => GameBullet.Instance.IsOperational); }
+	internal static void Launch() { Press(); Frames(100, () => GameBullet.Instance.IsOperational); }
 
 	[Fact]
 	public void TheLaunchPowerAndItsScoreFollowTheGauge()

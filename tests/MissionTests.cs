@@ -1,0 +1,148 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Missions: the checks in and after a run, the clear and group-open dialogs, rewards, the window.</summary>
+[Collection("Game")]
+public class MissionTests
+{
+	readonly GameFixture game;
+	public MissionTests(GameFixture game) { this.game = game; game.AtTop(); }
+
+	/// <summary>Signed in with none of these missions achieved, here or on the server; today's mission out of the way.</summary>
+	void Fresh(params string[] ids)
+	{
+		game.GuestLogin();
+		foreach (string id in ids) ResultTests.Post(game, "init/resetUserMission", "\"mission_id\":\"" + id + "\"");
+		ServerData.achievedMissionIds.RemoveAll(ids.Contains);
+		Mission.Instance.UpdateActiveGroupId();
+		ServerData.isClearTodayMission = true;
+		FreeValue.Delete("ClearedMissionIds");
+	}
+
+	static string[] Rows(string grid) => GameStart.Find(grid).GetComponentsInChildren<MissionPanel>().Select(p => p.name).ToArray();
+	object Server(string field) => game.ServerUser(ServerData.userId, field);
+
+	[Fact]
+	public void AMissionTheRunMetIsClearedAtTheResultAndItsRewardReachesTheServerAndThePlayer()
+	{
+		Fresh("M001", "M002", "M003", "M004");
+		ResultTests.RunToResult(game);
+		Assert.Contains("M001", FreeValue.Get<string>("ClearedMissionIds").Split(','));
+		int coins = ServerData.coin, server = (int)Server("gmoney");
+		GameStart.Command("send Score ExecuteQueue");
+		string[] cleared = Rows("MissionClear(Clone)/Grid");
+		Assert.Contains("M001", cleared);
+		int reward = cleared.Select(Mission.Instance.GetMission).Where(m => m.reward.type == RewardType.Coin).Sum(m => m.reward.quantity);
+		Assert.Equal(coins + reward, ServerData.coin);
+		Assert.Equal(server + reward, (int)Server("gmoney"));
+		Assert.Contains("M001", (List<string>)Server("achievedMissions"));
+		game.CloseAll();
+	}
+
+	[Fact]
+	public void TodaysMissionClearedIsReportedAndShowsItsClearMark()
+	{
+		Fresh("M002");
+		ResultTests.Post(game, "mission/updateTodayMission", "\"mission_id\":\"M002\",\"status\":0");
+		ServerData.todayMissionId = "M002";
+		ServerData.isClearTodayMission = false;
+		ServerData.playCount = 1;
+		Assert.True(MissionManager.Instance.AchieveMission());
+		Assert.Equal(new[] { "M002", "today" }, FreeValue.Get<string>("ClearedMissionIds").Split(','));
+		DialogManager.Open("MissionClear");
+		GameStart.Settle();
+		Assert.True(GameStart.Find("MissionClear(Clone)/Grid/aM002/todayBackground").activeSelf);
+		Assert.Equal(1, Server("missionClear"));
+		game.CloseAll();
+		DialogManager.Open("Mission");
+		GameStart.Settle();
+		Assert.True(GameStart.Find("MissionWindow(Clone)/Today/clearIcon").activeSelf);
+		game.CloseAll();
+	}
+
+	[Fact]
+	public void AClearedGroupOpensTheNextAndAGroupTappedUnderAClearDialogListsItsMissions()
+	{
+		Fresh("M003", "g0");
+		ServerData.achievedMissionIds.AddRange(new[] { "M001", "M002", "M003" });	// M003 just now, the group with it
+		FreeValue.Set("ClearedMissionIds", "M003");
+		int coins = ServerData.coin;
+		DialogManager.Open("MissionClear");
+		GameStart.Settle();
+		Assert.Contains("g0", (List<string>)Server("achievedMissions"));
+		GameStart.Command("send MissionClear(Clone)/Close EventExecute");
+		Assert.Equal("First steps cleared!", GameStart.Find("MissionOpen(Clone)/Text").GetComponent<UILabel>().text);
+		Assert.Equal("コイン300枚", GameStart.Find("MissionOpen(Clone)/Coin/Label").GetComponent<UILabel>().text);
+		Assert.Equal(coins + 300, ServerData.coin);
+		Assert.Equal(1, Mission.Instance.activeGroupId);
+		game.CloseAll();
+
+		DialogManager.Open("Mission");
+		GameStart.Settle();
+		Assert.Equal(new[] { "4", "5", "6" }, Rows("MissionWindow(Clone)/Missions"));
+		FreeValue.Set("ClearedMissionIds", "M005");
+		DialogManager.Open("MissionClear");
+		GameStart.Settle();
+		GameStart.Find("MissionWindow(Clone)/Groups/0 Mission Group").SendMessage("SelectGroup");
+		Assert.Equal(new[] { "1", "2", "3" }, Rows("MissionWindow(Clone)/Missions"));
+		game.CloseAll();
+	}
+
+	[Fact]
+	public void EachConditionKindIsCheckedInItsPhaseAndAGroupClearsWithItsLastMission()
+	{
+		Fresh("M001", "M002", "M003", "M004", "M005", "M006", "M007", "g0", "g1");
+		MissionManager manager = MissionManager.Instance;
+		ServerData.playCount = 0;
+		FreeValue.Set("Distance", 1000);
+		FreeValue.Set("GetMoney", 9);
+		FreeValue.Set("TotalScore", 499);
+		Assert.False(manager.AchieveMission());	// distances count in play only
+		manager.StartGamePlay();
+		try
+		{
+			manager.AchieveMission();
+			Assert.Equal(new[] { "M004", "M001" }, ServerData.achievedMissionIds);	// the secret one first
+			FreeValue.Set("GetMoney", 10);
+			ServerData.playCount = 1;
+			manager.AchieveMission();
+			Assert.True(Mission.Instance.IsGroupCleared());
+			Mission.Instance.UpdateActiveGroupId();
+			manager.hitItemCounts["Item002"] = 3;
+			manager.hitObstacleCounts["Obstacle002"] = 3;
+			manager.AchieveMission();
+			Assert.Equal(4, ServerData.achievedMissionIds.Count);	// another item, obstacle, too low a score
+			manager.hitItemCounts["Item001"] = 1;
+			manager.hitObstacleCounts["Obstacle001"] = 1;
+			FreeValue.Set("TotalScore", 500);
+			manager.AchieveMission();
+			Assert.Equal(new[] { "M005", "M006", "M007" }, ServerData.achievedMissionIds.Skip(4));
+			Assert.True(Mission.Instance.IsGroupCleared());
+		}
+		finally { manager.FinishGamePlay(); }
+		Assert.Equal("M004,M001,M002,M003,M005,M006,M007", FreeValue.Get<string>("ClearedMissionIds"));
+	}
+
+	[Fact]
+	public void EachRewardKindIsSentWithItsCodeAndAddedOnceTheServerTakesIt()
+	{
+		string[] ids = { "M002", "M003", "M005", "M006", "M007" };	// heart, seal, item, obstacle, coin
+		Fresh(ids);
+		ServerData.unlockObstacleIds.Remove("Obstacle005");
+		((List<string>)Server("obstacles")).Remove("Obstacle005");
+		int coin = ServerData.coin, seal = ServerData.seal, heart = ServerData.stockHeart, item = ServerData.accessoryList.GetValueOrDefault("Accessory002");
+		int gmoney = (int)Server("gmoney"), vmoney = (int)Server("vmoney"), apStock = (int)Server("apStock");
+		int items = ((Dictionary<string, int>)Server("items")).GetValueOrDefault("Accessory002");
+		FreeValue.Set("ClearedMissionIds", string.Join(",", ids));
+		DialogManager.Open("MissionClear");
+		GameStart.Settle();
+		Assert.Equal(new[] { coin + 50, seal + 1, heart + 1, item + 1 }, new[] { ServerData.coin, ServerData.seal, ServerData.stockHeart, ServerData.accessoryList["Accessory002"] });
+		Assert.Contains("Obstacle005", ServerData.unlockObstacleIds);
+		Assert.Equal(new[] { gmoney + 50, vmoney + 1, apStock + 1, items + 1 },
+			new[] { (int)Server("gmoney"), (int)Server("vmoney"), (int)Server("apStock"), ((Dictionary<string, int>)Server("items"))["Accessory002"] });
+		Assert.Contains("Obstacle005", (List<string>)Server("obstacles"));
+		game.CloseAll();
+	}
+}
