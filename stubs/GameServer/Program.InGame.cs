@@ -6,7 +6,6 @@ using System.Text.Json.Nodes;
 
 static partial class Program
 {
-
 	/// <summary>
 	/// Spends sub_ap hearts (the stock first, then ap, as the game's ServerData.SubHeart does),
 	/// sub_gmoney coins and one owned accessory for each listed item sent at price 0.

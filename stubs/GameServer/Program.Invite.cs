@@ -24,10 +24,4 @@ static partial class Program
 		u.tutorial[no] = Int(b, "flag", 0);
 		return new JsonObject();
 	}
-
-	static void GiveAll(User u, JsonElement b)
-	{
-		if (b.TryGetProperty("item_list", out var list) && list.ValueKind == JsonValueKind.Array)
-			foreach (var i in list.EnumerateArray()) u.Give(Int(i, "item_type", -1), Str(i, "item_id"), Int(i, "item_num", 0));
-	}
 }

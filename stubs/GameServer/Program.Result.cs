@@ -46,8 +46,7 @@ static partial class Program
 			if (string.IsNullOrEmpty(id)) throw new ApiError(IllegalParameter);
 			if (u.achievedMissions.Contains(id)) continue;
 			u.achievedMissions.Add(id);
-			if (m.TryGetProperty("item_list", out var items) && items.ValueKind == JsonValueKind.Array)
-				foreach (var i in items.EnumerateArray()) u.Give(Int(i, "item_type", -1), Str(i, "item_id"), Int(i, "item_num", 0));
+			GiveAll(u, m);
 		}
 		return new JsonObject();
 	}

@@ -148,8 +148,7 @@ static partial class Program
 		u.missionClear = status;
 		u.missionDate = User.Jst(now).ToString("yyyy/MM/dd HH:mm:ss");
 		// A clear report carries its reward; it is given once per mission and day.
-		if (status == 1 && !paid && b.TryGetProperty("item_list", out var list) && list.ValueKind == JsonValueKind.Array)
-			foreach (var i in list.EnumerateArray()) u.Give(Int(i, "item_type", -1), Str(i, "item_id"), Int(i, "item_num", 0));
+		if (status == 1 && !paid) GiveAll(u, b);
 		return new JsonObject();
 	}
 
@@ -183,6 +182,13 @@ static partial class Program
 		var targets = named != null ? users.Values.Where(x => named.Contains(x.terminalId)) : u.sentAt.Keys.Select(k => users[k]);
 		return Param(List(targets, x => new JsonObject { ["terminal_id"] = x.terminalId, ["game_user_id"] = x.id, ["costume_id"] = x.costume,
 			["wait_sec"] = u.sentAt.TryGetValue(x.id, out long t) ? (int)Math.Max(0, u.sendInterval - (now - t)) : 0 }));
+	}
+
+	/// <summary>Gives every reward of the request's item_list.</summary>
+	static void GiveAll(User u, JsonElement b)
+	{
+		if (b.TryGetProperty("item_list", out var list) && list.ValueKind == JsonValueKind.Array)
+			foreach (var i in list.EnumerateArray()) u.Give(Int(i, "item_type", -1), Str(i, "item_id"), Int(i, "item_num", 0));
 	}
 
 	static JsonObject Param(JsonNode p) => new() { ["param"] = p };

@@ -15,10 +15,10 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute { public Type m_Type0; public RequireComponent(Type type) { m_Type0 = type; } }
+	public sealed class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 
 	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
+	public enum KeyCode { None = 0, Escape = 27 }
 
 	public static class Screen
 	{
@@ -126,7 +126,7 @@ namespace UnityEngine
 	}
 
 	public class Texture : Object { public int width, height; }
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+	public enum TextureFormat { RGB24 = 3 }
 	/// <summary>Blank: nothing is drawn, so nothing is read or encoded.</summary>
 	public class Texture2D : Texture
 	{
@@ -140,7 +140,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Texture mainTexture;
-		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
+		public Vector2 mainTextureOffset, mainTextureScale = new Vector2(1f, 1f);
 		public Material() { }
 		public Material(Shader shader) { }
 		public Material(Material source) { mainTexture = source?.mainTexture; }
@@ -176,7 +176,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger = true;
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 	/// <summary>Bounds in world space from the center and radius, scaled as the transform is.</summary>

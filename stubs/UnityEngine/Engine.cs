@@ -361,7 +361,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale = 1f;
-		public static int frameCount { get { return Engine.FrameCount; } }
 		internal static void Advance(float frame)
 		{
 			deltaTime = frame * timeScale;

@@ -35,7 +35,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return o != null; }
 
 		public static void Destroy(Object obj) { if (obj != null) Engine.QueueDestroy(obj); }
-		public static void Destroy(Object obj, float delay) { Destroy(obj); }
 		public static void DestroyImmediate(Object obj) { if (obj != null) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
@@ -275,7 +274,6 @@ namespace UnityEngine
 			set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
 		}
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
