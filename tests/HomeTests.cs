@@ -32,7 +32,7 @@ public class HomeTests
 		Assert.Equal(2, WeeklyRows().Length);
 		Assert.NotNull(GameStart.Find("Tutorial(Clone)"));
 
-		GameStart.Command("send Close EventExecute");
+		GameStart.Command("close Close");
 		Assert.Equal(1, ((int[])game.ServerUser(ServerData.userId, "tutorial"))[0]);
 		game.SocialLogin("home-b", "home-a");
 		GameStart.Command("scene Main");
@@ -47,18 +47,16 @@ public class HomeTests
 		PrefabRankingPlayer friendRow = WeeklyRows().Single(r => !r.transform.Find("myself").gameObject.activeSelf);
 		int mails = ((System.Collections.ICollection)game.ServerUser(friendId, "mails")).Count;
 
-		friendRow.transform.Find("SendHeart").SendMessage("EventExecute");
-		GameStart.Settle();
+		GameStart.Command("send SendHeart EventExecute");
 		Assert.True(friendRow.transform.Find("heartSent").gameObject.activeSelf);
 		Assert.False(friendRow.transform.Find("heartSend").gameObject.activeSelf);
-		Assert.NotEqual("", friendRow.transform.Find("timeLabel").GetComponent<UILabel>().text);
+		Assert.NotEqual("", friendRow.transform.Find("heartSent/timeLabel").GetComponent<UILabel>().text);
 		Assert.Equal(10, ServerData.exp);
 		Assert.Equal(mails + 1, ((System.Collections.ICollection)game.ServerUser(friendId, "mails")).Count);
 
-		// Within the send interval the server refuses a second heart.
-		friendRow.transform.Find("SendHeart").SendMessage("EventExecute");
-		GameStart.Settle();
-		Assert.NotNull(GameStart.Find("Error3(Clone)"));
+		// Within the send interval the button is hidden, so no second heart is sent.
+		GameStart.Command("send SendHeart EventExecute");
+		Assert.Equal(mails + 1, ((System.Collections.ICollection)game.ServerUser(friendId, "mails")).Count);
 	}
 
 	[Fact]
@@ -111,7 +109,7 @@ public class HomeTests
 		for (int i = 0; i < 5 && GameStart.Find("LastRanking(Clone)") == null; i++) GameStart.Command("close Close");
 		Assert.Equal("1234", GameStart.Find("LastRanking(Clone)").GetComponentInChildren<PrefabLastRanking>().transform.Find("score").GetComponent<UILabel>().text);
 
-		GameStart.Command("send LastRanking(Clone)/Close EventExecute");
+		GameStart.Command("close Close");
 		Assert.Equal(1, game.ServerUser(me, "readRanking"));
 		game.CloseAll();
 		game.AtTop();
@@ -130,7 +128,7 @@ public class HomeTests
 
 		GameStart.Command("send MissionButton EventExecute");
 		Assert.NotNull(GameStart.Find("TutorialMission(Clone)"));
-		GameStart.Command("send TutorialMission(Clone)/Close EventExecute");
+		GameStart.Command("close Close");
 		Assert.NotNull(GameStart.Find("MissionWindow(Clone)"));
 		Assert.Equal(1, ((int[])game.ServerUser(ServerData.userId, "tutorial"))[2]);
 		GameStart.Command("close Close");

@@ -90,8 +90,7 @@ public class MailboxInviteTests : System.IDisposable
 		LoginAs(null, Enumerable.Range(0, 12).Select(i => friend + i).ToArray());
 		GameStart.Command("scene Invite");
 		Assert.Equal(10, Rows("Grid"));
-		GameStart.Find("ScrollBar").GetComponent<UIScrollBar>().scrollValue = 1;
-		GameStart.Command("frames 3");
+		GameStart.Command("drag ScrollBar 1");
 		Assert.Equal(12, Rows("Grid"));
 
 		int coin = ServerData.coin;
@@ -131,15 +130,20 @@ public class MailboxInviteTests : System.IDisposable
 		Assert.True(ServerData.playedInvitedFriend);
 
 		int coin = ServerData.coin, seal = ServerData.seal;
-		DialogManager.Open("InvitePresent");
-		GameStart.Settle();
+		GameStart.Command("scene Main");
+		GameStart.Command("close Close");	// the how-to, then the present
 		Assert.Equal("500枚", GameStart.Find("InvitePresent(Clone)/Grid/0/displayName").GetComponent<UILabel>().text);
 		Assert.Equal(2, Rows("InvitePresent(Clone)/Grid"));
-		GameStart.Command("send InvitePresent(Clone) UpdateTutorialGame");
-		GameStart.Command("send InvitePresent(Clone) UpdateTutorialGame");
+		GameStart.Command("close OK");
 		Assert.Equal(coin + 500, ServerData.coin);
 		Assert.Equal(seal + 3, ServerData.seal);
 		Assert.StartsWith("{\"ret_code\":0,\"param\":[1,", Server("tutorial/getTutorialFlagList"));
+		Assert.NotNull(GameStart.Find("Notice(Clone)"));	// the queue goes on
+
+		LoginAs(invitee);
+		GameStart.Command("scene Main");
+		Assert.Null(GameStart.Find("InvitePresent(Clone)"));
+		Assert.Equal(coin + 500, ServerData.coin);
 	}
 
 	[Fact]
@@ -147,15 +151,13 @@ public class MailboxInviteTests : System.IDisposable
 	{
 		LoginAs();
 		Assert.Single(ServerData.noticeList);
-		DialogManager.Open("Notice");
-		GameStart.Settle();
-		GameStart.Command("send Notice(Clone) OnOpen");
+		GameStart.Command("scene Main");
+		GameStart.Command("close Close");	// the how-to, then the notice
 		WebViewObject view = Engine.Roots().Select(r => r.GetComponent<WebViewObject>()).Last(v => v != null);
 		Assert.True(view.Visible);
 		Assert.StartsWith("http://127.0.0.1/notice/1.html?dtnt=", view.Url);
 
 		GameStart.Command("send Toggle OnClick");
-		GameStart.Command("send Notice(Clone) OnClose");
 		GameStart.Command("close OK");
 		Assert.False(view.Visible);
 		Assert.Contains("\"param\":[]", Server("event/getUserNewsList"));
@@ -166,12 +168,11 @@ public class MailboxInviteTests : System.IDisposable
 	{
 		LoginAs();
 		string name = ServerData.nickname;
-		DialogManager.Open("NameInput");
-		GameStart.Settle();
+		GameStart.Command("send openNameInput EventExecute");
 		foreach (var (typed, dialog) in new[] { ("", "NameEmpty"), (" 　", "NameEmpty"), ("Fool", "NGWord") })
 		{
 			GameStart.Find("NameInput(Clone)/input").GetComponent<UIInput>().text = typed;
-			GameStart.Command("send NameInput(Clone) OnDeside");
+			GameStart.Command("close OK");
 			Assert.NotNull(GameStart.Find(dialog + "(Clone)"));
 			GameStart.Command("close OK");
 			Assert.Equal(name, ServerData.nickname);
@@ -179,7 +180,7 @@ public class MailboxInviteTests : System.IDisposable
 
 		GameStart.Find("NameInput(Clone)/input").GetComponent<UIInput>().text = "";
 		GameStart.Command("send input OnInput Taro");
-		GameStart.Command("send NameInput(Clone) OnDeside");
+		GameStart.Command("close OK");
 		Assert.Equal("Taro", ServerData.nickname);
 		Assert.False(DialogManager.IsOpen);
 		Assert.Contains("\"name\":\"Taro\"", Server("user/getUserGameData"));

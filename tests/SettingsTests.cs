@@ -15,7 +15,7 @@ public class SettingsTests
 		try
 		{
 			GameStart.Command("scene Option");
-			GameStart.Find("SE").GetComponent<UISlider>().sliderValue = 0.25f;
+			GameStart.Command("drag SE 0.25");
 			GameStart.Command("send BGMOff EventExecute");
 			Assert.Equal(0.25f, SoundPlayer.SeVolume);
 			Assert.Equal(0f, SoundPlayer.BgmVolume);

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Net.Http;
 using System.Text;
+using UnityEngine;
 using Xunit;
 
 [Collection("Game")]
@@ -63,14 +64,18 @@ public class TitleTests
 	public void TheBackKeyOpensGameEndOnlyWhenNothingElseIsGoingOn()
 	{
 		DWRequest.Create("application/getAssetBundleList", new APIReqGetAssetBundleList()).Send();
-		GameStart.Find("Common").SendMessage("OnBack");
+		Input.Press(KeyCode.Escape);
+		Engine.Step();
 		Assert.False(DialogManager.IsOpen);
 		GameStart.Settle();
 
-		GameStart.Command("send Common OnBack");
+		GameStart.Command("key Escape");
 		Assert.NotNull(GameStart.Find("GameEnd(Clone)"));
-		GameStart.Command("send Common OnBack");
+		GameStart.Command("key Escape");
 		GameStart.Command("close No");
 		Assert.False(DialogManager.IsOpen); // a second back opened no second dialog
+		GameStart.Command("key Escape");
+		GameStart.Command("close Yes");
+		Assert.True(Engine.QuitRequested);
 	}
 }

@@ -40,7 +40,7 @@ namespace UnityEngine
 		public static readonly Compass compass = new Compass();
 		public static readonly Gyroscope gyro = new Gyroscope();
 		/// <summary>The key counts as pressed down during the next frame.</summary>
-		public static void Press(KeyCode key) { pressed.Add(key); pressedFrame = Engine.FrameCount; }
+		public static void Press(KeyCode key) { if (pressedFrame != Engine.FrameCount) pressed.Clear(); pressed.Add(key); pressedFrame = Engine.FrameCount; }
 		public static bool GetKeyDown(KeyCode key) { return pressedFrame == Engine.FrameCount && pressed.Contains(key); }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseButton; }
 		public static bool GetMouseButtonDown(int button) { return false; }
