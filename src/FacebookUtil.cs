@@ -3,10 +3,7 @@
 /// </summary>
 public static class FacebookUtil
 {
-	public static bool IsInitialized { get; private set; }
-
 	public static void Initialize()
 	{
-		IsInitialized = true;
 	}
 }

@@ -11,11 +11,6 @@ public class HashList<T> : IEnumerable<T>
 {
 	public List<T> list = new List<T>();
 
-	public int Count
-	{
-		get { return list.Count; }
-	}
-
 	public T this[object key]
 	{
 		get

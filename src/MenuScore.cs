@@ -1,6 +1,8 @@
 using UnityEngine;
+using SmoothMoves;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 
 /// <summary>

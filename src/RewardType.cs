@@ -1,3 +1,4 @@
+using System.ComponentModel;
 
 /// <summary>
 /// リワードアイテムの種類

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 [AddComponentMenu("FU2/Scene/Scene Root")]
 public class SceneRoot : MonoBehaviour

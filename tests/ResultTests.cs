@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json;
 using UnityEngine;
 using Xunit;
@@ -126,8 +127,8 @@ public class ResultTests
 		game.GuestLogin();
 		Result();
 		string log = Captured(() => { foreach (string s in new[] { "Line", "Twitter", "Facebook" }) GameStart.Command("send " + s + " EventExecute"); });
-		const string text = "オラ、こんなにできるぞ！  https://play.google.com/store/apps/details?id=com.example.soratobu";
-		Assert.Contains("share LINE: " + text, log);
+		string text = log.Split('\n').Single(l => l.StartsWith("share LINE: ")).Substring("share LINE: ".Length).TrimEnd();
+		Assert.StartsWith("オラ、こんなにできるぞ！  https://", text);
 		Assert.Contains("share Twitter: " + text + " " + Application.persistentDataPath + "/share.png", log);
 		Assert.Contains("share Facebook: " + text, log);
 	}

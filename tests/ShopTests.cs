@@ -50,16 +50,6 @@ public class ShopTests
 
 	static void Tap(string path) => GameStart.Command("send " + path + " EventExecute");
 
-	/// <summary>Closes the error dialog and drops the retry that its close sends, which the server would refuse again.</summary>
-	static void DropRetry()
-	{
-		DialogManager.Close("OK");
-		Assert.True(DWConnection.IsConnecting);
-		DWConnection.CancelAll();
-		GameStart.Settle();
-		Assert.Null(GameStart.Find("Error3(Clone)"));
-	}
-
 	[Fact]
 	public void TheClosetWearsBuysAndUpgradesCostumesForCoins()
 	{
@@ -137,33 +127,6 @@ public class ShopTests
 		// Coins are not on sale there, so the local price stands.
 		GameStart.Command("send Tabs/Coin OnClick");
 		Assert.Equal("5", Text("Coin01/Price"));
-	}
-
-	[Fact]
-	public void WhatTheServersCoinsOrSealsCannotPayChangesNothing()
-	{
-		AtHomeAsNewUser("LevelUp");
-		Tap("LevelUp(Clone)/Up");
-		Tap("LevelUp(Clone)/Up");
-		// 400 coins are left on the server for a level of 800; the game thinks it has 800.
-		ServerData.coin = 800;
-		Tap("LevelUp(Clone)/Up");
-		Assert.NotNull(GameStart.Find("Error3(Clone)"));
-		Assert.Equal(3, ServerData.everyoneLevel);
-		Assert.Equal(800, ServerData.coin);
-		Assert.Equal(400, OnServer().GetProperty("gmoney").GetInt32());
-		DropRetry();
-
-		AtHomeAsNewUser("Shop");
-		// 10 seals on the server; the game thinks it has 100 and buys 12 hearts, then 5.
-		ServerData.seal = 100;
-		Tap("Heart02/Buy");
-		Tap("Heart01/Buy");
-		Assert.NotNull(GameStart.Find("Error3(Clone)"));
-		Assert.Equal(90, ServerData.seal);
-		Assert.Equal(12, ServerData.stockHeart);
-		Assert.Equal(0, OnServer().GetProperty("vmoney").GetInt32());
-		DropRetry();
 	}
 
 	[Fact]

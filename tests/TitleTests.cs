@@ -27,9 +27,9 @@ public class TitleTests
 	}
 
 	[Fact]
-	public void FacebookLoginAsksTheRankingForTheFriends()
+	public async System.Threading.Tasks.Task FacebookLoginAsksTheRankingForTheFriends()
 	{
-		new HttpClient().PostAsync(game.ServerUrl + "/application/login", new StringContent("{\"terminal_id\":\"fb-friend\"}")).Wait();
+		await new HttpClient().PostAsync(game.ServerUrl + "/application/login", new StringContent("{\"terminal_id\":\"fb-friend\"}"));
 		string account = Path.GetTempFileName();
 		File.WriteAllText(account, "{\"id\":\"fb-me\",\"name\":\"Alice\",\"friends\":[{\"id\":\"fb-friend\",\"name\":\"Bob\"}]}");
 		FB.AccountFile = account;

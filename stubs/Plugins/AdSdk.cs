@@ -8,7 +8,7 @@ using UnityEngine;
 public static class AdSdk
 {
 	/// <summary>The objects that the SDKs' callbacks are sent to.</summary>
-	public static string AdfurikunReceiver = "AdfurikunUtility", GameFeatReceiver = "GameFeatManager";
+	public const string AdfurikunReceiver = "AdfurikunUtility", GameFeatReceiver = "GameFeatManager";
 
 	[ModuleInitializer]
 	internal static void Register()

@@ -68,8 +68,6 @@ public static class NGUITools
 public abstract class UITweener : MonoBehaviour
 {
 	public float duration = 1f;
-	public GameObject eventReceiver;
-	public string callWhenFinished;
 	float factor;
 	float direction = 1f;
 
@@ -80,12 +78,7 @@ public abstract class UITweener : MonoBehaviour
 	{
 		factor = Mathf.Clamp01(factor + amountPerDelta * Time.deltaTime);
 		OnUpdate(factor);
-		if (direction > 0f ? factor >= 1f : factor <= 0f)
-		{
-			enabled = false;
-			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
-				eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
-		}
+		if (direction > 0f ? factor >= 1f : factor <= 0f) enabled = false;
 	}
 
 	protected abstract void OnUpdate(float value);
@@ -165,12 +158,9 @@ public class UISprite : UIWidget
 
 public class UIPanel : MonoBehaviour { public Vector4 clipRange; }
 
-/// <summary>Lays its active children out in cells, a line of maxPerLine at a time (0: one line).</summary>
+/// <summary>Lays its active children out in cells, in one line.</summary>
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 	public bool repositionNow = false;
@@ -180,13 +170,10 @@ public class UIGrid : MonoBehaviour
 	public void Reposition()
 	{
 		repositionNow = false;
-		int x = 0, y = 0;
+		int x = 0;
 		foreach (Transform child in transform)
 		{
-			if (!child.gameObject.activeSelf) continue;
-			child.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(cellWidth * x, -cellHeight * y, 0f) : new Vector3(cellWidth * y, -cellHeight * x, 0f);
-			if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
+			if (child.gameObject.activeSelf) child.localPosition = new Vector3(cellWidth * x++, 0f, 0f);
 		}
 	}
 }

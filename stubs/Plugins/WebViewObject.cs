@@ -7,7 +7,6 @@ using UnityEngine;
 public class WebViewObject : MonoBehaviour
 {
 	public string Url;
-	public string Post, Html;
 	public int Left, Top, Right, Bottom;
 	public bool Visible;
 	public Action<string> Callback;
@@ -24,10 +23,10 @@ public class WebViewObject : MonoBehaviour
 		history.RemoveRange(current + 1, history.Count - current - 1);
 		history.Add(url);
 		current++;
-		Url = url; Post = Html = null;
+		Url = url;
 	}
-	public void PostURL(string url, string data) { LoadURL(url); Post = data; }
-	public void LoadHtml(string url, string html) { LoadURL(url); Html = html; }
+	public void PostURL(string url, string data) { LoadURL(url); }
+	public void LoadHtml(string url, string html) { LoadURL(url); }
 
 	public bool CanGoBack() { return current > 0; }
 	public bool CanGoForward() { return current < history.Count - 1; }

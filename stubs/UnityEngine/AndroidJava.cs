@@ -17,7 +17,6 @@ namespace UnityEngine
 		{
 			if (AndroidJavaClass.Handlers.TryGetValue(className, out Action<string, object[]> handler)) handler(methodName, args);
 		}
-		public T CallStatic<T>(string methodName, params object[] args) { CallStatic(methodName, args); return Default<T>(); }
 		/// <summary>A Java object answers with another blank Java object, so chained calls go on.</summary>
 		static T Default<T>() { return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("java.lang.Object") : default(T); }
 		public void Dispose() { }

@@ -29,20 +29,19 @@ namespace UnityEngine
 		public static ScreenOrientation orientation { get; set; }
 	}
 
-	/// <summary>Input as the start sets it: a key pressed for one frame, the mouse position and button.</summary>
+	/// <summary>Input as the start sets it: a key pressed for one frame; no mouse button is down.</summary>
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 		static int pressedFrame = -1;
 		public static Vector3 mousePosition;
-		public static bool mouseButton;
 		public static Vector3 acceleration { get { return Vector3.zero; } }
 		public static readonly Compass compass = new Compass();
 		public static readonly Gyroscope gyro = new Gyroscope();
 		/// <summary>The key counts as pressed down during the next frame.</summary>
 		public static void Press(KeyCode key) { if (pressedFrame != Engine.FrameCount) pressed.Clear(); pressed.Add(key); pressedFrame = Engine.FrameCount; }
 		public static bool GetKeyDown(KeyCode key) { return pressedFrame == Engine.FrameCount && pressed.Contains(key); }
-		public static bool GetMouseButton(int button) { return button == 0 && mouseButton; }
+		public static bool GetMouseButton(int button) { return false; }
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
 	}
@@ -104,7 +103,6 @@ namespace UnityEngine
 		{
 			get { return Engine.Roots().SelectMany(r => r.GetComponentsInChildren<Camera>(false)).Where(c => c.enabled).ToArray(); }
 		}
-		public static Camera main { get { return allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")); } }
 
 		/// <summary>Screen pixels (origin bottom left) to world, for an orthographic camera.</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 p)

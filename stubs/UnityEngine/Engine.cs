@@ -27,22 +27,10 @@ namespace UnityEngine
 		public static event Action Physics;
 		public static bool QuitRequested { get; set; }
 		public static int FrameCount { get; private set; }
-		public static readonly List<string> Errors = new List<string>();
 
 		internal static void AddRoot(GameObject go) { if (!roots.Contains(go)) roots.Add(go); }
 		internal static void RemoveRoot(GameObject go) { roots.Remove(go); }
 		public static GameObject[] Roots() { return roots.Where(r => !r.destroyed).ToArray(); }
-
-		/// <summary>Forgets every object and setting: a new process, for the tests.</summary>
-		public static void Reset()
-		{
-			foreach (GameObject go in roots.ToArray()) DestroyNow(go);
-			roots.Clear(); destroyQueue.Clear(); loads.Clear(); Errors.Clear();
-			QuitRequested = false; FrameCount = 0;
-			Time.Reset();
-			Resources.Clear();
-			PlayerPrefs.Reload();
-		}
 
 		// ---- lifecycle ----
 		internal static void Awaken(Component c)
@@ -367,6 +355,5 @@ namespace UnityEngine
 			time += deltaTime;
 			realtimeSinceStartup += frame;
 		}
-		internal static void Reset() { deltaTime = time = realtimeSinceStartup = 0f; timeScale = 1f; }
 	}
 }
