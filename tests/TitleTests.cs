@@ -44,6 +44,16 @@ public class TitleTests
 	}
 
 	[Fact]
+	public void AFailedFacebookLoginLeavesTheLoginButtonShown()
+	{
+		FB.Logout();
+		FB.AccountFile = null;
+		game.FreshTop();
+		GameStart.Command("send Top OnSocialLogin");
+		Assert.NotNull(GameStart.Find("loginButton"));
+	}
+
+	[Fact]
 	public void WithTheServerDownTheRetryDialogLogsInOnceItIsBack()
 	{
 		game.FreshTop();

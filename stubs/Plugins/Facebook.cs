@@ -1,6 +1,6 @@
 // Stand-in for the Facebook SDK, a sign-in service (not rebuilt). Init answers at once; Login
 // signs in the account held in a small JSON file that FB.AccountFile names (the start's
-// --facebook option), else answers not logged in; API answers /me, /me/friends,
+// --facebook option), else answers not logged in, on the next frame; API answers /me, /me/friends,
 // /me/invitable_friends and pictures (blank textures) from that account; AppRequest answers with
 // the ids it was sent to; Feed answers success; Logout signs out.
 using System.Collections.Generic;
@@ -40,7 +40,7 @@ public static class FB
 	{
 		if (!string.IsNullOrEmpty(AccountFile) && File.Exists(AccountFile)) account = JsonMapper.ToObject(File.ReadAllText(AccountFile));
 		Debug.Log(IsLoggedIn ? "Facebook: logged in as " + (string)account["name"] : "Facebook: not logged in");
-		callback(IsLoggedIn ? new FBResult("{}") : new FBResult("", "not logged in"));
+		Engine.Later(() => callback(IsLoggedIn ? new FBResult("{}") : new FBResult("", "not logged in")));
 	}
 
 	public static void Logout() { account = null; }

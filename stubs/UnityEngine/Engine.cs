@@ -2,6 +2,7 @@
 // Awake and OnEnable when a component comes alive, Start before its first Update, Update,
 // coroutines, LateUpdate, end-of-frame coroutines, then destruction. Step() runs one frame; the
 // start and the tests call it. Scenes are not files here: LoadLevel hands the name to SceneLoader.
+// Later puts a call off to the start of the next frame, as an outside service answers.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,6 +17,7 @@ namespace UnityEngine
 		static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly List<(AsyncOperation op, string name, bool additive)> loads = new List<(AsyncOperation, string, bool)>();
 		static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
+		static readonly List<Action> later = new List<Action>();
 
 		/// <summary>Objects made while this is set are prefab assets: no frame loop, not in the scene.</summary>
 		public static bool BuildingAsset;
@@ -32,12 +34,14 @@ namespace UnityEngine
 		internal static void AddRoot(GameObject go) { if (!roots.Contains(go)) roots.Add(go); }
 		internal static void RemoveRoot(GameObject go) { roots.Remove(go); }
 		public static GameObject[] Roots() { return roots.Where(r => !r.destroyed).ToArray(); }
+		/// <summary>Runs the action at the start of the next frame.</summary>
+		public static void Later(Action action) { later.Add(action); }
 
 		/// <summary>Forgets every object and setting: a new process, for the tests.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in roots.ToArray()) DestroyNow(go);
-			roots.Clear(); destroyQueue.Clear(); loads.Clear(); Errors.Clear();
+			roots.Clear(); destroyQueue.Clear(); loads.Clear(); later.Clear(); Errors.Clear();
 			QuitRequested = false; FrameCount = 0;
 			Time.Reset();
 			Resources.Clear();
@@ -116,6 +120,13 @@ namespace UnityEngine
 		{
 			Time.Advance(FrameTime);
 			RunLoads();
+			Action[] due = later.ToArray();
+			later.Clear();
+			foreach (Action action in due)
+			{
+				try { action(); }
+				catch (Exception e) { Debug.LogException(e); }
+			}
 			List<MonoBehaviour> live = LiveBehaviours();
 			foreach (MonoBehaviour m in live)
 			{
