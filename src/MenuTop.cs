@@ -93,8 +93,7 @@ public class MenuTop : FU2Behaviour
 	void FacebookLoginCallback(bool bSuc)
 	{
 		// Guards against a second call, since FacebookInitCallback and the login flow can both
-		// reach here. After a failed attempt the flag stays set, so a later Login callback is
-		// ignored.
+		// reach here. A failed attempt clears the flag, so the login button shown again works.
 		if( bFacebookLogin == true )
 			return;
 		if( bFacebookLogin == false )
@@ -106,6 +105,7 @@ public class MenuTop : FU2Behaviour
 		}
 		else
 		{
+			bFacebookLogin = false;
 			VisibleManager.Show( loginButton );
 		}
 	}

@@ -54,6 +54,24 @@ public class TitleTests
 	}
 
 	[Fact]
+	public void AfterAFailedFacebookLoginTheNextTrySignsIn()
+	{
+		string account = Path.Combine(Path.GetTempPath(), "fb-retry-" + System.Guid.NewGuid().ToString("N"));
+		FB.Logout();
+		FB.AccountFile = account;
+		try
+		{
+			game.FreshTop();
+			GameStart.Command("send Top OnSocialLogin");
+			File.WriteAllText(account, "{\"id\":\"fb-retry\",\"name\":\"Carl\"}");
+			GameStart.Command("send Top OnSocialLogin");
+			Assert.Equal("fb-retry", ApplicationCommon.DeviceId);
+			Assert.NotNull(GameStart.Find("nextButton"));
+		}
+		finally { FB.Logout(); FB.AccountFile = null; }
+	}
+
+	[Fact]
 	public void WithTheServerDownTheRetryDialogLogsInOnceItIsBack()
 	{
 		game.FreshTop();
