@@ -69,10 +69,9 @@ public class MenuTop : FU2Behaviour
 		FacebookMng.Instance.Init();
 
 		var timeNow = System.DateTime.Now;
-		// Target is midnight eight days minus the weekday from today. On a Wednesday (3) that is 5
-		// days ahead, the next Monday at 00:00. On a Sunday it is 8 days ahead, Monday of the week
-		// after next.
-		var timeBase = System.DateTime.Today.AddDays(8 - (int)timeNow.DayOfWeek);
+		// Target is the next Monday at 00:00: on a Wednesday (3) 5 days ahead, on a Sunday (0) 1, on
+		// a Monday 7.
+		var timeBase = System.DateTime.Today.AddDays(7 - ((int)timeNow.DayOfWeek + 6) % 7);
 		var spanTime = timeBase - timeNow;
 		FreeValue.Set("WeeklyRankingTime", (int)spanTime.TotalSeconds);
 		GlobalCommponent.Instance.weeklyRanking.Reset((int)spanTime.TotalSeconds);
