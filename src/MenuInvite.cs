@@ -93,9 +93,9 @@ public class MenuInvite : FU2Behaviour
 			rewards[0] = ClientDatabaseDefine.Instance.rewardUsually;
 			rewardsText[0] = new StringBuilder();
 			// Next multiple of ten strictly above the current count, e.g. 7 invites gives 10, 10
-			// gives 20, 0 gives 10.
+			// gives 20, 0 gives 10. Its reward goes round the table as PrefabInvite's does.
 			int inviteAchievementsUserCount = 10 * ((ServerData.inviteCount+10)/10);
-			rewards[1] = ClientDatabaseDefine.Instance.GetInviteReward10(inviteAchievementsUserCount);
+			rewards[1] = ClientDatabaseDefine.Instance.GetInviteReward10((inviteAchievementsUserCount - 10) % (10 * ClientDatabaseDefine.Instance.reward10.Length) + 10);
 			rewardsText[1] = new StringBuilder();
 			for(int i=0 ; i<2 ; ++i)
 			{

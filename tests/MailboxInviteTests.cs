@@ -121,6 +121,15 @@ public class MailboxInviteTests : System.IDisposable
 	}
 
 	[Fact]
+	public void PastTheRewardTableTheLabelNamesItsRewardsFromTheStartAgain()
+	{
+		LoginAs();
+		ServerData.inviteCount = 20;
+		GameStart.Command("scene Invite");
+		Assert.Equal("21人目の招待でコイン100枚、30人目の招待で良い子シール5枚", GameStart.Find("RewardLabel").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
 	public void AnInvitedPlayerClaimsTheInvitePresentOnce()
 	{
 		string invitee = LoginAs();
