@@ -103,6 +103,18 @@ public class MailboxInviteTests : System.IDisposable
 	}
 
 	[Fact]
+	public void AfterAScrollTheInviteScreenComesBackAtItsFirstPage()
+	{
+		LoginAs(null, Enumerable.Range(0, 12).Select(i => "again-" + i).ToArray());
+		GameStart.Command("scene Invite");
+		GameStart.Find("ScrollBar").GetComponent<UIScrollBar>().scrollValue = 1;
+		GameStart.Command("frames 3");
+		GameStart.Command("scene Main");
+		GameStart.Command("scene Invite");
+		Assert.Equal(10, Rows("Grid"));
+	}
+
+	[Fact]
 	public void EveryTenthInviteAddsTheTablesRewardInTurn()
 	{
 		LoginAs(null, "t-a" + users, "t-b" + users, "t-c" + users);
