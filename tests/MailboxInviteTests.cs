@@ -102,6 +102,17 @@ public class MailboxInviteTests : System.IDisposable
 	}
 
 	[Fact]
+	public void AfterAScrollTheInviteScreenComesBackAtItsFirstPage()
+	{
+		LoginAs(null, Enumerable.Range(0, 12).Select(i => "again-" + i).ToArray());
+		GameStart.Command("scene Invite");
+		GameStart.Command("drag ScrollBar 1");
+		GameStart.Command("scene Main");
+		GameStart.Command("scene Invite");
+		Assert.Equal(10, Rows("Grid"));
+	}
+
+	[Fact]
 	public void EveryTenthInviteAddsTheTablesRewardInTurn()
 	{
 		LoginAs(null, "t-a" + users, "t-b" + users, "t-c" + users);
@@ -117,6 +128,15 @@ public class MailboxInviteTests : System.IDisposable
 		Assert.Equal(coin + 300, ServerData.coin);	// every invite
 		Assert.Equal(items + 1, ServerData.accessoryList["Accessory001"]);	// the 20th: the table's last
 		Assert.Equal(seal + 5, ServerData.seal);	// the 30th: the table from its start again
+	}
+
+	[Fact]
+	public void PastTheRewardTableTheLabelNamesItsRewardsFromTheStartAgain()
+	{
+		LoginAs();
+		ServerData.inviteCount = 20;
+		GameStart.Command("scene Invite");
+		Assert.Equal("21人目の招待でコイン100枚、30人目の招待で良い子シール5枚", GameStart.Find("RewardLabel").GetComponent<UILabel>().text);
 	}
 
 	[Fact]

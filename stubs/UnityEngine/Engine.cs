@@ -2,6 +2,7 @@
 // Awake and OnEnable when a component comes alive, Start before its first Update, Update,
 // coroutines, LateUpdate, end-of-frame coroutines, then destruction. Step() runs one frame; the
 // start and the tests call it. Scenes are not files here: LoadLevel hands the name to SceneLoader.
+// Later puts a call off to the start of the next frame, as an outside service answers.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,6 +17,7 @@ namespace UnityEngine
 		static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly List<(AsyncOperation op, string name, bool additive)> loads = new List<(AsyncOperation, string, bool)>();
 		static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
+		static readonly List<Action> later = new List<Action>();
 
 		/// <summary>Objects made while this is set are prefab assets: no frame loop, not in the scene.</summary>
 		public static bool BuildingAsset;
@@ -31,6 +33,8 @@ namespace UnityEngine
 		internal static void AddRoot(GameObject go) { if (!roots.Contains(go)) roots.Add(go); }
 		internal static void RemoveRoot(GameObject go) { roots.Remove(go); }
 		public static GameObject[] Roots() { return roots.Where(r => !r.destroyed).ToArray(); }
+		/// <summary>Runs the action at the start of the next frame.</summary>
+		public static void Later(Action action) { later.Add(action); }
 
 		// ---- lifecycle ----
 		internal static void Awaken(Component c)
@@ -104,6 +108,13 @@ namespace UnityEngine
 		{
 			Time.Advance(FrameTime);
 			RunLoads();
+			Action[] due = later.ToArray();
+			later.Clear();
+			foreach (Action action in due)
+			{
+				try { action(); }
+				catch (Exception e) { Debug.LogException(e); }
+			}
 			List<MonoBehaviour> live = LiveBehaviours();
 			foreach (MonoBehaviour m in live)
 			{
@@ -189,12 +200,6 @@ namespace UnityEngine
 				}
 			}
 		}
-		internal static IEnumerator Delay(MonoBehaviour owner, string method, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Invoke(owner, method, null, false);
-		}
-
 		// ---- messages by name ----
 		static MethodInfo[] Find(Type type, string name)
 		{

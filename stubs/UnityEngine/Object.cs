@@ -207,7 +207,6 @@ namespace UnityEngine
 			foreach (Coroutine c in coroutines.Where(c => c.methodName == methodName)) c.done = true;
 		}
 		public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; }
-		public void Invoke(string methodName, float time) { StartCoroutine(Engine.Delay(this, methodName, time)); }
 	}
 
 	public class Transform : Component, IEnumerable
