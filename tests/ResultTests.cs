@@ -28,7 +28,7 @@ public class ResultTests
 		FreeValue.Set("UseItem", "");
 		GameStart.Command("send Setting(Clone) Play");
 		RunTests.Launch();
-		RunTests.Frames(1500, () => !GameBullet.Instance.IsOperational);
+		RunTests.Frames(1500, () => !GameBullet.Instance.IsOperational && !GameBullet.Instance.IsBonus);
 		GameStart.Command("send Bullet OnRunStart");
 		RunTests.Frames(900, () => SceneManager.CurrentSceneName == "Score");
 		GameStart.Settle();

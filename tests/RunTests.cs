@@ -74,10 +74,11 @@ public class RunTests
 		GameStart.Command("send Shooter OnPress");
 		Assert.True(GameBullet.Instance.IsOperational);
 		int maxCombo = 0;
-		Frames(1500, () => { maxCombo = Mathf.Max(maxCombo, FreeValue.Get<int>("ComboCount")); return !GameBullet.Instance.IsOperational; });
+		Frames(1500, () => { maxCombo = Mathf.Max(maxCombo, FreeValue.Get<int>("ComboCount")); return !GameBullet.Instance.IsOperational && !GameBullet.Instance.IsBonus; });
 		Assert.True(GameBullet.Instance.IsStopped);
-		Assert.Equal(new[] { "Obstacle001", "Obstacle002", "Obstacle003", "Obstacle004", "Obstacle005" }, MissionManager.Instance.hitObstacleCounts.Keys.OrderBy(k => k));
-		Assert.Equal(new[] { "Item001", "Item003" }, MissionManager.Instance.hitItemCounts.Keys.OrderBy(k => k));
+		Assert.Equal(new[] { "Obstacle001", "Obstacle002", "Obstacle003", "Obstacle004", "Obstacle005", "Obstacle006" }, MissionManager.Instance.hitObstacleCounts.Keys.OrderBy(k => k));
+		Assert.Equal(new[] { "Item001", "Item002", "Item003" }, MissionManager.Instance.hitItemCounts.Keys.OrderBy(k => k));
+		Assert.Equal(1, MissionManager.Instance.bonusCount);
 		Assert.True(maxCombo >= 2);
 		Assert.True(FreeValue.Get<int>("Distance") > 100);
 		Assert.True(FreeValue.Get<int>("GetMoney") > 0);
@@ -187,7 +188,7 @@ public class RunTests
 	{
 		Game(5);
 		Launch();
-		Frames(1500, () => !GameBullet.Instance.IsOperational);
+		Frames(1500, () => !GameBullet.Instance.IsOperational && !GameBullet.Instance.IsBonus);
 		int stoppedAt = FreeValue.Get<int>("Distance");
 		FreeValue.Set("GetRun", 3);
 		GameStart.Find("Bullet").SendMessage("OnRunStart");
