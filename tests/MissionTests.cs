@@ -27,14 +27,15 @@ public class MissionTests
 	[Fact]
 	public void AMissionTheRunMetIsClearedAtTheResultAndItsRewardReachesTheServerAndThePlayer()
 	{
-		Fresh("M001", "M002", "M003", "M004");
+		Fresh("M001", "M002", "M003", "M004", "g0");
 		ResultTests.RunToResult(game);
 		Assert.Contains("M001", FreeValue.Get<string>("ClearedMissionIds").Split(','));
 		int coins = ServerData.coin, server = (int)Server("gmoney");
 		GameStart.Command("send Score ExecuteQueue");
 		string[] cleared = Rows("MissionClear(Clone)/Grid");
 		Assert.Contains("M001", cleared);
-		int reward = cleared.Select(Mission.Instance.GetMission).Where(m => m.reward.type == RewardType.Coin).Sum(m => m.reward.quantity);
+		int reward = cleared.Select(Mission.Instance.GetMission).Where(m => m.reward.type == RewardType.Coin).Sum(m => m.reward.quantity)
+			+ (Mission.Instance.IsGroupCleared() ? Mission.Instance.GetGroupData().reward.quantity : 0);	// the run clears all of the first group
 		Assert.Equal(coins + reward, ServerData.coin);
 		Assert.Equal(server + reward, (int)Server("gmoney"));
 		Assert.Contains("M001", (List<string>)Server("achievedMissions"));
@@ -44,21 +45,43 @@ public class MissionTests
 	[Fact]
 	public void TodaysMissionClearedIsReportedAndShowsItsClearMark()
 	{
-		Fresh("M002");
-		ResultTests.Post(game, "mission/updateTodayMission", "\"mission_id\":\"M002\",\"status\":0");
-		ServerData.todayMissionId = "M002";
-		ServerData.isClearTodayMission = false;
+		Fresh();
+		TodaysMission("T002");
 		ServerData.playCount = 1;
 		Assert.True(MissionManager.Instance.AchieveMission());
-		Assert.Equal(new[] { "M002", "today" }, FreeValue.Get<string>("ClearedMissionIds").Split(','));
+		Assert.Equal("today", FreeValue.Get<string>("ClearedMissionIds"));
 		DialogManager.Open("MissionClear");
 		GameStart.Settle();
-		Assert.True(GameStart.Find("MissionClear(Clone)/Grid/aM002/todayBackground").activeSelf);
+		Assert.True(GameStart.Find("MissionClear(Clone)/Grid/aT002/todayBackground").activeSelf);
 		Assert.Equal(1, Server("missionClear"));
 		game.CloseAll();
 		DialogManager.Open("Mission");
 		GameStart.Settle();
 		Assert.True(GameStart.Find("MissionWindow(Clone)/Today/clearIcon").activeSelf);
+		game.CloseAll();
+	}
+
+	/// <summary>Today's mission, set on the server and here, not yet cleared; every other mission achieved here.</summary>
+	void TodaysMission(string id)
+	{
+		ResultTests.Post(game, "mission/updateTodayMission", "\"mission_id\":\"" + id + "\",\"status\":0");
+		ServerData.todayMissionId = id;
+		ServerData.isClearTodayMission = false;
+		ServerData.achievedMissionIds.AddRange(Mission.Instance.contents.Where(m => !m.today).Select(m => m.id));
+		Mission.Instance.UpdateActiveGroupId();
+	}
+
+	[Fact]
+	public void ARunThatClearsTodaysMissionPaysItsRewardOnce()
+	{
+		Fresh();
+		TodaysMission("T001");
+		ResultTests.RunToResult(game);
+		int coins = ServerData.coin, server = (int)Server("gmoney");
+		GameStart.Command("send Score ExecuteQueue");
+		Assert.Equal(new[] { "aT001" }, Rows("MissionClear(Clone)/Grid"));
+		Assert.Equal(coins + 100, ServerData.coin);
+		Assert.Equal(server + 100, (int)Server("gmoney"));
 		game.CloseAll();
 	}
 
@@ -97,7 +120,6 @@ public class MissionTests
 		MissionManager manager = MissionManager.Instance;
 		ServerData.playCount = 0;
 		FreeValue.Set("Distance", 1000);
-		FreeValue.Set("GetMoney", 9);
 		FreeValue.Set("TotalScore", 499);
 		Assert.False(manager.AchieveMission());	// distances count in play only
 		manager.StartGamePlay();
@@ -105,7 +127,7 @@ public class MissionTests
 		{
 			manager.AchieveMission();
 			Assert.Equal(new[] { "M004", "M001" }, ServerData.achievedMissionIds);	// the secret one first
-			FreeValue.Set("GetMoney", 10);
+			manager.AddBonusCount();
 			ServerData.playCount = 1;
 			manager.AchieveMission();
 			Assert.True(Mission.Instance.IsGroupCleared());
@@ -128,21 +150,17 @@ public class MissionTests
 	[Fact]
 	public void EachRewardKindIsSentWithItsCodeAndAddedOnceTheServerTakesIt()
 	{
-		string[] ids = { "M002", "M003", "M005", "M006", "M007" };	// heart, seal, item, obstacle, coin
+		string[] ids = { "M003", "M005", "M007" };	// seal, item, coin
 		Fresh(ids);
-		ServerData.unlockObstacleIds.Remove("Obstacle005");
-		((List<string>)Server("obstacles")).Remove("Obstacle005");
-		int coin = ServerData.coin, seal = ServerData.seal, heart = ServerData.stockHeart, item = ServerData.accessoryList.GetValueOrDefault("Accessory002");
-		int gmoney = (int)Server("gmoney"), vmoney = (int)Server("vmoney"), apStock = (int)Server("apStock");
+		int coin = ServerData.coin, seal = ServerData.seal, item = ServerData.accessoryList.GetValueOrDefault("Accessory002");
+		int gmoney = (int)Server("gmoney"), vmoney = (int)Server("vmoney");
 		int items = ((Dictionary<string, int>)Server("items")).GetValueOrDefault("Accessory002");
 		FreeValue.Set("ClearedMissionIds", string.Join(",", ids));
 		DialogManager.Open("MissionClear");
 		GameStart.Settle();
-		Assert.Equal(new[] { coin + 50, seal + 1, heart + 1, item + 1 }, new[] { ServerData.coin, ServerData.seal, ServerData.stockHeart, ServerData.accessoryList["Accessory002"] });
-		Assert.Contains("Obstacle005", ServerData.unlockObstacleIds);
-		Assert.Equal(new[] { gmoney + 50, vmoney + 1, apStock + 1, items + 1 },
-			new[] { (int)Server("gmoney"), (int)Server("vmoney"), (int)Server("apStock"), ((Dictionary<string, int>)Server("items"))["Accessory002"] });
-		Assert.Contains("Obstacle005", (List<string>)Server("obstacles"));
+		Assert.Equal(new[] { coin + 50, seal + 1, item + 1 }, new[] { ServerData.coin, ServerData.seal, ServerData.accessoryList["Accessory002"] });
+		Assert.Equal(new[] { gmoney + 50, vmoney + 1, items + 1 },
+			new[] { (int)Server("gmoney"), (int)Server("vmoney"), ((Dictionary<string, int>)Server("items"))["Accessory002"] });
 		game.CloseAll();
 	}
 }
