@@ -9,9 +9,10 @@ using System.Text.Json.Nodes;
 static partial class Program
 {
 	/// <summary>
-	/// Records a run: the coins it earned, its score in this week's ranking and the best score (each
-	/// kept when higher), and the achievement totals it sends: types 1-9 by type, 50 items used,
-	/// 51 obstacles hit and 52 items collected by id. The run's distance is its type 1 entry.
+	/// Records a run: the coins it earned, its score in this week's ranking, in the event ranking
+	/// during the event period and as the best score (each kept when higher), and the achievement
+	/// totals it sends: types 1-9 by type, 50 items used, 51 obstacles hit and 52 items collected by
+	/// id. The run's distance is its type 1 entry.
 	/// </summary>
 	static JsonObject EndInGame(User u, JsonElement b, long now)
 	{
@@ -28,9 +29,11 @@ static partial class Program
 			if (a.type == 1) distance = a.num;
 		}
 		u.gmoney += coins;
-		Rec week = u.ranks[0];
-		week.played = true;
-		if (score > week.score) { week.score = score; week.distance = distance; }
+		foreach (Rec r in now >= User.eventStart && now < User.eventEnd ? new[] { u.ranks[0], u.ranks[2] } : new[] { u.ranks[0] })
+		{
+			r.played = true;
+			if (score > r.score) { r.score = score; r.distance = distance; }
+		}
 		u.bestScore = Math.Max(u.bestScore, score);
 		u.bestDistance = Math.Max(u.bestDistance, distance);
 		return new JsonObject();

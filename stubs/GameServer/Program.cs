@@ -92,6 +92,8 @@ static partial class Program
 	{
 		int port = args.Length > 0 ? int.Parse(args[0]) : 18080;
 		data = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json"))).RootElement;
+		User.eventStart = JstTime(data.GetProperty("event").GetProperty("start").GetString());
+		User.eventEnd = JstTime(data.GetProperty("event").GetProperty("end").GetString());
 		var listener = new HttpListener();
 		listener.Prefixes.Add($"http://127.0.0.1:{port}/");
 		listener.Start();
@@ -191,6 +193,7 @@ static partial class Program
 			foreach (var i in list.EnumerateArray()) u.Give(Int(i, "item_type", -1), Str(i, "item_id"), Int(i, "item_num", 0));
 	}
 
+	static long JstTime(string t) => new DateTimeOffset(DateTime.ParseExact(t, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), TimeSpan.FromHours(9)).ToUnixTimeSeconds();
 	static JsonObject Param(JsonNode p) => new() { ["param"] = p };
 	static JsonArray List<T>(IEnumerable<T> src, Func<T, JsonNode> f) => new(src.Select(f).ToArray());
 	static JsonObject Merge(this JsonObject to, JsonObject from)

@@ -28,6 +28,8 @@ class User
 	public int missionClear;
 	public Rec[] ranks = { new(), new(), new(), new() };
 	public long week;	// the JST week that ranks[Weekly] belongs to
+	public static long eventStart, eventEnd;	// the event period (unix time) from data.json
+	public bool eventClosed;	// ranks[Event] has become ranks[LastEvent]
 	public Dictionary<int, long> sentAt = new();	// recipient user id -> unix time a heart was last sent
 	public List<Mail> mails = new();
 	public int nextMailSeq = 1;
@@ -51,7 +53,7 @@ class User
 			userName = firstMail.GetProperty("user_name").GetString(), itemType = firstMail.GetProperty("item_type").GetInt32() });
 	}
 
-	/// <summary>Brings time-driven state up to now: hearts recovered, weekly ranking rolled over.</summary>
+	/// <summary>Brings time-driven state up to now: hearts recovered, weekly ranking rolled over, event ranking closed.</summary>
 	public void Sync(long now)
 	{
 		if (ap >= apMax) apSince = now;
@@ -68,6 +70,12 @@ class User
 			ranks[0] = new Rec();
 			week = w;
 			readRanking = 0;
+		}
+		if (now >= eventEnd && !eventClosed)
+		{
+			ranks[3] = ranks[2];
+			ranks[2] = new Rec();
+			eventClosed = true;
 		}
 	}
 
