@@ -13,7 +13,7 @@ class ApiError : Exception { public int Code; public ApiError(int code) { Code =
 
 static partial class Program
 {
-	const int NotTerminalId = 1000, NotUserId = 1001, IllegalParameter = 1002;
+	const int Update = 103, Maintenance = 105, NotTerminalId = 1000, NotUserId = 1001, IllegalParameter = 1002;
 	const int HeartNotEnough = 2000, CoinNotEnough = 2001, SealNotEnough = 2002, AccessoryNotEnough = 2003;
 	static JsonElement data;
 	static readonly Dictionary<int, User> users = new();
@@ -126,6 +126,11 @@ static partial class Program
 		long now = User.Now;
 		if (path == "application/login")
 		{
+			// In maintenance no login is taken; an app older than the lowest version taken must update.
+			JsonElement login = data.GetProperty("login");
+			if (login.GetProperty("maintenance").GetBoolean()) throw new ApiError(Maintenance);
+			if (Version.TryParse(Str(b, "app_version"), out Version app) && app < Version.Parse(login.GetProperty("min_app_version").GetString()))
+				throw new ApiError(Update);
 			string tid = Str(b, "terminal_id");
 			if (string.IsNullOrEmpty(tid)) throw new ApiError(NotTerminalId);
 			var found = users.Values.FirstOrDefault(x => x.terminalId == tid);
