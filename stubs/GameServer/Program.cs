@@ -13,7 +13,7 @@ class ApiError : Exception { public int Code; public ApiError(int code) { Code =
 
 static partial class Program
 {
-	const int NotTerminalId = 1000, NotUserId = 1001, IllegalParameter = 1002;
+	const int Update = 103, Maintenance = 105, NotTerminalId = 1000, NotUserId = 1001, IllegalParameter = 1002;
 	const int HeartNotEnough = 2000, CoinNotEnough = 2001, SealNotEnough = 2002, AccessoryNotEnough = 2003;
 	static JsonElement data;
 	static readonly Dictionary<int, User> users = new();
@@ -92,6 +92,8 @@ static partial class Program
 	{
 		int port = args.Length > 0 ? int.Parse(args[0]) : 18080;
 		data = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json"))).RootElement;
+		User.eventStart = JstTime(data.GetProperty("event").GetProperty("start").GetString());
+		User.eventEnd = JstTime(data.GetProperty("event").GetProperty("end").GetString());
 		var listener = new HttpListener();
 		listener.Prefixes.Add($"http://127.0.0.1:{port}/");
 		listener.Start();
@@ -124,6 +126,11 @@ static partial class Program
 		long now = User.Now;
 		if (path == "application/login")
 		{
+			// In maintenance no login is taken; an app older than the lowest version taken must update.
+			JsonElement login = data.GetProperty("login");
+			if (login.GetProperty("maintenance").GetBoolean()) throw new ApiError(Maintenance);
+			if (Version.TryParse(Str(b, "app_version"), out Version app) && app < Version.Parse(login.GetProperty("min_app_version").GetString()))
+				throw new ApiError(Update);
 			string tid = Str(b, "terminal_id");
 			if (string.IsNullOrEmpty(tid)) throw new ApiError(NotTerminalId);
 			var found = users.Values.FirstOrDefault(x => x.terminalId == tid);
@@ -191,6 +198,7 @@ static partial class Program
 			foreach (var i in list.EnumerateArray()) u.Give(Int(i, "item_type", -1), Str(i, "item_id"), Int(i, "item_num", 0));
 	}
 
+	static long JstTime(string t) => new DateTimeOffset(DateTime.ParseExact(t, "yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture), TimeSpan.FromHours(9)).ToUnixTimeSeconds();
 	static JsonObject Param(JsonNode p) => new() { ["param"] = p };
 	static JsonArray List<T>(IEnumerable<T> src, Func<T, JsonNode> f) => new(src.Select(f).ToArray());
 	static JsonObject Merge(this JsonObject to, JsonObject from)
