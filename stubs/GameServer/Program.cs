@@ -53,7 +53,6 @@ static partial class Program
 		["ranking/getRanking"] = GetRanking,
 		["user/getSendActionPointList"] = GetSendActionPointList,
 		["application/startInGame"] = StartInGame,
-		["user/updateUserName"] = (u, b, now) => { u.name = Str(b, "user_name") ?? throw new ApiError(IllegalParameter); return new JsonObject(); },
 		["message/sendActionPoint"] = SendActionPoint,
 		["user/updateUserReadRanking"] = (u, b, now) => { u.readRanking = Int(b, "readed", 1); return new JsonObject(); },
 		["tutorial/updateTutorialFlag"] = UpdateTutorialFlag,
@@ -135,7 +134,6 @@ static partial class Program
 			if (string.IsNullOrEmpty(tid)) throw new ApiError(NotTerminalId);
 			var found = users.Values.FirstOrDefault(x => x.terminalId == tid);
 			if (found == null) users.Add(users.Count + 1, found = new User(users.Count + 1, tid, data.GetProperty("new_user"), data.GetProperty("first_mail")));
-			found.terminalModel = Str(b, "terminal_model");
 			uid = found.id;
 			return new JsonObject { ["user_id"] = found.id };
 		}

@@ -11,7 +11,7 @@ class Mail { public int seq, type, value, priority, itemType = 2; public string 
 class User
 {
 	public int id;
-	public string terminalId, terminalModel, name = "", invite = "";
+	public string terminalId, name = "", invite = "";
 	public int gmoney, vmoney, ap, apMax, apStock, apInterval, sendInterval;
 	public long apSince;	// unix time the next heart counts from
 	public int friendLevel, friendExp, actionLevel, bestScore, bestDistance, readRanking;
