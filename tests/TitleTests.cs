@@ -1,6 +1,7 @@
 using System.IO;
 using System.Net.Http;
 using System.Text;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -27,7 +28,7 @@ public class TitleTests
 	}
 
 	[Fact]
-	public async System.Threading.Tasks.Task FacebookLoginAsksTheRankingForTheFriends()
+	public async Task FacebookLoginAsksTheRankingForTheFriends()
 	{
 		await new HttpClient().PostAsync(game.ServerUrl + "/application/login", new StringContent("{\"terminal_id\":\"fb-friend\"}"));
 		string account = Path.GetTempFileName();
