@@ -68,8 +68,7 @@ public class MenuInvite : FU2Behaviour
     /// </summary>
     protected override void OnResume()
     {
-        // Rebuilds from the first page, up to ten entries; a scroll adds the pages after it.
-        scrollPage = 0;
+        // Rebuilds only the page at scrollPage, up to ten entries from scrollPage*10.
         noPlayUser.Clear();
         for (int i = 0; i < 10; ++i)
         {

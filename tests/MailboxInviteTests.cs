@@ -108,8 +108,12 @@ public class MailboxInviteTests : System.IDisposable
 		GameStart.Command("scene Invite");
 		GameStart.Command("drag ScrollBar 1");
 		GameStart.Command("scene Main");
+		ServerData.inviteCount = 20;
 		GameStart.Command("scene Invite");
 		Assert.Equal(10, Rows("Grid"));
+		Assert.Equal("21人目の招待でコイン100枚、30人目の招待で良い子シール5枚", GameStart.Find("RewardLabel").GetComponent<UILabel>().text);
+		GameStart.Command("drag ScrollBar 1");
+		Assert.Equal(12, Rows("Grid"));
 	}
 
 	[Fact]
@@ -131,23 +135,15 @@ public class MailboxInviteTests : System.IDisposable
 	}
 
 	[Fact]
-	public void PastTheRewardTableTheLabelNamesItsRewardsFromTheStartAgain()
-	{
-		LoginAs();
-		ServerData.inviteCount = 20;
-		GameStart.Command("scene Invite");
-		Assert.Equal("21人目の招待でコイン100枚、30人目の招待で良い子シール5枚", GameStart.Find("RewardLabel").GetComponent<UILabel>().text);
-	}
-
-	[Fact]
 	public void AnInvitedPlayerClaimsTheInvitePresentOnce()
 	{
-		string invitee = LoginAs();
+		string invitee = "first-start-" + users;	// invited before the first start, as invitable friends are
 		LoginAs(null, invitee);
 		GameStart.Command("scene Invite");
 		GameStart.Command("send Grid/0 SendInviteMessage");
 		LoginAs(invitee);
 		Assert.True(ServerData.playedInvitedFriend);
+		ServerData.playCount = 0;	// a first start has no plays; the server sends no count to replace the last test's
 
 		int coin = ServerData.coin, seal = ServerData.seal;
 		GameStart.Command("scene Main");

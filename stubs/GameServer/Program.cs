@@ -133,7 +133,12 @@ static partial class Program
 			string tid = Str(b, "terminal_id");
 			if (string.IsNullOrEmpty(tid)) throw new ApiError(NotTerminalId);
 			var found = users.Values.FirstOrDefault(x => x.terminalId == tid);
-			if (found == null) users.Add(users.Count + 1, found = new User(users.Count + 1, tid, data.GetProperty("new_user"), data.GetProperty("first_mail")));
+			if (found == null)
+			{
+				users.Add(users.Count + 1, found = new User(users.Count + 1, tid, data.GetProperty("new_user"), data.GetProperty("first_mail")));
+				// A friend invited before the first start is marked invited, as SetInviteUser marks a known one.
+				if (users.Values.Any(x => x.invites.Contains(tid))) found.invite = "invite";
+			}
 			uid = found.id;
 			return new JsonObject { ["user_id"] = found.id };
 		}
