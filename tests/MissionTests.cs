@@ -57,7 +57,7 @@ public class MissionTests
 		game.CloseAll();
 		DialogManager.Open("Mission");
 		GameStart.Settle();
-		Assert.True(GameStart.Find("MissionWindow(Clone)/Today/clearIcon").activeSelf);
+		Assert.True(GameStart.Find("MissionWindow(Clone)/Today/Clear").activeSelf);
 		game.CloseAll();
 	}
 

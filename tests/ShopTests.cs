@@ -99,6 +99,8 @@ public class ShopTests
 		Assert.Equal(6, OnServer().GetProperty("vmoney").GetInt32());
 		Assert.Equal(5, OnServer().GetProperty("ap_stock").GetInt32());
 		Assert.Equal(5, ServerData.stockHeart);
+		Assert.NotNull(GameStart.Find("PurchaseSuccess(Clone)"));
+		GameStart.Command("close OK");
 
 		// 12 hearts cost 10 seals: the seal tab opens instead.
 		Tap("Heart02/Buy");
@@ -138,6 +140,7 @@ public class ShopTests
 		try { Tap("Seal01/Buy"); }
 		finally { BillingService.Paid = false; }
 		Assert.Null(GameStart.Find("PurchaseFailed(Clone)"));
+		Assert.NotNull(GameStart.Find("PurchaseSuccess(Clone)"));
 		Assert.Equal(22, OnServer().GetProperty("vmoney").GetInt32());
 		Assert.Equal(22, ServerData.seal);
 	}

@@ -68,6 +68,8 @@ public static class NGUITools
 public abstract class UITweener : MonoBehaviour
 {
 	public float duration = 1f;
+	public GameObject eventReceiver;
+	public string callWhenFinished;
 	float factor;
 	float direction = 1f;
 
@@ -78,7 +80,12 @@ public abstract class UITweener : MonoBehaviour
 	{
 		factor = Mathf.Clamp01(factor + amountPerDelta * Time.deltaTime);
 		OnUpdate(factor);
-		if (direction > 0f ? factor >= 1f : factor <= 0f) enabled = false;
+		if (direction > 0f ? factor >= 1f : factor <= 0f)
+		{
+			enabled = false;
+			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
+				eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
+		}
 	}
 
 	protected abstract void OnUpdate(float value);
