@@ -64,7 +64,7 @@ public class RunTests
 	public void TheRunLaunchesMeetsEachObstacleAndItemAndEndsStopped()
 	{
 		OpenSetting();
-		UnityEngine.Random.seed = 7;
+		UnityEngine.Random.seed = 8;
 		GameStart.Command("send Setting(Clone) Play");
 		var gauge = GameStart.Find("Shooter/powerGaugeSlider").GetComponent<UISlider>();
 		float before = gauge.sliderValue;
@@ -77,7 +77,7 @@ public class RunTests
 		Frames(1500, () => { maxCombo = Mathf.Max(maxCombo, FreeValue.Get<int>("ComboCount")); return !GameBullet.Instance.IsOperational && !GameBullet.Instance.IsBonus; });
 		Assert.True(GameBullet.Instance.IsStopped);
 		Assert.Equal(new[] { "Obstacle001", "Obstacle002", "Obstacle003", "Obstacle004", "Obstacle005", "Obstacle006" }, MissionManager.Instance.hitObstacleCounts.Keys.OrderBy(k => k));
-		Assert.Equal(new[] { "Item001", "Item002", "Item003" }, MissionManager.Instance.hitItemCounts.Keys.OrderBy(k => k));
+		Assert.Equal(new[] { "Item001", "Item002", "Item003", "Item004", "Item005" }, MissionManager.Instance.hitItemCounts.Keys.OrderBy(k => k));
 		Assert.Equal(1, MissionManager.Instance.bonusCount);
 		Assert.True(maxCombo >= 2);
 		Assert.True(FreeValue.Get<int>("Distance") > 100);
@@ -152,6 +152,24 @@ public class RunTests
 	}
 
 	[Fact]
+	public void AHeldActionKeepsItsGaugeOnlyWhileTheActionInfinityPlays()
+	{
+		Game(2);
+		Launch();
+		GameBullet bullet = GameBullet.Instance;
+		Frames(300, () => bullet.IsActionable && bullet.transform.position.x > 16);	// past the Trampoline, whose hit ends an action
+		AbilityActionInfinite.Instance.Play(5);
+		bullet.SendMessage("OnPress");
+		Frames(10, () => false);
+		Assert.True(bullet.IsAction);
+		Assert.Equal(FreeValue.Get<float>("MaxAction"), FreeValue.Get<float>("NowAction"));
+		AbilityActionInfinite.Instance.Stop();
+		Frames(5, () => false);
+		Assert.True(bullet.IsAction);
+		Assert.True(FreeValue.Get<float>("NowAction") < FreeValue.Get<float>("MaxAction"));
+	}
+
+	[Fact]
 	public void TheComboFactorMultipliesPositiveScoresOnly()
 	{
 		Game(3);
@@ -179,7 +197,7 @@ public class RunTests
 			// bands -3..1 and 1..5 (split 1:1), less the item's half height 1
 			float y = item.transform.localPosition.y, bottom = item.name.StartsWith("0-") ? -2 : 2;
 			Assert.InRange(y, bottom, bottom + 2);
-			Assert.Contains(((ItemAsset)asset.GetValue(item)).group, new[] { 0, 2 });
+			Assert.Contains(((ItemAsset)asset.GetValue(item)).group, new[] { 0, 2, 4 });
 		}
 	}
 

@@ -19,7 +19,7 @@ public class TitleTests
 		Assert.Equal(1000, ServerData.coin);
 		Assert.Equal(5, ServerData.heart);
 		Assert.Equal("Costume001.unity3d", ServerData.costumeAssets["1"]);
-		Assert.Equal(3, ServerData.itemAssets.Count);
+		Assert.Equal(5, ServerData.itemAssets.Count);
 		Assert.Equal("Mission.unity3d", ServerData.missionAsset);
 		Assert.Contains(ServerData.todayMissionId, new[] { "T001", "T002" });
 		Assert.Single(ServerData.weeklyRanking);
