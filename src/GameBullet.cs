@@ -216,6 +216,7 @@ public class GameBullet : FU2Behaviour<GameBullet>, IGameMakerObject
 		absorbMax = 0;
 		absorbCount = 0;
 		absorbItems = new List<GameItemObject>();
+		avoidCount = 0;
 		productionState = false;
 
 		// フリー変数を初期化
@@ -1371,7 +1372,8 @@ public class GameBullet : FU2Behaviour<GameBullet>, IGameMakerObject
 	/// </summary>
 	public void CancelAbsorbItem()
 	{
-		// The count is reset here, and each live item is told to stop being absorbed.
+		// The count is reset here, each live item is told to stop being absorbed, and the list is
+		// emptied.
 		absorbCount = 0;
 		foreach ( GameItemObject item in absorbItems )
 		{
@@ -1380,6 +1382,7 @@ public class GameBullet : FU2Behaviour<GameBullet>, IGameMakerObject
 				item.CancelAbsorb();
 			}
 		}
+		absorbItems.Clear();
 	}
 	
 	/// <summary>
@@ -1530,7 +1533,7 @@ public class GameBullet : FU2Behaviour<GameBullet>, IGameMakerObject
 		foreach ( string animation in animationQueued )
 		{
 			boneAnimation.PlayQueued( animation, QueueMode.CompleteOthers, PlayMode.StopAll );
-			lastAnimationName = animationName;
+			lastAnimationName = animation;
 		}
 	}
 

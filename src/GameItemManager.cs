@@ -212,8 +212,9 @@ public class GameItemManager : FU2Behaviour<GameItemManager>
 				for (int i = 0, max = placement.section[section].height.Length; i < max; i++)
 				{
 					ItemPlacement.Height h = placement.section[section].height[i];
-					// Empty bands still use their share so the later bands stay in place.
-					if (h.count == 0 || h.incidence.Length == 0)
+					// Empty bands, and bands whose scaled count rounds down to 0, still use their
+					// share so the later bands stay in place.
+					if (Mathf.FloorToInt(h.count * encountRate) <= 0 || h.incidence.Length == 0)
 					{
 						minHeight += oneHeight * h.split;
 					}

@@ -168,13 +168,16 @@ public class ObstacleAsset : FU2ScriptableObject {
 				level = ServerData.everyoneLevel - 1;
 			}
 			
-			// Clamps only the upper end; a level of 0 or below, or an empty array, gives an
-			// out-of-range index.
+			// Clamped at both ends, so a level of 0 or below reads Lv.1; an empty array gives the
+			// default parameters.
 			if (level >= this.paramater.Length) {
 				level = this.paramater.Length - 1;
 			}
+			if (level < 0) {
+				level = 0;
+			}
 			
-			return this.paramater[level];
+			return level < this.paramater.Length ? this.paramater[level] : new Paramater();
 		}
 
 		return null;

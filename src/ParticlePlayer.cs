@@ -161,7 +161,7 @@ public class ParticlePlayer : FU2Behaviour {
 		isPlaying = true;
 
 		// 再生する
-		foreach (ParticleSystem particle in particles) {
+		foreach (ParticleSystem particle in pauseList) {
 			particle.Play(false);
 		}
 

@@ -244,12 +244,14 @@ public class SoundPlayer : MonoBehaviour {
 	public static void PlayBgm(SoundDefine.BgmData data) {
 		if(data == null) return;
 		
-		// Asking for the BGM already loaded only resumes it when paused, so the track never
-		// restarts from the beginning.
+		// Asking for the BGM already loaded only resumes it when paused, and cancels a fade-out
+		// in progress, so the track never restarts from the beginning.
 		if( IsPlayingBGM == true && data.name == me.playBgmData.name ) {
+			me.bgmObject.StopCoroutine("FadeOutController");
 			if( me.bgmObject.audio.isPlaying == false ) {
 				me.bgmObject.audio.Play();
 			}
+			me.bgmObject.UpdateVolume();
 			
 			return;
 		}
@@ -347,6 +349,7 @@ public class SoundPlayer : MonoBehaviour {
 		me.StartCoroutine("JingleFadeInCoroutine", changeVolume);
 		
 		me.jingleObject.OnStopped = delegate() {
+			me.StopCoroutine("JingleFadeInCoroutine");
 			me.StartCoroutine("JingleFadeOutCoroutine", changeVolume);
 		};
 		
@@ -397,10 +400,9 @@ public class SoundPlayer : MonoBehaviour {
 	public static void PlayOneShot( AudioClip clip, float volume = 1.0f ) {
 		if( clip == null )	return;
 		
-		volume *= SeVolume;
-		
-		// Muted one-shots return before the throttling below, so they don't use up a play slot.
-		if( volume == 0.0f )	return;
+		// The one-shot source's volume already carries SeVolume; muted one-shots return before the
+		// throttling below, so they don't use up a play slot.
+		if( volume * SeVolume == 0.0f )	return;
 		
 		if( FU2ScriptableObject<SoundDefine>.Instance.oneshotPlayMax > 0 ) {
 			

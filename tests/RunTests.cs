@@ -202,6 +202,57 @@ public class RunTests
 	}
 
 	[Fact]
+	public void AnAccessoryThatLowersItemsLeavesNoBandStuckAndTheSectionsGoOn()
+	{
+		game.GuestLogin();
+		var charm = AssetBundleManager.GetObject<AccessoryAsset>(ServerData.accessoryAssets["Accessory001"]);
+		try
+		{
+			charm.itemEncount = 0.25f;	// the last section's count of 2 rounds down to 0
+			UnityEngine.Random.seed = 6;
+			TimeScaleManager.Restore(0);
+			FreeValue.Set("UseItem", "Accessory001,");
+			GameStart.Command("scene Game");
+			Launch();
+			// the sections end at 116; the last repeats after them
+			Assert.True(Frames(1500, () => GameStart.Find("Items").GetComponentsInChildren<GameItemObject>().Any(i => i.transform.localPosition.x > 120)) < 1500);
+		}
+		finally { charm.itemEncount = 1; }
+	}
+
+	[Fact]
+	public void AnObstacleReadsLevelOneBeforeTheLevelIsKnownAndDefaultsWithNoLevels()
+	{
+		game.GuestLogin();
+		var wall = AssetBundleManager.GetObject<ObstacleAsset>(ServerData.obstacleAssets["Obstacle001"]);
+		int level = ServerData.everyoneLevel;
+		try
+		{
+			ServerData.everyoneLevel = 0;
+			Assert.Same(wall.paramater[0], wall.GetParamater());
+			var empty = (ObstacleAsset)ScriptableObject.CreateInstance(typeof(ObstacleAsset));
+			Assert.Equal(new ObstacleAsset.Paramater().speed, empty.GetParamater().speed);
+		}
+		finally { ServerData.everyoneLevel = level; }
+	}
+
+	[Fact]
+	public void ASecondGameOnTheSameHeroHasOnlyItsOwnAvoids()
+	{
+		game.GuestLogin();
+		UnityEngine.Random.seed = 7;
+		TimeScaleManager.Restore(0);
+		FreeValue.Set("UseItem", "Accessory002,");
+		GameStart.Command("scene Game");
+		SceneRoot root = GameStart.Find("Scenes/Game").GetComponent<SceneRoot>();
+		root.Suspend();
+		root.Resume();
+		int avoids = 0;
+		while (avoids < 10 && GameBullet.Instance.IsStopCancel()) avoids++;
+		Assert.Equal(3, avoids);
+	}
+
+	[Fact]
 	public void CancellingTheBookRunJumpsToItsEndAndTotalsTheScore()
 	{
 		Game(5);

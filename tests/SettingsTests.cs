@@ -31,6 +31,34 @@ public class SettingsTests
 	}
 
 	[Fact]
+	public void AskingForTheFadingBgmKeepsItAndAStoppedJingleBringsTheBgmBack()
+	{
+		var clip = Resources.Load<AudioClip>("Sound/Test");
+		clip.length = 60;
+		try
+		{
+			SoundPlayer.PlayBgm("Test", clip);
+			SoundPlayer.StopBgm(1f);
+			RunTests.Frames(10, () => false);
+			SoundPlayer.PlayBgm("Test", clip);
+			RunTests.Frames(60, () => false);
+			Assert.True(SoundPlayer.IsPlayingBGM);
+			Assert.Equal(SoundPlayer.BgmVolume, SoundPlayer.BgmObject.audio.volume);
+
+			// the SE stop comes while the BGM is still being lowered for the jingle
+			string log = ResultTests.Captured(() =>
+			{
+				SoundPlayer.PlayJingle(clip, false);
+				SoundPlayer.StopSeAll();
+				RunTests.Frames(60, () => false);
+			});
+			Assert.DoesNotContain("Exception", log);
+			Assert.Equal(1f, SoundPlayer.BgmObject.BasicVolume);
+		}
+		finally { SoundPlayer.StopBgm(); }
+	}
+
+	[Fact]
 	public void ButtonsToggleVibrationOpenTheSupportPageAndLogOutOfFacebook()
 	{
 		string account = Path.GetTempFileName();
