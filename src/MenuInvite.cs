@@ -68,7 +68,8 @@ public class MenuInvite : FU2Behaviour
     /// </summary>
     protected override void OnResume()
     {
-        // Rebuilds only the page at scrollPage, up to ten entries from scrollPage*10.
+        // Rebuilds from the first page, up to ten entries; a scroll adds the pages after it.
+        scrollPage = 0;
         noPlayUser.Clear();
         for (int i = 0; i < 10; ++i)
         {

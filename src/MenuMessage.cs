@@ -131,7 +131,7 @@ public class MenuMessage : FU2Behaviour<MenuMessage>
         //メッセージリストの個数出力
         if (ServerData.messageList.Count > 0)
         {
-            // The badge count is updated only when the list is not empty.
+            // The badge count is the list's count; an empty list sets it to 0 below.
             ServerData.newsNum = ServerData.messageList.Count;
             for (int i=0; i<this.gridMessage.transform.childCount; i++)
             {
@@ -154,6 +154,7 @@ public class MenuMessage : FU2Behaviour<MenuMessage>
         }
         else
         {
+            ServerData.newsNum = 0;
             this.noMessage.SetActive( true);
         }
     }

@@ -268,10 +268,10 @@ public class Mission : FU2ScriptableObject {
 
 		var groupData = this.groups[groupId];
 
-		// Empty mission ids are not skipped here, so an empty entry that is never achieved keeps
-		// the group uncleared.
+		// Empty mission ids are skipped, as in the active-mission lists, since they can never be
+		// achieved.
 		foreach (var missionId in groupData.missionIds) {
-			if (!ServerData.achievedMissionIds.Contains(missionId)) {
+			if (!string.IsNullOrEmpty(missionId) && !ServerData.achievedMissionIds.Contains(missionId)) {
 				return false;
 			}
 		}

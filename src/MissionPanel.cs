@@ -76,6 +76,11 @@ public class MissionPanel : FU2Behaviour
 	// 未達成の秘密課題に表示する文章
 	private const string questionText = "？？？？？？？？";
 
+	// The labels' first texts, kept so that each call fills their tokens anew
+	private string noText;
+	private string quantityText;
+	private string rewardAndQuantityText;
+
 	public enum DisplyaMissionType
 	{
 		Normal = 0,
@@ -144,9 +149,9 @@ public class MissionPanel : FU2Behaviour
 		{
 			if ( noLabel != null )
 			{
-				// The "00000" token is replaced in place, so a second call on the same panel finds
-				// no token and keeps the first number.
-				noLabel.text = noLabel.text.Replace ( "00000", Mission.Instance.GetNumber ( data.id ).ToString () );
+				// The "00000" token is replaced in the label's first text, so a reused panel shows
+				// each mission's number.
+				noLabel.text = ( noText ?? ( noText = noLabel.text ) ).Replace ( "00000", Mission.Instance.GetNumber ( data.id ).ToString () );
 			}
 		}
 
@@ -198,15 +203,15 @@ public class MissionPanel : FU2Behaviour
 
 				if ( quantityLabel != null )
 				{
-					// Label templates are edited in place, so like the number token they are
-					// filled only on the first call.
-					quantityLabel.text = quantityLabel.text.Replace ( "[%s]", data.reward.quantity.ToString () );
+					// Label templates are kept from their first text, so like the number token they
+					// are filled on every call.
+					quantityLabel.text = ( quantityText ?? ( quantityText = quantityLabel.text ) ).Replace ( "[%s]", data.reward.quantity.ToString () );
 				}
 
 				if ( rewardAndQuantityLabel != null )
 				{
 					AccessoryAsset accessoryAsset = AssetBundleManager.GetObject<AccessoryAsset> ( ServerData.accessoryAssets [ data.reward.itemId ] );
-					string text = rewardAndQuantityLabel.text;
+					string text = rewardAndQuantityText ?? ( rewardAndQuantityText = rewardAndQuantityLabel.text );
 					
 					// "%s" is replaced before "%d", so a display name that contains "%d" would
 					// also get the quantity.
@@ -224,7 +229,7 @@ public class MissionPanel : FU2Behaviour
 
 				if ( quantityLabel != null )
 				{
-					quantityLabel.text = quantityLabel.text.Replace ( "[%s]", data.reward.quantity.ToString () );
+					quantityLabel.text = ( quantityText ?? ( quantityText = quantityLabel.text ) ).Replace ( "[%s]", data.reward.quantity.ToString () );
 				}
 
 				if ( rewardLabel != null )
@@ -234,7 +239,7 @@ public class MissionPanel : FU2Behaviour
 				
 				if ( rewardAndQuantityLabel != null )
 				{
-					string text = rewardAndQuantityLabel.text;
+					string text = rewardAndQuantityText ?? ( rewardAndQuantityText = rewardAndQuantityLabel.text );
 					
 					text = text.Replace ( "%s", "コイン" );
 					text = text.Replace ( "%d", data.reward.quantity.ToString () );
@@ -250,7 +255,7 @@ public class MissionPanel : FU2Behaviour
 				
 				if ( quantityLabel != null )
 				{
-					quantityLabel.text = quantityLabel.text.Replace ( "[%s]", data.reward.quantity.ToString () );
+					quantityLabel.text = ( quantityText ?? ( quantityText = quantityLabel.text ) ).Replace ( "[%s]", data.reward.quantity.ToString () );
 				}
 				
 				if ( rewardLabel != null )
@@ -260,7 +265,7 @@ public class MissionPanel : FU2Behaviour
 				
 				if ( rewardAndQuantityLabel != null )
 				{
-					string text = rewardAndQuantityLabel.text;
+					string text = rewardAndQuantityText ?? ( rewardAndQuantityText = rewardAndQuantityLabel.text );
 					
 					text = text.Replace ( "%s", "良い子シール" );
 					text = text.Replace ( "%d", data.reward.quantity.ToString () );

@@ -58,6 +58,7 @@ public class PrefabInvite : FU2Behaviour
 		int i = ServerData.inviteCount + 1;
 		if (!string.IsNullOrEmpty(this.snsId))
 		{
+			this.rewards.Clear();
 			this.SetRewards(FU2ScriptableObject<ClientDatabaseDefine>.Instance.rewardUsually);
 			if (i % 10 == 0)
 			{

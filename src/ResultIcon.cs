@@ -14,9 +14,9 @@ public class ResultIcon : FU2Behaviour
 
 	void Update()
 	{
-		// Once the component is destroyed this never runs again; a delay of zero or less means the
-		// texture stays hidden.
-		if ( delayElapsedTime < delayTime )
+		// Runs while Show's texture is hidden; once the component is destroyed this never runs
+		// again. A delay of zero or less shows the texture on the first frame.
+		if ( !MyTexture.enabled )
 		{
 			delayElapsedTime += Time.deltaTime;
 

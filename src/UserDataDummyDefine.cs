@@ -216,7 +216,7 @@ public class UserDataDummyDefine : FU2ScriptableObject<UserDataDummyDefine> {
 		ServerData.userDatas.Clear();
 		{//自分のデータは作る
 			ServerData.UserData data	= new ServerData.UserData();
-			data.userId	= yourData.userId;
+			data.userId	= ServerData.userId;
 			data.snsId	= yourData.snsId;
 			data.name	= yourData.name;
 			data.iconUrl	= yourData.iconUrl;
@@ -391,6 +391,7 @@ public class UserDataDummyDefine : FU2ScriptableObject<UserDataDummyDefine> {
 		FreeValue.Set("NewsNum",ServerData.messageList.Count);
 
 		//招待画面のために、あるように見せかける
+		ServerData.inviteFriendList.Clear();
 		for( int i = 0;i < 6;i++ ) {
 			ServerData.InviteFriend fren	= new ServerData.InviteFriend();
 			fren.deviceId	= i.ToString();

@@ -6,7 +6,8 @@ public class WindowBestScore : FU2Behaviour {
 	private GameObject kamifubuki;
 	private GameObject effect;
 	protected override void OnResume() {
-		// A fresh effect is created on every resume; only the most recent one is kept in effect.
+		// A fresh effect is created on every resume; the one before it is destroyed first.
+		ObjectManager.Destroy(effect);
 		effect = ObjectManager.Instantiate(kamifubuki,this.gameObject.transform,true);
 		effect.SetActive(true);
 	}

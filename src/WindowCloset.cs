@@ -78,9 +78,9 @@ public class WindowCloset : FU2Behaviour<WindowCloset> {
 	/// is never set.
 	/// </summary>
 	protected override void OnResume() {
-		if( scrollChanger != null ) {
-			// The handler is added on every resume, so resuming again subscribes SelectClosth
-			// again and builds another set of panels.
+		if( scrollChanger != null && costumePanelList.Count == 0 ) {
+			// Built on the first resume only; a later resume keeps the panels, the handler and
+			// the label templates it has.
 			scrollChanger.onCurrentPageChange += SelectClosth;
 			if( coinBuy != null ) {
 				baseCoinBuy = coinBuy.text;

@@ -16,6 +16,8 @@ public class WindowMissionClear : FU2Behaviour<WindowMissionClear>
 	protected override void OnResume()
 	{
 		bool todayMission = false;
+		// Only the missions read below are sent; those of an earlier resume were sent then.
+		missionList.Clear();
 
 		// The ids are deleted at once after being read, so a second resume has none; "today" marks
 		// the daily mission.

@@ -107,6 +107,8 @@ public class MailboxInviteTests : System.IDisposable
 		LoginAs(null, Enumerable.Range(0, 12).Select(i => "again-" + i).ToArray());
 		GameStart.Command("scene Invite");
 		GameStart.Command("drag ScrollBar 1");
+		GameStart.Find("Invite").GetComponent<SceneRoot>().Resume();	// the screen resumed as it stands
+		Assert.Equal(10, Rows("Grid"));
 		GameStart.Command("scene Main");
 		ServerData.inviteCount = 20;
 		GameStart.Command("scene Invite");
@@ -114,6 +116,20 @@ public class MailboxInviteTests : System.IDisposable
 		Assert.Equal("21人目の招待でコイン100枚、30人目の招待で良い子シール5枚", GameStart.Find("RewardLabel").GetComponent<UILabel>().text);
 		GameStart.Command("drag ScrollBar 1");
 		Assert.Equal(12, Rows("Grid"));
+	}
+
+	[Fact]
+	public void AnInviteSentAgainAfterAFailedOnePaysItsRewardOnce()
+	{
+		LoginAs(null, "retry-" + users);
+		GameStart.Command("scene Invite");
+		int coin = ServerData.coin;
+		NetworkDefine.Data.serverUrl = "http://127.0.0.1:" + GameFixture.FreePort();
+		GameStart.Command("send Grid/0 SendInviteMessage");
+		game.CloseAll();	// the error dialog closed and its retry given up
+		NetworkDefine.Data.serverUrl = game.ServerUrl;
+		GameStart.Command("send Grid/0 SendInviteMessage");
+		Assert.Equal(coin + 100, ServerData.coin);
 	}
 
 	[Fact]

@@ -148,6 +148,53 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void AGroupWhoseListHasAnEmptyEntryClearsWithItsMissions()
+	{
+		Fresh();
+		ServerData.achievedMissionIds.AddRange(new[] { "M001", "M002", "M003" });
+		string[] ids = Mission.Instance.groups[0].missionIds;
+		Mission.Instance.groups[0].missionIds = ids.Append("").ToArray();	// an empty slot in the group's list
+		try
+		{
+			Assert.True(Mission.Instance.IsGroupCleared(0));
+			Mission.Instance.UpdateActiveGroupId();
+			Assert.Equal(1, Mission.Instance.activeGroupId);
+		}
+		finally { Mission.Instance.groups[0].missionIds = ids; Mission.Instance.UpdateActiveGroupId(); }
+	}
+
+	[Fact]
+	public void APanelSetAgainShowsTheNewMissionsNumberAndReward()
+	{
+		Fresh();
+		DialogManager.Open("Mission");
+		GameStart.Find("MissionWindow(Clone)/Today/quantityLabel").GetComponent<UILabel>().text = "x[%s]";
+		GameStart.Settle();
+		MissionPanel today = GameStart.Find("MissionWindow(Clone)/Today").GetComponent<MissionPanel>();
+		today.SetMission("M001", false);
+		today.SetMission("M003", false);
+		Assert.Equal(new[] { "No.3", "良い子シール x1", "x1" },
+			new[] { "No", "Reward", "quantityLabel" }.Select(l => GameStart.Find("MissionWindow(Clone)/Today/" + l).GetComponent<UILabel>().text));
+		game.CloseAll();
+	}
+
+	[Fact]
+	public void AClearWindowResumedForMoreMissionsSendsAndPaysOnlyThose()
+	{
+		Fresh("M002", "M005");
+		int coin = ServerData.coin, item = ServerData.accessoryList.GetValueOrDefault("Accessory002"), gmoney = (int)Server("gmoney");
+		FreeValue.Set("ClearedMissionIds", "M002");
+		DialogManager.Open("MissionClear");
+		GameStart.Settle();
+		FreeValue.Set("ClearedMissionIds", "M005");
+		GameStart.Find("MissionClear(Clone)").GetComponent<WindowMissionClear>().Resume();
+		GameStart.Settle();
+		Assert.Equal(new[] { coin + 50, item + 1 }, new[] { ServerData.coin, ServerData.accessoryList["Accessory002"] });
+		Assert.Equal(gmoney + 50, (int)Server("gmoney"));
+		game.CloseAll();
+	}
+
+	[Fact]
 	public void EachRewardKindIsSentWithItsCodeAndAddedOnceTheServerTakesIt()
 	{
 		string[] ids = { "M003", "M005", "M007" };	// seal, item, coin

@@ -122,6 +122,18 @@ public class ResultTests
 	}
 
 	[Fact]
+	public void AFriendIconWithNoDelayShowsOnTheNextFrame()
+	{
+		var obj = new GameObject("icon");
+		UITexture texture = obj.AddComponent<UITexture>();
+		obj.AddComponent<ResultIcon>().Show(new Texture2D(1, 1), null, null, 0f);
+		Engine.Step();
+		Assert.True(texture.enabled);
+		Assert.Null(obj.GetComponent<ResultIcon>());
+		Object.Destroy(obj);
+	}
+
+	[Fact]
 	public void EachShareWritesItsTextAndLinkToTheLog()
 	{
 		game.GuestLogin();

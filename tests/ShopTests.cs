@@ -56,6 +56,9 @@ public class ShopTests
 		AtHomeAsNewUser("Closet");
 		Assert.Equal(new[] { "Basic", "Runner" }, new[] { "0", "1" }.Select(p => Text("Closet(Clone)/Grid/" + p + "/cosName")));
 
+		GameStart.Find("Closet(Clone)").GetComponent<WindowCloset>().Resume();	// the window resumed again
+		Assert.Equal(2, GameStart.Find("Closet(Clone)/Grid").GetComponentsInChildren<PrefabCostumePanel>().Length);
+
 		Tap("Closet(Clone)/Next");
 		Assert.Equal("Runner", FreeValue.Get<string>("SelectCostumeName"));
 		Assert.Equal("300 coins", Text("Closet(Clone)/Buy/Coin"));
