@@ -10,7 +10,7 @@ public class APIResGetTutorialFlagList : APIResponse
 	{
 		for (int i = 0; i < ServerData.checkedTutorial.Length; i++)
 		{
-			ServerData.checkedTutorial[i] = (this.param[i] != 0);
+			ServerData.checkedTutorial[i] = (i < this.param.Length && this.param[i] != 0);
 		}
 	}
 }

@@ -4,46 +4,54 @@ using System.Security.Cryptography;
 using UnityEngine;
 
 /// <summary>
-/// Both sides rebuild the same key and IV from the password, so Decrypt works only with the exact
-/// password used to Encrypt.
+/// Encrypt draws a random salt and puts it before the ciphertext; Decrypt reads it back and rebuilds
+/// the same key and IV from it and the password, so Decrypt works only with the exact password used
+/// to Encrypt.
 /// </summary>
 public class Crypt
 {
+	private const int SaltSize = 16;
+
 	public static string Encrypt(string sourceString, string password) {
 		RijndaelManaged rijndael = new RijndaelManaged();
 
+		byte[] salt = new byte[SaltSize];
+		RandomNumberGenerator.Create().GetBytes(salt);
 		byte[] key, iv;
-		GenerateKeyFromPassword(password, rijndael.KeySize, out key, rijndael.BlockSize, out iv);
+		GenerateKeyFromPassword(password, salt, rijndael.KeySize, out key, rijndael.BlockSize, out iv);
 		rijndael.Key = key;
 		rijndael.IV = iv;
 		
 		byte[] strBytes = Encoding.UTF8.GetBytes(sourceString);
 		using( ICryptoTransform encryptor = rijndael.CreateEncryptor() ) {
 			byte[] encBytes = encryptor.TransformFinalBlock(strBytes, 0, strBytes.Length);
-			return Convert.ToBase64String(encBytes);
+			byte[] saltAndEncBytes = new byte[SaltSize + encBytes.Length];
+			salt.CopyTo(saltAndEncBytes, 0);
+			encBytes.CopyTo(saltAndEncBytes, SaltSize);
+			return Convert.ToBase64String(saltAndEncBytes);
 		}
 	}
 	
 	public static string Decrypt(string sourceString, string password) {
 		RijndaelManaged rijndael = new RijndaelManaged();
 
+		byte[] encBytes = Convert.FromBase64String(sourceString);
+		byte[] salt = new byte[SaltSize];
+		Array.Copy(encBytes, salt, SaltSize);
 		byte[] key, iv;
-		GenerateKeyFromPassword(password, rijndael.KeySize, out key, rijndael.BlockSize, out iv);
+		GenerateKeyFromPassword(password, salt, rijndael.KeySize, out key, rijndael.BlockSize, out iv);
 		rijndael.Key = key;
 		rijndael.IV = iv;
 		
-		byte[] encBytes = Convert.FromBase64String(sourceString);
 		using( ICryptoTransform decryptor = rijndael.CreateDecryptor() ) {
-			byte[] strBytes = decryptor.TransformFinalBlock(encBytes, 0, encBytes.Length);
+			byte[] strBytes = decryptor.TransformFinalBlock(encBytes, SaltSize, encBytes.Length - SaltSize);
 			return Encoding.UTF8.GetString(strBytes);
 		}
 	}
 
-	private static void GenerateKeyFromPassword(string password, int keySize, out byte[] key, int blockSize, out byte[] iv) {
-		// A fixed salt and a derived IV mean the same text and password always give the same
-		// ciphertext.
-		byte[] salt = Encoding.UTF8.GetBytes("salt >= 8byte");
-		
+	private static void GenerateKeyFromPassword(string password, byte[] salt, int keySize, out byte[] key, int blockSize, out byte[] iv) {
+		// Each Encrypt draws a new random salt, so the same text and password give a different key,
+		// IV and ciphertext each time.
 		Rfc2898DeriveBytes deriveBytes = new Rfc2898DeriveBytes(password, salt);
 		deriveBytes.IterationCount = 1000;
 		

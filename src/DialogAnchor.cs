@@ -72,13 +72,13 @@ public class DialogAnchor : FU2Behaviour
 			}
 			else if (side == UIAnchor.Side.Top || side == UIAnchor.Side.TopLeft || side == UIAnchor.Side.TopRight)
 			{
-				// Screen y here runs from 0 at the top edge, so Top maps to 0, or to -height when
+				// Screen y runs from 0 at the bottom edge, so Top maps to height, or to 2 * height when
 				// offScreen.
-				anchorScreen.y = (offScreen) ? -(float)Screen.height : 0.0f;
+				anchorScreen.y = (float)Screen.height * ((offScreen) ? 2.0f : 1.0f);
 			}
 			else if (side == UIAnchor.Side.Bottom || side == UIAnchor.Side.BottomLeft || side == UIAnchor.Side.BottomRight)
 			{
-				anchorScreen.y = (float)Screen.height * ((offScreen) ? 2.0f : 1.0f);
+				anchorScreen.y = (offScreen) ? -(float)Screen.height : 0.0f;
 			}
 
 			thisTransform.position = DialogManager.Instance.mainCamera.ScreenToWorldPoint(anchorScreen);
@@ -123,9 +123,9 @@ public class DialogAnchor : FU2Behaviour
 		}
 		else if (parentTransform != null)
 		{
-			// Adding twice the parent's world position moves this object along with the parent as
-			// it animates.
-			thisTransform.position = anchorPosition + parentTransform.position * 2.0f;
+			// Adding the parent's world position moves this object along with the parent as it
+			// animates.
+			thisTransform.position = anchorPosition + parentTransform.position;
 		}
 
 		// Keeps the anchor on the dialog's own plane whatever depth ScreenToWorldPoint returned.

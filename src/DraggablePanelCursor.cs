@@ -78,9 +78,8 @@ public class DraggablePanelCursor : FU2Behaviour
 		bool right = !Mathf.Approximately(direction.z, 0f);
 		bool bottom = !Mathf.Approximately(direction.w, 0f);
 		
-		// The horizontal checks use left and top, and the vertical checks use right and bottom, so
-		// the pairs are read in this order.
-		if(left == true && top == true)
+		// The horizontal checks use left and right, and the vertical checks use top and bottom.
+		if(left == true && right == true)
 		{
 			if(this.horizontalType == HorizontalType.Left || this.horizontalType == HorizontalType.Right)
 			{
@@ -93,14 +92,14 @@ public class DraggablePanelCursor : FU2Behaviour
 			{
 				enable = false;
 			}
-			else if(top == true && this.horizontalType == HorizontalType.Right)
+			else if(right == true && this.horizontalType == HorizontalType.Right)
 			{
 				enable = false;
 			}
 		}
 		
 		// When both flags are set, only a Center cursor stays enabled.
-		if(right == true && bottom == true)
+		if(top == true && bottom == true)
 		{
 			if(this.verticalType == VerticalType.Top || this.verticalType == VerticalType.Bottom)
 			{
@@ -109,7 +108,7 @@ public class DraggablePanelCursor : FU2Behaviour
 		}
 		else
 		{
-			if(right == true && this.verticalType == VerticalType.Top)
+			if(top == true && this.verticalType == VerticalType.Top)
 			{
 				enable = false;
 			}

@@ -134,12 +134,12 @@ public class GlobalCommponent : FU2Behaviour<GlobalCommponent> {
 
 	public bool IsGetWeeklyRanking()
 	{
-		return con_actionPoint != null;
+		return con != null;
 	}
 
 	public bool IsGetEventRanking()
 	{
-		return con_actionPoint != null;
+		return con_event != null;
 	}
 
 	/// <summary>

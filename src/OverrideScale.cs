@@ -35,11 +35,10 @@ public class OverrideScale : FU2Behaviour
 			this.cachedTransform = this.transform;
 		}
 		
-		if(this.parentTransform == null)
+		if(this.parentTransform != this.cachedTransform.parent)
 		{
-			// Cached once; reparenting later keeps the old parent's scale. An object with no
-			// parent throws here.
-			this.parentTransform = this.cachedTransform.parent.transform;
+			// Cached again after a reparent; an object with no parent keeps null and divides by 1.
+			this.parentTransform = this.cachedTransform.parent;
 		}
 		
 		// TL must lie left of and above BR, or the scale turns negative.
@@ -48,8 +47,9 @@ public class OverrideScale : FU2Behaviour
 		
 		// Divided by the parent's world scale so the world size matches, e.g. span 2 under parent
 		// scale 0.5 gives local 4.
-		width /= this.parentTransform.lossyScale.x;
-		height /= this.parentTransform.lossyScale.y;
+		Vector3 parentScale = (this.parentTransform != null) ? this.parentTransform.lossyScale : Vector3.one;
+		width /= parentScale.x;
+		height /= parentScale.y;
 		
 		Vector3 scale = this.cachedTransform.localScale;
 		scale.x = width;

@@ -77,9 +77,9 @@ public class RealtimeAutoRecovery : FU2Behaviour {
 	public void Initialize(float recoverDeltaTime, int savedCurrentValue, int maxValue) {
 		// スットックを回復する
 		float recoveryTime = recoveryTimeKey.Value;
-		// Whole recovery periods since the save are added to the stock: 130 seconds at 60 seconds
-		// each adds 2. The stock is raised by the period count, not by recoveryCount.
-		int stock = savedCurrentValue + (int)(recoverDeltaTime / recoveryTime);
+		// Whole recovery periods since the save are added to the stock, recoveryCount for each, as
+		// in LateUpdate: 130 seconds at 60 seconds each adds 2 * recoveryCount.
+		int stock = savedCurrentValue + (int)(recoverDeltaTime / recoveryTime) * recoveryCount.Value;
 		FreeValue.Set(currentKey, Mathf.Min(stock, maxValue));
 		// 最大値をとってくる
 		maxKey.Value = maxValue;

@@ -511,8 +511,9 @@ public class SceneManager : MonoBehaviour {
     private void UpdateHideLoading()
     {
         // A request intercepted during loading restarts the pipeline at ShowLoading with the mask
-        // still up, skipping the fade-in and the start event.
-        if (!string.IsNullOrEmpty(interceptSceneName))
+        // still up, skipping the fade-in and the start event. A reserved name ("<Back>" and the
+        // like) waits until this change finishes and then goes through LateUpdate.
+        if (!string.IsNullOrEmpty(interceptSceneName) && !interceptSceneName.StartsWith("<"))
         {
             nextSceneName = interceptSceneName;
             interceptSceneName = string.Empty;
@@ -538,7 +539,7 @@ public class SceneManager : MonoBehaviour {
 
     private void UpdateHideMask()
     {
-        if (!string.IsNullOrEmpty(interceptSceneName))
+        if (!string.IsNullOrEmpty(interceptSceneName) && !interceptSceneName.StartsWith("<"))
         {
             nextSceneName = interceptSceneName;
             interceptSceneName = string.Empty;
@@ -558,6 +559,12 @@ public class SceneManager : MonoBehaviour {
             }
 
             ChangeLoadState(LoadState.None);
+
+            if (!string.IsNullOrEmpty(interceptSceneName))
+            {
+                LoadScene(interceptSceneName, false);
+                interceptSceneName = string.Empty;
+            }
         }
     }
 

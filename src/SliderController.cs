@@ -46,9 +46,12 @@ public class SliderController : FU2Behaviour {
 		if (!Mathf.Approximately(currentValue, oldCurrentValue)
 		|| !Mathf.Approximately(maxValue, oldMaxValue)
 		|| !Mathf.Approximately(minValue, oldMinValue)) {
-			if (isIgnoreAnimation) {
+			if (Mathf.Approximately(maxValue, minValue)) {
+				// Equal min and max (e.g. both 0 before the data arrives) leave no range to divide by.
+				slider.sliderValue = 0f;
+			} else if (isIgnoreAnimation) {
 				// The target value places the slider at its end point right away, without waiting
-				// for the animation. Equal min and max divide by zero.
+				// for the animation.
 				slider.sliderValue = (controller.TargetValue - minValue) / (maxValue - minValue);
 			} else {
 				slider.sliderValue = (currentValue - minValue) / (maxValue - minValue);

@@ -124,8 +124,8 @@ public class StopwatchTimer : FU2Behaviour {
 
 		// 数値が設定されていて変化していた場合にセットする
 		if (oldNowSecond != nowSecond) {
-			// A single space means no key is chosen.
-			if (paramKey != " ") {
+			// A single space or an empty name means no key is chosen.
+			if (paramKey != " " && paramKey != string.Empty) {
 				FreeValue.Set(paramKey, nowSecond);
 			}
 
@@ -168,14 +168,14 @@ public class StopwatchTimer : FU2Behaviour {
 		elapsedTime = 0;
 		resetTime = startTime;
 
-		// 秒数の計算
-		nowSecond = Mathf.FloorToInt(resetTime);
+		// 秒数の計算 (rounded down when counting up and up when counting down, as in Update)
+		nowSecond = (measureType == MeasureType.CountDown) ? Mathf.CeilToInt(resetTime) : Mathf.FloorToInt(resetTime);
 
 		// 経過時間の計算
 		startRealTime = Time.realtimeSinceStartup;
 
 		// 数値が設定されていた場合はセットする
-		if (paramKey != " ") {
+		if (paramKey != " " && paramKey != string.Empty) {
 			FreeValue.Set(paramKey, nowSecond);
 		}
 	}

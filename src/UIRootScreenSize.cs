@@ -29,6 +29,8 @@ public class UIRootScreenSize : FU2Behaviour
 	// 計算結果の画面サイズ.
 	private int correctionWidth;
 	private int correctionHeight;
+	// 計算結果のViewport.
+	private Rect viewportRect;
 
 	[DisplayName("Override"), Tooltip("チェックを入れなければApplicationDefineの設定が使用されます。")]
 	public bool overrideSetting = true;
@@ -133,12 +135,15 @@ public class UIRootScreenSize : FU2Behaviour
 		}
 
 		// UI用のカメラのViewportをRatioKeepに合わせて調整する.
-		if (beforeCorrectionWidth != correctionWidth || beforeCorrectionHeight != correctionHeight)
+		// Solid keeps the design size whatever the aspect, so a changed viewport counts as well.
+		Rect beforeViewportRect = viewportRect;
+		viewportRect = new Rect(x, y, width, height);
+		if (beforeCorrectionWidth != correctionWidth || beforeCorrectionHeight != correctionHeight || !viewportRect.Equals(beforeViewportRect))
 		{
 			
 			UICamera[] children = GetComponentsInChildren<UICamera>();
 			foreach (UICamera child in children) {
-				child.camera.rect = new Rect(x, y, width, height);
+				child.camera.rect = viewportRect;
 			}
 			
 			return true;

@@ -68,6 +68,7 @@ public class UIWidgetTiling : FU2Behaviour
 	{
 		if (replaceAtlas != null)
 		{
+			GameObject.Destroy(replaceAtlas.spriteMaterial);
 			GameObject.Destroy(replaceAtlas.gameObject);
 		}
 	}

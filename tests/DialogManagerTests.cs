@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 [Collection("Game")]
@@ -32,5 +33,23 @@ public class DialogManagerTests
 		GameStart.Command("send Yes EventExecute");
 		Assert.Equal(new List<string> { "Yes" }, keys);
 		Assert.True(UnityEngine.Engine.QuitRequested);
+	}
+
+	[Fact]
+	public void ATopLeftAnchorSitsAtTheTopLeftCornerAndMovesWithItsParent()
+	{
+		var parent = new GameObject("anchor parent");
+		var anchor = new GameObject("anchor");
+		anchor.transform.parent = parent.transform;
+		anchor.AddComponent<DialogAnchor>().side = UIAnchor.Side.TopLeft;
+		GameStart.Command("frames 1");
+		Vector3 corner = DialogManager.Instance.mainCamera.ScreenToWorldPoint(new Vector3(0f, Screen.height, 0f));
+		Assert.Equal(corner.x, anchor.transform.position.x, 3);
+		Assert.Equal(corner.y, anchor.transform.position.y, 3);
+
+		parent.transform.position = new Vector3(0f, -1f, 0f);
+		GameStart.Command("frames 1");
+		Assert.Equal(corner.y - 1f, anchor.transform.position.y, 3);
+		Object.DestroyImmediate(parent);
 	}
 }

@@ -94,6 +94,39 @@ public class HomeTests
 	}
 
 	[Fact]
+	public void TimeAwayRecoversTheSetAmountForEachPeriod()
+	{
+		var go = new GameObject("recovery");
+		go.SetActive(false);
+		var recovery = go.AddComponent<RealtimeAutoRecovery>();
+		var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+		typeof(RealtimeAutoRecovery).GetField("currentKey", flags).SetValue(recovery, "RecoveryTest");
+		typeof(RealtimeAutoRecovery).GetField("recoveryCount", flags).SetValue(recovery, new IntFreeValue(3));
+		go.SetActive(true);
+
+		// Two whole 60-second periods away, 3 each.
+		recovery.Initialize(130f, 1, 10);
+		Assert.Equal(7, FreeValue.Get<int>("RecoveryTest"));
+		Object.DestroyImmediate(go);
+	}
+
+	[Fact]
+	public void AfterAResumeEachRankingReportsItsOwnFetchInProgress()
+	{
+		game.GuestLogin();
+		GameStart.Command("scene Main");
+		game.CloseAll();
+		Engine.Broadcast("OnApplicationPause", false);
+		Assert.True(GlobalCommponent.Instance.IsGetWeeklyRanking());
+		Assert.False(GlobalCommponent.Instance.IsGetEventRanking());
+		for (int i = 0; i < 300 && GlobalCommponent.Instance.IsGetWeeklyRanking(); i++) Engine.Step();
+		Assert.True(GlobalCommponent.Instance.IsGetEventRanking());
+		GameStart.Settle();
+		Assert.False(GlobalCommponent.Instance.IsGetEventRanking());
+		game.CloseAll();
+	}
+
+	[Fact]
 	public void LastWeeksRankingOpensOnceAndIsMarkedRead()
 	{
 		game.GuestLogin();
@@ -137,5 +170,19 @@ public class HomeTests
 		Assert.Null(GameStart.Find("TutorialMission(Clone)"));
 		Assert.NotNull(GameStart.Find("MissionWindow(Clone)"));
 		GameStart.Command("close Close");
+	}
+
+	[Fact]
+	public void FewerTutorialFlagsFromTheServerLeaveTheRestUnseen()
+	{
+		game.GuestLogin();
+		int me = ServerData.userId;
+		object saved = game.ServerUser(me, "tutorial");
+		game.ServerUser(me, "tutorial", new[] { 1, 1, 1, 1 });
+		game.GuestLogin();
+		game.ServerUser(me, "tutorial", new[] { 1, 1 });
+		game.GuestLogin();
+		game.ServerUser(me, "tutorial", saved);
+		Assert.Equal(new[] { true, true, false, false }, ServerData.checkedTutorial);
 	}
 }

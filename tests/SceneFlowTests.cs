@@ -74,4 +74,17 @@ public class SceneFlowTests
 		Assert.Equal("Top", SceneManager.CurrentSceneName);
 		Assert.Null(SceneManager.GetRootScene("Main"));
 	}
+
+	[Fact]
+	public void BackRequestedWhileLoadingGoesBackOnceTheChangeEnds()
+	{
+		SceneManager.LoadScene("Main", true);
+		Engine.Step();
+		Assert.True(SceneManager.IsLoading);
+		SceneManager.LoadScene("<Back>", false);
+		GameStart.Settle();
+		Assert.False(SceneManager.IsLoading);
+		Assert.Equal("Top", SceneManager.CurrentSceneName);
+		Assert.Empty(SceneManager.StackScene);
+	}
 }
