@@ -185,7 +185,7 @@ public class AssetBundleManager : FU2Behaviour<AssetBundleManager>
 
 	IEnumerator OnLocalDownload(string id, string url, string path, int version, DownloadCallback callback)
 	{
-		string address = url + "?time=" + System.DateTime.Now.Ticks;
+		string address = url;
 
 		WWW www = WWW.LoadFromCacheOrDownload(address, version);
 
@@ -232,6 +232,7 @@ public class AssetBundleManager : FU2Behaviour<AssetBundleManager>
 			}
 		}
 		
+		www.Dispose();
 		loadCount--;
 	}
 }

@@ -104,6 +104,9 @@ public class FacebookMng : MonoBehaviour {
 	}
 	
 	public void RequestFriendInfo() {
+		if ( requestFriendInfoCallback_ == null ) {
+			return;
+		}
 	
 		if ( !FB.IsLoggedIn ) {
 			return;
@@ -183,8 +186,9 @@ public class FacebookMng : MonoBehaviour {
 	}
 	
 	private void MyInfoCallback( FBResult result ) {
-		// A response of one character or less is treated as no data and reported as null.
-		if ( result.Text.Length <=1 ) {
+		// A failed request, or a response of one character or less, is treated as no data and
+		// reported as null.
+		if ( result.Error != null || result.Text.Length <=1 ) {
 			requestMyInfoCallback_( null );
 			return;
 		}
@@ -228,9 +232,8 @@ public class FacebookMng : MonoBehaviour {
 			FacebookUserInfo userInfo = new FacebookUserInfo();
 			userInfo.name_ = (string)dataList[i]["name"];
 			userInfo.id_ = (string)dataList[i]["id"];
-			// Skips the player's own entry; this dereferences myFacebookInfo_, so RequestMyInfo
-			// must have completed before friends are fetched.
-			if ( userInfo.id_ == myFacebookInfo_.id_ ) {
+			// Skips the player's own entry, once RequestMyInfo has completed.
+			if ( myFacebookInfo_ != null && userInfo.id_ == myFacebookInfo_.id_ ) {
 				continue;
 			}
 			friendInfoList_.Add( userInfo );
@@ -281,6 +284,10 @@ public class FacebookMng : MonoBehaviour {
 		}
 
 		Dictionary<string, JsonData> resultDic = JsonMapper.ToObject<Dictionary<string, JsonData>>(result.Text);
+		// A cancelled dialog answers with no "to": nobody was invited, so nothing is reported.
+		if ( !resultDic.ContainsKey("to") ) {
+			return;
+		}
 		JsonData dataList = resultDic["to"];
 		// Only the first recipient in "to" is reported, since InviteFirend sends to a single id.
 		if ( dataList[0] != null ) {
@@ -299,8 +306,9 @@ public class FacebookMng : MonoBehaviour {
 	}
 
 	private void FeedLinkCallback( FBResult result ) {
-		// Only failure is reported; success never invokes feedLinkScreenCallback_.
-		if ( result.Error != null ) {
+		if ( result.Error == null ) {
+			feedLinkScreenCallback_( true );
+		} else {
 			feedLinkScreenCallback_( false );
 		}
 	}
@@ -322,8 +330,10 @@ public class FacebookMng : MonoBehaviour {
 	
 	private IEnumerator DownloadInvitableFriendPhoto( FacebookInvitableInfo info ) {
 		WWW download = new WWW( info.photoUrl_ );
+		yield return download;
+		info.photo_ = new Texture2D( 4, 4 );
 		download.LoadImageIntoTexture( info.photo_ );
-		yield return 0;
+		download.Dispose();
 	}
 	
 	private IEnumerator TakeScreenshot( string comment ) {
@@ -340,6 +350,7 @@ public class FacebookMng : MonoBehaviour {
 		tex.Apply();
 		// ピクセルデータ化する
 		byte[] screenshot = tex.EncodeToPNG();
+		Destroy( tex );
 		WWWForm wwwForm = new WWWForm();
 		// ピクセルデータを設定
 		wwwForm.AddBinaryData( "image", screenshot, "temp.png" );

@@ -409,10 +409,8 @@ public class MenuScore : FU2Behaviour
 	{
 		string url = string.Empty;
 		url = "https://play.google.com/store/apps/details?id=com.example.soratobu";
-		// The screenshot is written asynchronously, so the file may not exist yet, or may still be
-		// the previous one, when sharing begins.
-		Application.CaptureScreenshot("share.png");
-		SocialConnector.TwitterShare("オラ、こんなにできるぞ！ ", url, Application.persistentDataPath + "/share.png");
+		// The screenshot is written once the frame is drawn, and sharing begins after it is on file.
+		StartCoroutine(ShareScreenshot(() => SocialConnector.TwitterShare("オラ、こんなにできるぞ！ ", url, Application.persistentDataPath + "/share.png")));
 	}
 
 	void ShareFacebook()
@@ -429,9 +427,21 @@ public class MenuScore : FU2Behaviour
 		}
 		else{
 			
-			Application.CaptureScreenshot("share.png");
-			SocialConnector.FacebookShare("オラ、こんなにできるぞ！ ", url, Application.persistentDataPath + "/share.png");
+			StartCoroutine(ShareScreenshot(() => SocialConnector.FacebookShare("オラ、こんなにできるぞ！ ", url, Application.persistentDataPath + "/share.png")));
 		}
+	}
+
+	/// <summary>
+	/// Writes the drawn screen to share.png under persistentDataPath, then runs the share.
+	/// </summary>
+	IEnumerator ShareScreenshot(System.Action share)
+	{
+		yield return new WaitForEndOfFrame();
+		var tex = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+		tex.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+		System.IO.File.WriteAllBytes(Application.persistentDataPath + "/share.png", tex.EncodeToPNG());
+		Destroy(tex);
+		share();
 	}
 
 	void FacebookPostingResult( bool bSuc )

@@ -111,6 +111,13 @@ public class MenuTop : FU2Behaviour
 
 	void FacebookRequestMyInfoCallback(FacebookMng.FacebookUserInfo myInfo)
 	{
+		// A failed request reports no info; the login button is shown again, as after a failed login.
+		if (myInfo == null)
+		{
+			bFacebookLogin = false;
+			VisibleManager.Show( loginButton );
+			return;
+		}
 		// With Facebook login, the Facebook user id serves as the device id. Guest login uses the
 		// hardware identifier instead.
 		ApplicationCommon.DeviceId = myInfo.id_;

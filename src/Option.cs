@@ -8,9 +8,9 @@ public class Option : FU2Behaviour
 
 	private void Help()
 	{
-		// The user id and device model are appended without escaping.
+		// The device model is escaped, since it may hold spaces or reserved characters.
 		string url = "http://support.example/qna?id=" 
-					+ ServerData.userId + "&device=" + SystemInfo.deviceModel;
+					+ ServerData.userId + "&device=" + EscapeURL( SystemInfo.deviceModel );
 		Application.OpenURL ( url );
 	}
 

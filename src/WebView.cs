@@ -97,6 +97,15 @@ public class WebView : MonoBehaviour
 		}
 	}
 
+	private void OnDestroy()
+	{
+		// The native web view lives on its own GameObject, so it goes with this component.
+		if (webView != null)
+		{
+			Destroy(webView.gameObject);
+		}
+	}
+
 	private void OnJavascriptMessage(string message)
 	{
 		if (message.StartsWith("http"))

@@ -133,6 +133,18 @@ public class MailboxInviteTests : System.IDisposable
 	}
 
 	[Fact]
+	public void ACancelledInviteDialogReportsNoInvite()
+	{
+		string reported = null;
+		FacebookMng.Instance.requestInviteCallback_ = id => reported = id;
+		// The dialog's answer when the player cancels: no "to" list.
+		typeof(FacebookMng).GetMethod("InviteCallback", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.Invoke(FacebookMng.Instance, new object[] { new FBResult("{\"cancelled\":true}") });
+		Assert.Null(reported);
+		FacebookMng.Instance.requestInviteCallback_ = null;
+	}
+
+	[Fact]
 	public void EveryTenthInviteAddsTheTablesRewardInTurn()
 	{
 		LoginAs(null, "t-a" + users, "t-b" + users, "t-c" + users);
@@ -192,6 +204,7 @@ public class MailboxInviteTests : System.IDisposable
 		GameStart.Command("send Toggle OnClick");
 		GameStart.Command("close OK");
 		Assert.False(view.Visible);
+		Assert.DoesNotContain(view.gameObject, Engine.Roots());	// the closed notice took its view along
 		Assert.Contains("\"param\":[]", Server("event/getUserNewsList"));
 	}
 

@@ -144,4 +144,18 @@ public class ResultTests
 		Assert.Contains("share Twitter: " + text + " " + Application.persistentDataPath + "/share.png", log);
 		Assert.Contains("share Facebook: " + text, log);
 	}
+
+	[Fact]
+	public void TheTwitterAndFacebookSharesFindTheScreenshotOnFile()
+	{
+		game.GuestLogin();
+		Result();
+		string path = Application.persistentDataPath + "/share.png";
+		foreach (string s in new[] { "Twitter", "Facebook" })
+		{
+			System.IO.File.Delete(path);
+			Assert.Contains("share " + s + ": ", Captured(() => GameStart.Command("send " + s + " EventExecute")));
+			Assert.True(System.IO.File.Exists(path), s);
+		}
+	}
 }

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
+using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -62,6 +64,39 @@ public class TitleTests
 			Assert.NotNull(GameStart.Find("nextButton"));
 		}
 		finally { FB.Logout(); FB.AccountFile = null; }
+	}
+
+	[Fact]
+	public void FriendsAskedForBeforeTheOwnInfoAreAllListed()
+	{
+		string account = Path.GetTempFileName();
+		File.WriteAllText(account, "{\"id\":\"fb-early\",\"name\":\"Eve\",\"friends\":[{\"id\":\"fb-early-friend\",\"name\":\"Bob\"}]}");
+		FB.AccountFile = account;
+		FB.Login("", r => { });
+		var facebook = new GameObject().AddComponent<FacebookMng>();
+		try
+		{
+			List<FacebookMng.FacebookUserInfo> friends = null;
+			facebook.requestFriendInfoCallback_ = list => friends = list;
+			facebook.RequestFriendInfo();
+			Assert.Equal("fb-early-friend", Assert.Single(friends).id_);
+		}
+		finally { Object.DestroyImmediate(facebook.gameObject); FB.Logout(); FB.AccountFile = null; }
+	}
+
+	[Fact]
+	public void AFailedOwnInfoRequestShowsTheLoginButtonAgain()
+	{
+		FB.Logout();
+		FB.AccountFile = null;
+		game.FreshTop();
+		GameStart.Find("Top").SendMessage("OnSocialLogin");
+		Assert.Null(GameStart.Find("loginButton"));
+		// The SDK's answer when /me fails on the network: an error and no text.
+		typeof(FacebookMng).GetMethod("MyInfoCallback", BindingFlags.NonPublic | BindingFlags.Instance)
+			.Invoke(FacebookMng.Instance, new object[] { new FBResult(null, "network error") });
+		Assert.NotNull(GameStart.Find("loginButton"));
+		GameStart.Settle();
 	}
 
 	[Fact]

@@ -128,8 +128,9 @@ namespace UnityEngine
 			Physics?.Invoke();
 			foreach (MonoBehaviour m in live) if (m.started && Alive(m) && m.enabled) Invoke(m, "LateUpdate", null, false);
 			RunCoroutines(true);
-			foreach (Object obj in destroyQueue.ToArray()) DestroyNow(obj);
+			Object[] doomed = destroyQueue.ToArray();
 			destroyQueue.Clear();
+			foreach (Object obj in doomed) DestroyNow(obj);
 			FrameCount++;
 		}
 		static bool Alive(Component c) { return !c.destroyed && c.gameObject.activeInHierarchy; }
