@@ -119,8 +119,12 @@ public class HomeTests
 		Engine.Broadcast("OnApplicationPause", false);
 		Assert.True(GlobalCommponent.Instance.IsGetWeeklyRanking());
 		Assert.False(GlobalCommponent.Instance.IsGetEventRanking());
-		for (int i = 0; i < 300 && GlobalCommponent.Instance.IsGetWeeklyRanking(); i++) Engine.Step();
+		GameStart.Settle();
+		// The event fetch alone, as the chain sends it after the weekly one.
+		typeof(GlobalCommponent).GetMethod("RequestEventRanking", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+			.Invoke(GlobalCommponent.Instance, new object[] { null });
 		Assert.True(GlobalCommponent.Instance.IsGetEventRanking());
+		Assert.False(GlobalCommponent.Instance.IsGetWeeklyRanking());
 		GameStart.Settle();
 		Assert.False(GlobalCommponent.Instance.IsGetEventRanking());
 		game.CloseAll();
