@@ -238,10 +238,12 @@ public class GameCamera : FU2Behaviour<GameCamera>
 				}
 			}
 
-			// After a zoom the camera eases back at zoomReturn per second instead of snapping.
+			// After a zoom the camera eases back at zoomReturn per second instead of snapping, until
+			// it is back on the follow height.
 			if (isZoomReturn)
 			{
 				position.y = Mathf.MoveTowards(position.y, set, zoomReturn * Time.deltaTime);
+				isZoomReturn = position.y != set;
 			}
 			else
 			{
@@ -312,8 +314,9 @@ public class GameCamera : FU2Behaviour<GameCamera>
 
 				if (zoomCallback != null)
 				{
-					zoomCallback();
+					System.Action callback = zoomCallback;
 					zoomCallback = null;
+					callback();
 				}
 			}
 		}

@@ -230,7 +230,10 @@ public class GameMarker : FU2Behaviour
 		{
 			// Entries are compared by GameObject rather than by index, so entries that share one
 			// object all stay visible.
-			this.showObjects[i].distanceLabel.gameObject.SetActive(this.showObjects[i].distanceLabel.gameObject == this.showObjects[this.currentIndex].distanceLabel.gameObject);
+			if (this.showObjects[i].distanceLabel != null)
+			{
+				this.showObjects[i].distanceLabel.gameObject.SetActive(this.showObjects[this.currentIndex].distanceLabel != null && this.showObjects[i].distanceLabel.gameObject == this.showObjects[this.currentIndex].distanceLabel.gameObject);
+			}
 			this.showObjects[i].iconTexture.gameObject.SetActive(this.showObjects[i].iconTexture.gameObject == this.showObjects[this.currentIndex].iconTexture.gameObject);
 			this.showObjects[i].background.SetActive(this.showObjects[i].background == this.showObjects[this.currentIndex].background);
 		}

@@ -369,6 +369,7 @@ public class GameObstacleManager : FU2Behaviour<GameObstacleManager>
 							&& this.info[line].section == this.placement.line[line].section.Length - 1)
 						{
 							this.info[line].section = -2;
+							this.info[line].nearObject = null;
 
 							// 画面外マーカー
 							if (line < this.marker.Length && this.marker[line] != null)

@@ -248,7 +248,7 @@ public class GameObstacleObject : FU2Behaviour, IGameMakerObject
 						GameBullet.Instance.AddMoney(-coin);	// 減算のためマイナス付き
 
 						// コイン速度
-						float speed = paramater.speed + ((coin * paramater.coinRate * 0.01f) + 1.0f);
+						float speed = paramater.speed * ((coin * paramater.coinRate * 0.01f) + 1.0f);
 						GameBullet.Instance.Move(Quaternion.Euler(0.0f, 0.0f, -paramater.angle) * Vector3.up * speed);
 					}
 

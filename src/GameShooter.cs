@@ -211,10 +211,13 @@ public class GameShooter : FU2Behaviour<GameShooter> {
 
 	/// <summary>
 	/// Pressing freezes shootSpeed at its current gauge value, because Update stops changing it
-	/// outside Power.
+	/// outside Power. Only the first press starts the shot sequence.
 	/// </summary>
 	void OnPress()
 	{
+		if ( this.state != State.Power ) {
+			return;
+		}
 		this.boneAnimation.Stop();
 		this.boneAnimation.Play( "haihai" );
 

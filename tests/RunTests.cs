@@ -64,7 +64,7 @@ public class RunTests
 	public void TheRunLaunchesMeetsEachObstacleAndItemAndEndsStopped()
 	{
 		OpenSetting();
-		UnityEngine.Random.seed = 8;
+		UnityEngine.Random.seed = 79;
 		GameStart.Command("send Setting(Clone) Play");
 		var gauge = GameStart.Find("Shooter/powerGaugeSlider").GetComponent<UISlider>();
 		float before = gauge.sliderValue;
@@ -118,8 +118,9 @@ public class RunTests
 	{
 		Game(1);
 		float g = Press();
-		Assert.Equal(Mathf.FloorToInt(10 * g * 100), FreeValue.Get<int>("Score"));
+		GameStart.Find("Shooter").SendMessage("OnPress");	// a second tap while the zoom is pending
 		Frames(100, () => GameBullet.Instance.IsOperational);
+		Assert.Equal(Mathf.FloorToInt(10 * g * 100), FreeValue.Get<int>("Score"));
 		// 5 + g * (30 - 5) at 70° from up, raised 40 % by the costume
 		Assert.Equal((5 + 25 * g) * 1.4f * Mathf.Cos(70 * Mathf.Deg2Rad), GameBullet.Instance.Velocity.y, 1f);
 	}
@@ -149,6 +150,50 @@ public class RunTests
 		hitWall();
 		Assert.True(bullet.IsStopped);
 		Assert.Equal(3, MissionManager.Instance.hitObstacleCounts["Obstacle001"]);
+	}
+
+	[Fact]
+	public void TheSlotThrowsFasterByTheCoinsItSpends()
+	{
+		Game(2);
+		Launch();
+		GameBullet bullet = GameBullet.Instance;
+		Frames(300, () => bullet.IsOperational && !bullet.ProductionState);
+		bullet.AddMoney(200 - FreeValue.Get<int>("GetMoney"));
+		FreeValue.Set("ComboCount", 0);
+		var slot = (GameObject)Object.Instantiate(Resources.Load("Obstacle"), bullet.transform.position, Quaternion.identity);
+		slot.GetComponent<GameObstacleObject>().Initialize(AssetBundleManager.GetObject<ObstacleAsset>(ServerData.obstacleAssets["Obstacle005"]));
+		Frames(1, () => false);
+		// half of the 200 coins spent, each raising the speed of 18 by 1 %
+		Assert.Equal(36, bullet.Velocity.magnitude, 0);
+	}
+
+	[Fact]
+	public void AZoomsEndLetsTheCameraFollowAgainAndRunsTheCallbackOfAZoomItStarts()
+	{
+		Game(6);
+		GameCamera camera = GameCamera.Instance;
+		Transform hero = GameBullet.Instance.transform;
+		bool chained = false;
+		camera.ZoomEffect(hero, 0, () => camera.ZoomEffect(hero, 0, () => chained = true));
+		Frames(100, () => chained);
+		Assert.True(chained);
+		// eased back to the follow height (the bottom, 0, for a hero below it), the camera follows at once
+		Frames(900, () => camera.transform.position.y == 0);
+		hero.position = new Vector3(hero.position.x, 7, hero.position.z);
+		Frames(1, () => false);
+		Assert.Equal(3, camera.transform.position.y, 3);
+	}
+
+	[Fact]
+	public void AMarkerEntryWithNoDistanceLabelStillShows()
+	{
+		Game(7);
+		var marker = GameStart.Find("UI").transform.Find("HeightMarker").GetComponent<GameMarker>();
+		var entries = (GameMarker.ShowObject[])typeof(GameMarker).GetField("showObjects", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(marker);
+		entries[0].distanceLabel = null;
+		marker.RotateStart(GameBullet.Instance);
+		Assert.True(marker.gameObject.activeSelf);
 	}
 
 	[Fact]
