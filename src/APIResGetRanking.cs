@@ -25,7 +25,7 @@ public class APIResGetRanking : APIResponse
 	{
 		// Only the four ranking types in the switch are handled; any other type leaves the list
 		// null and Clear throws.
-		RankingType type = (RankingType)(int)System.Enum.ToObject(typeof(RankingType), param.ranking_type);
+		RankingType type = (RankingType)param.ranking_type;
 		
 		List<ServerData.RankingObject> rankingList = null;
 		

@@ -21,7 +21,7 @@ public class APIResGetUserAchievementList : APIResponse
 		for (int i = 0; i < array.Length; i++)
 		{
 			APIResGetUserAchievementList.Param param = array[i];
-			AchievementType achievementType = (AchievementType)((int)Enum.ToObject(typeof(AchievementType), param.achievement_type));
+			AchievementType achievementType = (AchievementType)param.achievement_type;
 			switch (achievementType)
 			{
 			case AchievementType.TotalDistance:

@@ -61,7 +61,7 @@ public class DebugMenu : FU2Behaviour
 		// The popup text is mapped by position; if the text is not found, IndexOf gives -1, which
 		// is not a defined InitType.
 		int index = initList.items.IndexOf(text);
-		selectedInitType = (InitType)Enum.ToObject(typeof(InitType), index);
+		selectedInitType = (InitType)index;
 	}
 
 	private void OnInitParam(string text)
