@@ -49,8 +49,7 @@ public class APIResGetSendActionPointList : APIResponse
 				if (ServerData.weeklyRanking[j].uid == param.game_user_id)
 				{
 					TimeSpan timeSpan = new TimeSpan(0, 0, ServerData.sendHeartInterval - param.wait_sec);
-					DateTime dateTime = DateTime.Now - timeSpan;
-					ServerData.weeklyRanking[j].time = dateTime.ToString("yyyy/MM/dd HH:mm:ss");
+					ServerData.weeklyRanking[j].time = (DateTime.Now - timeSpan).ToString("yyyy/MM/dd HH:mm:ss");
 					break;
 				}
 				j++;
@@ -62,8 +61,7 @@ public class APIResGetSendActionPointList : APIResponse
 				if (ServerData.eventRanking[k].uid == param.game_user_id)
 				{
 					TimeSpan timeSpan2 = new TimeSpan(0, 0, ServerData.sendHeartInterval - param.wait_sec);
-					DateTime dateTime2 = DateTime.Now - timeSpan2;
-					ServerData.eventRanking[k].time = dateTime2.ToString("yyyy/MM/dd HH:mm:ss");
+					ServerData.eventRanking[k].time = (DateTime.Now - timeSpan2).ToString("yyyy/MM/dd HH:mm:ss");
 					break;
 				}
 				k++;

@@ -185,9 +185,7 @@ public class AssetBundleManager : FU2Behaviour<AssetBundleManager>
 
 	IEnumerator OnLocalDownload(string id, string url, string path, int version, DownloadCallback callback)
 	{
-		string address = url;
-
-		WWW www = WWW.LoadFromCacheOrDownload(address, version);
+		WWW www = WWW.LoadFromCacheOrDownload(url, version);
 
 		float timeout = Time.realtimeSinceStartup;
 		

@@ -124,8 +124,7 @@ public class DialogManager : FU2Behaviour<DialogManager>
 		if (me.dialogStack.Count == 0)
 		{
 			float nearestClipPlane = 0.0f;
-			Camera[] allCameras = Camera.allCameras;
-			foreach (var camera in allCameras)
+			foreach (var camera in Camera.allCameras)
 			{
 				// Starting at 0 with Min means only negative near clip planes change the base
 				// offset.
@@ -250,8 +249,7 @@ public class DialogManager : FU2Behaviour<DialogManager>
 
 	public static KeyEventInvoker GetPeekReceiver()
 	{
-		var stack = me.dialogStack.Peek();
-		return stack.receiver;
+		return me.dialogStack.Peek().receiver;
 	}
 
 	public static void OnOpenFinished()

@@ -102,8 +102,7 @@ public class StringDictionary : SerializedDictionary<string>
 
 	protected override Dictionary<string, string> GetDictionary()
 	{
-		Dictionary<string, string> dictionary = CreateDictionary<StringKeyValue>(DictionaryList);
-		return dictionary;
+		return CreateDictionary<StringKeyValue>(DictionaryList);
 	}
 }
 
@@ -120,8 +119,7 @@ public class IntDictionary : SerializedDictionary<int>
 	
 	protected override Dictionary<string, int> GetDictionary()
 	{
-		Dictionary<string, int> dictionary = CreateDictionary<IntKeyValue>(DictionaryList);
-		return dictionary;
+		return CreateDictionary<IntKeyValue>(DictionaryList);
 	}
 }
 
@@ -138,8 +136,7 @@ public class FloatDictionary : SerializedDictionary<float>
 
 	protected override Dictionary<string, float> GetDictionary()
 	{
-		Dictionary<string, float> dictionary = CreateDictionary<FloatKeyValue>(DictionaryList);
-		return dictionary;
+		return CreateDictionary<FloatKeyValue>(DictionaryList);
 	}
 }
 
@@ -156,7 +153,6 @@ public class GameObjectDictionary : SerializedDictionary<GameObject>
 	
 	protected override Dictionary<string, GameObject> GetDictionary()
 	{
-		Dictionary<string, GameObject> dictionary = CreateDictionary<GameObjectKeyValue>(DictionaryList);
-		return dictionary;
+		return CreateDictionary<GameObjectKeyValue>(DictionaryList);
 	}
 }
