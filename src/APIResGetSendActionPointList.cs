@@ -49,7 +49,7 @@ public class APIResGetSendActionPointList : APIResponse
 				if (ServerData.weeklyRanking[j].uid == param.game_user_id)
 				{
 					TimeSpan timeSpan = new TimeSpan(0, 0, ServerData.sendHeartInterval - param.wait_sec);
-					ServerData.weeklyRanking[j].time = (DateTime.Now - timeSpan).ToString("yyyy/MM/dd HH:mm:ss");
+					ServerData.weeklyRanking[j].time = (DateTime.Now - timeSpan).ToString(PrefabRankingPlayer.format);
 					break;
 				}
 				j++;
@@ -61,7 +61,7 @@ public class APIResGetSendActionPointList : APIResponse
 				if (ServerData.eventRanking[k].uid == param.game_user_id)
 				{
 					TimeSpan timeSpan2 = new TimeSpan(0, 0, ServerData.sendHeartInterval - param.wait_sec);
-					ServerData.eventRanking[k].time = (DateTime.Now - timeSpan2).ToString("yyyy/MM/dd HH:mm:ss");
+					ServerData.eventRanking[k].time = (DateTime.Now - timeSpan2).ToString(PrefabRankingPlayer.format);
 					break;
 				}
 				k++;
