@@ -13,13 +13,13 @@ public class APIResGetReceiveMailList : APIResponse
 		
         for ( int i = 0;i < param.Length;++i )
         {
-            ServerData.MessageObject o = new ServerData.MessageObject();
-            o.messageId = param[i].mail_seq;
-            o.messageType = ( ServerData.MessageTypes )param[i].mail_type;
-            o.num = param[i].mail_value;
-            o.displayName = param[i].user_name;
-			o.priority = param[i].priority;
-            ServerData.messageList.Add ( o );
+            ServerData.MessageObject message = new ServerData.MessageObject();
+            message.messageId = param[i].mail_seq;
+            message.messageType = ( ServerData.MessageTypes )param[i].mail_type;
+            message.num = param[i].mail_value;
+            message.displayName = param[i].user_name;
+			message.priority = param[i].priority;
+            ServerData.messageList.Add ( message );
         }
 		
 		// Sorts by priority, highest first, then by mail id, lowest first; subtracting ids could

@@ -73,11 +73,11 @@ public class AbilityGiant : AbilityBase< AbilityGiant >
 			blinkTime += Time.deltaTime;
 
 			// 残り時間に応じて、「ちらつき間隔」に幅を持たせておく
-			float idx = 1.5f + blinkInterval  - ( blinkInterval * ( ( blinkStartTime - time ) / blinkStartTime ) );
+			float modulus = 1.5f + blinkInterval  - ( blinkInterval * ( ( blinkStartTime - time ) / blinkStartTime ) );
 			
 			// A modulus of 1 or 2 gives the fastest blinking; the modulus never rounds below 1, so
 			// there is no division by zero.
-			int interval = Mathf.RoundToInt( blinkTime * blinkSpeed ) % Mathf.RoundToInt( idx );
+			int interval = Mathf.RoundToInt( blinkTime * blinkSpeed ) % Mathf.RoundToInt( modulus );
 			
 			// 間隔が0なら非表示
 			GameBullet.Instance.VisibleModel( interval != 0  );

@@ -155,13 +155,13 @@ public class AssetBundleManager : FU2Behaviour<AssetBundleManager>
 
 		WWW www = WWW.LoadFromCacheOrDownload(address, version);
 
-		float timeout = Time.realtimeSinceStartup;
+		float startTime = Time.realtimeSinceStartup;
 
 		while (!www.isDone && www.error == null)
 		{
 			if (callback != null) callback(id, false, www.progress, null);
 
-			if (Time.realtimeSinceStartup - timeout >= FU2ScriptableObject<NetworkDefine>.Instance.timeout && FU2ScriptableObject<NetworkDefine>.Instance.timeout > 0)
+			if (Time.realtimeSinceStartup - startTime >= FU2ScriptableObject<NetworkDefine>.Instance.timeout && FU2ScriptableObject<NetworkDefine>.Instance.timeout > 0)
 			{
 				break;
 			}
@@ -187,13 +187,13 @@ public class AssetBundleManager : FU2Behaviour<AssetBundleManager>
 	{
 		WWW www = WWW.LoadFromCacheOrDownload(url, version);
 
-		float timeout = Time.realtimeSinceStartup;
+		float startTime = Time.realtimeSinceStartup;
 		
 		while (!www.isDone && www.error == null)
 		{
 			if (callback != null) callback(id, false, www.progress, null);
 			
-			if (Time.realtimeSinceStartup - timeout >= FU2ScriptableObject<NetworkDefine>.Instance.timeout && FU2ScriptableObject<NetworkDefine>.Instance.timeout > 0)
+			if (Time.realtimeSinceStartup - startTime >= FU2ScriptableObject<NetworkDefine>.Instance.timeout && FU2ScriptableObject<NetworkDefine>.Instance.timeout > 0)
 			{
 				break;
 			}

@@ -23,24 +23,24 @@ public class DeviceLocalization : MonoBehaviour {
 	/// back to the starting language.
 	/// </summary>
 	static public bool SetLanguage() {
-		string language1 = Localization.instance.currentLanguage;
-		string language2 = Application.systemLanguage.ToString();
+		string oldLanguage = Localization.instance.currentLanguage;
+		string newLanguage = Application.systemLanguage.ToString();
 		{
 			bool isContain = false;
 			foreach (TextAsset item in Localization.instance.languages) {
-				if(language2 == item.name) {
+				if(newLanguage == item.name) {
 					isContain = true;
 					break;
 				}
 			}
 			
 			if(!isContain) {
-				language2 = Localization.instance.startingLanguage;
+				newLanguage = Localization.instance.startingLanguage;
 			}
 			
-			Localization.instance.currentLanguage = language2;
+			Localization.instance.currentLanguage = newLanguage;
 		}
 		
-		return (language1 != language2) ? true : false;		
+		return (oldLanguage != newLanguage) ? true : false;		
 	}
 }
