@@ -14,7 +14,7 @@ public class EventTransformChange : EventObject
 	}
 
 	[DisplayName("設定する項目")]
-	public TransformMask mask = (TransformMask)EnumMask<TransformMask>.Nothing;
+	public TransformMask mask = EnumMask<TransformMask>.Nothing;
 
 	[ShowIfProperty("mask", TransformMask.Position)]
 	[DisplayName("Position")]

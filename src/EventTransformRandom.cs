@@ -24,7 +24,7 @@ public class EventTransformRandom : EventObject
 	}
 
 	[DisplayName("設定する項目")]
-	public TransformMask mask = (TransformMask)EnumMask<TransformMask>.Nothing;
+	public TransformMask mask = EnumMask<TransformMask>.Nothing;
 
 	[ShowIfProperty("mask", TransformMask.PositionX)]
 	[CallFunction("DrawRandomRange", false)]
