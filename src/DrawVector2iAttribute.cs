@@ -43,7 +43,6 @@ public class DrawVector2iAttribute : Attribute, IAttributeReplaceDrawing
 	/// </summary>
 	public Vector2i Draw( int x, int y, GUIContent content )
 	{
-		Vector2i	item = new Vector2i(x, y);
-		return item;
+		return new Vector2i(x, y);
 	}
 }

@@ -60,8 +60,7 @@ public class EventFreeValueCompare : EventObject
     /// </summary>
     public override bool Execute()
     {
-		var t = FreeValueDefine.GetValueType( paramKey );
-		switch( t )
+		switch( FreeValueDefine.GetValueType( paramKey ) )
 		{
 		case FreeValueDefine.ValueType.Enum:
 		case FreeValueDefine.ValueType.Text:

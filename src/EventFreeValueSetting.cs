@@ -35,8 +35,7 @@ public class EventFreeValueSetting : EventObject
     /// </summary>
     public override bool Execute()
     {
-		var t = FreeValueDefine.GetValueType( paramKey );
-		switch( t )
+		switch( FreeValueDefine.GetValueType( paramKey ) )
 		{
 		case FreeValueDefine.ValueType.Enum:
 		case FreeValueDefine.ValueType.Text:
@@ -53,8 +52,7 @@ public class EventFreeValueSetting : EventObject
 			//加算
 			else
 			{
-				int val = FreeValue.Get<int>( paramKey ) + int.Parse( paramValue );
-		        FreeValue.Set<int>( paramKey, val );
+				FreeValue.Set<int>( paramKey, FreeValue.Get<int>( paramKey ) + int.Parse( paramValue ) );
 			}
 		}
 			break;
@@ -69,8 +67,7 @@ public class EventFreeValueSetting : EventObject
 			//加算
 			else
 			{
-				float val = FreeValue.Get<float>( paramKey ) + float.Parse( paramValue );
-		        FreeValue.Set<float>( paramKey, val );
+				FreeValue.Set<float>( paramKey, FreeValue.Get<float>( paramKey ) + float.Parse( paramValue ) );
 			}			
 		}
 			break;

@@ -31,8 +31,7 @@ public class EventPlayAnimation : EventObject
 		// IAnimationGetter supplies them.
 		if (anime == null && boneAnime == null)
 		{
-			Component[] components = this.target.GetComponents<Component>();
-			foreach (Component cmp in components)
+			foreach (Component cmp in this.target.GetComponents<Component>())
 			{
 				IAnimationGetter anim = cmp as IAnimationGetter;
 				if (anim != null)

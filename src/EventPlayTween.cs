@@ -31,8 +31,7 @@ public class EventPlayTween : EventObject
 		// When true, every UITweener on the target GameObject is driven, not only one.
 		if (this.multipleTarget)
 		{
-			UITweener[] tweens = this.target.GetComponents<UITweener>();
-			foreach (UITweener t in tweens)
+			foreach (UITweener t in this.target.GetComponents<UITweener>())
 			{
 				// Play sets the direction first, so Reset rewinds to the start of that direction.
 				// The enabled flag then decides whether it actually runs; false leaves it reset

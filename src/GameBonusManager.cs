@@ -61,8 +61,7 @@ public class GameBonusManager : FU2Behaviour<GameBonusManager> {
 				GameDebug.Instance.CreateColliderPrimitive(gameItemObject, GameDebug.ColliderVisible.Item);
 
 				// 座標を設定
-				Transform trans = gameItemObject.transform;
-				trans.localPosition = new Vector3(distance + item.pos.x, item.pos.y, 0);
+				gameItemObject.transform.localPosition = new Vector3(distance + item.pos.x, item.pos.y, 0);
 
 				// Z座標を再設定
 				if(gameItemObject.collider is BoxCollider) {
@@ -73,8 +72,7 @@ public class GameBonusManager : FU2Behaviour<GameBonusManager> {
 					sphere.center = new Vector3(sphere.center.x, sphere.center.y, -1);
 				}
 
-				GameItemObject itemObject = gameItemObject.GetComponent<GameItemObject>();
-				itemObject.Initialize(asset);
+				gameItemObject.GetComponent<GameItemObject>().Initialize(asset);
 			}
 			distance += area.distance;
 			partsCount++;
