@@ -140,17 +140,17 @@ public class DuplicateDrag : FU2Behaviour
 	{
 		// A DuplicateDragCamera is required on the UI camera that renders this object's layer.
 		UICamera camera = UICamera.FindCameraForLayer(base.gameObject.layer);
-		DuplicateDragCamera ddrag = camera.GetComponent<DuplicateDragCamera>();
+		DuplicateDragCamera dragCamera = camera.GetComponent<DuplicateDragCamera>();
 		
 		// ここからは複製元とは違う領域
-		this.duplicateTransform = ObjectManager.Instantiate(this.targetDuplicateObject, ddrag.TargetParent, true).transform;
+		this.duplicateTransform = ObjectManager.Instantiate(this.targetDuplicateObject, dragCamera.TargetParent, true).transform;
 		this.duplicateTransform.gameObject.name = this.duplicateTransform.gameObject.name + " (Duplicate)";
 		// The copy moves to the parent's layer so the parent's camera renders and hits it.
-		Utility.SetLayer(this.duplicateTransform, ddrag.TargetParent.gameObject.layer);
+		Utility.SetLayer(this.duplicateTransform, dragCamera.TargetParent.gameObject.layer);
 		
 		if(this.targetParentCamera == null)
 		{
-			this.targetParentCamera = UICamera.FindCameraForLayer(ddrag.TargetParent.gameObject.layer);
+			this.targetParentCamera = UICamera.FindCameraForLayer(dragCamera.TargetParent.gameObject.layer);
 		}
 	}
 }

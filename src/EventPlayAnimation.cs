@@ -33,11 +33,11 @@ public class EventPlayAnimation : EventObject
 		{
 			foreach (Component cmp in this.target.GetComponents<Component>())
 			{
-				IAnimationGetter anim = cmp as IAnimationGetter;
-				if (anim != null)
+				IAnimationGetter getter = cmp as IAnimationGetter;
+				if (getter != null)
 				{
-					anime = anim.GetAnimation();
-					boneAnime = anim.GetBoneAnimation();
+					anime = getter.GetAnimation();
+					boneAnime = getter.GetBoneAnimation();
 					break;
 				}
 			}

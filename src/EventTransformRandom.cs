@@ -80,28 +80,28 @@ public class EventTransformRandom : EventObject
 		Transform tf = this.target.transform;
 		// The current local values are read first, so axes not in the mask keep their present
 		// values.
-		Vector3 p = tf.localPosition;
+		Vector3 position = tf.localPosition;
 		// Euler angles read back from Unity may be normalized (for example to 0–360), and
 		// unselected rotation axes are written back in that form.
-		Vector3 r = tf.localEulerAngles;
-		Vector3 s = tf.localScale;
+		Vector3 rotation = tf.localEulerAngles;
+		Vector3 scale = tf.localScale;
 
 		// The float Random.Range includes both ends. Setting min equal to max gives a fixed value.
-		if (EnumMask.Contains(this.mask, TransformMask.PositionX)) p.x = Random.Range(this.positionX.min, this.positionX.max);
-		if (EnumMask.Contains(this.mask, TransformMask.PositionY)) p.y = Random.Range(this.positionY.min, this.positionY.max);
-		if (EnumMask.Contains(this.mask, TransformMask.PositionZ)) p.z = Random.Range(this.positionZ.min, this.positionZ.max);
-		if (EnumMask.Contains(this.mask, TransformMask.RotationX)) r.x = Random.Range(this.rotateX.min, this.rotateX.max);
-		if (EnumMask.Contains(this.mask, TransformMask.RotationY)) r.y = Random.Range(this.rotateY.min, this.rotateY.max);
-		if (EnumMask.Contains(this.mask, TransformMask.RotationZ)) r.z = Random.Range(this.rotateZ.min, this.rotateZ.max);
-		if (EnumMask.Contains(this.mask, TransformMask.ScaleX)) s.x = Random.Range(this.scaleX.min, this.scaleX.max);
-		if (EnumMask.Contains(this.mask, TransformMask.ScaleY)) s.y = Random.Range(this.scaleY.min, this.scaleY.max);
-		if (EnumMask.Contains(this.mask, TransformMask.ScaleZ)) s.z = Random.Range(this.scaleZ.min, this.scaleZ.max);
+		if (EnumMask.Contains(this.mask, TransformMask.PositionX)) position.x = Random.Range(this.positionX.min, this.positionX.max);
+		if (EnumMask.Contains(this.mask, TransformMask.PositionY)) position.y = Random.Range(this.positionY.min, this.positionY.max);
+		if (EnumMask.Contains(this.mask, TransformMask.PositionZ)) position.z = Random.Range(this.positionZ.min, this.positionZ.max);
+		if (EnumMask.Contains(this.mask, TransformMask.RotationX)) rotation.x = Random.Range(this.rotateX.min, this.rotateX.max);
+		if (EnumMask.Contains(this.mask, TransformMask.RotationY)) rotation.y = Random.Range(this.rotateY.min, this.rotateY.max);
+		if (EnumMask.Contains(this.mask, TransformMask.RotationZ)) rotation.z = Random.Range(this.rotateZ.min, this.rotateZ.max);
+		if (EnumMask.Contains(this.mask, TransformMask.ScaleX)) scale.x = Random.Range(this.scaleX.min, this.scaleX.max);
+		if (EnumMask.Contains(this.mask, TransformMask.ScaleY)) scale.y = Random.Range(this.scaleY.min, this.scaleY.max);
+		if (EnumMask.Contains(this.mask, TransformMask.ScaleZ)) scale.z = Random.Range(this.scaleZ.min, this.scaleZ.max);
 
 		// All three vectors are written back even when the mask selects nothing. Unchanged axes
 		// keep their read values.
-		tf.localPosition = p;
-		tf.localEulerAngles = r;
-		tf.localScale = s;
+		tf.localPosition = position;
+		tf.localEulerAngles = rotation;
+		tf.localScale = scale;
 
 		return true;
 	}

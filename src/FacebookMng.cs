@@ -315,7 +315,7 @@ public class FacebookMng : MonoBehaviour {
 
 	private IEnumerator RequestMyPhoto() {
 		
-		FB.API( "/me/picture", HttpMethod.GET, (FBResult MyPictureCallback ) => { myFacebookInfo_.photo_ = MyPictureCallback.Texture; }  );
+		FB.API( "/me/picture", HttpMethod.GET, (FBResult result ) => { myFacebookInfo_.photo_ = result.Texture; }  );
 		yield return 0;
 		
 	}
@@ -324,7 +324,7 @@ public class FacebookMng : MonoBehaviour {
 		
 		// The lambda writes by index, so the list must not be cleared or reordered before the
 		// picture arrives.
-		FB.API( "/"+friendInfoList_[friendListId].id_+"/picture", HttpMethod.GET, (FBResult PictureCallback ) => { friendInfoList_[friendListId].photo_ = PictureCallback.Texture; }  );
+		FB.API( "/"+friendInfoList_[friendListId].id_+"/picture", HttpMethod.GET, (FBResult result ) => { friendInfoList_[friendListId].photo_ = result.Texture; }  );
 		yield return 0;
 	}
 	
