@@ -168,10 +168,10 @@ public class GameCloseupViewManager : FU2Behaviour<GameCloseupViewManager>
 	{
 		// Backgrounds cycle in one shuffled order, placed every intervalDistance: with 100 and 100
 		// they sit at 100, 200, 300.
-		GameObject obj = ObjectManager.Instantiate(loadedPrefabs[randomIndex[currentIndex]], base.transform);
-		obj.name = distance.ToString();
+		GameObject view = ObjectManager.Instantiate(loadedPrefabs[randomIndex[currentIndex]], base.transform);
+		view.name = distance.ToString();
 
-		obj.transform.localPosition = new Vector3(distance, 0, 0);
+		view.transform.localPosition = new Vector3(distance, 0, 0);
 		distance += intervalDistance;
 		
 		currentIndex++;

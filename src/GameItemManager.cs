@@ -147,9 +147,9 @@ public class GameItemManager : FU2Behaviour<GameItemManager>
 		foreach (string itemUsed in itemUseds)
 		{
 			string assetId = ServerData.accessoryAssets[itemUsed];
-			AccessoryAsset a = AssetBundleManager.GetObject<AccessoryAsset>(assetId);
+			AccessoryAsset accessory = AssetBundleManager.GetObject<AccessoryAsset>(assetId);
 			// Each used accessory adds its bonus over 1, e.g. 1.2 and 1.3 give 1.5.
-			encountRate += a.itemEncount - 1f;
+			encountRate += accessory.itemEncount - 1f;
 		}
 
 
@@ -158,15 +158,15 @@ public class GameItemManager : FU2Behaviour<GameItemManager>
 		groupList = new Dictionary<int,List<string>>();
 		foreach (string assetId in ServerData.itemAssets.Values)
 		{
-			ItemAsset a = AssetBundleManager.GetObject<ItemAsset>(assetId);
+			ItemAsset itemAsset = AssetBundleManager.GetObject<ItemAsset>(assetId);
 
 			// Items are grouped by group number so placement can pick a group, then an item in it.
-			if (!groupList.ContainsKey(a.group))
+			if (!groupList.ContainsKey(itemAsset.group))
 			{
-				groupList.Add(a.group, new List<string>());
+				groupList.Add(itemAsset.group, new List<string>());
 			}
 
-			groupList[a.group].Add(a.id);
+			groupList[itemAsset.group].Add(itemAsset.id);
 			
 		}
 	}
@@ -293,46 +293,46 @@ public class GameItemManager : FU2Behaviour<GameItemManager>
 					rand = Random.Range(0, groupList[select].Count);
 					string itemId = groupList[select][rand];
 					string assetId = ServerData.itemAssets[itemId];
-					ItemAsset a = AssetBundleManager.GetObject<ItemAsset>(assetId);
+					ItemAsset itemAsset = AssetBundleManager.GetObject<ItemAsset>(assetId);
 
-					GameObject obj = ObjectManager.Instantiate(a.gameItemObject, transform);
-					obj.name = p.id + "-" + p.encounter;
-					obj.tag = "Item";
+					GameObject itemObject = ObjectManager.Instantiate(itemAsset.gameItemObject, transform);
+					itemObject.name = p.id + "-" + p.encounter;
+					itemObject.tag = "Item";
 
                     // デバッグ作成.
-					GameDebug.Instance.CreateColliderPrimitive(obj, GameDebug.ColliderVisible.Item);
+					GameDebug.Instance.CreateColliderPrimitive(itemObject, GameDebug.ColliderVisible.Item);
 					
 
 					// オブジェクトのサイズ.
-					float width = obj.collider.bounds.size.x / 2f;
-					float height = obj.collider.bounds.size.y / 2f;
+					float width = itemObject.collider.bounds.size.x / 2f;
+					float height = itemObject.collider.bounds.size.y / 2f;
 					
 					// アイテム間の距離.
 					float x = distance + p.interval * p.encounter + Random.Range(width, p.interval - width * 2f);
 					float y = Random.Range(p.minHeight + height, p.maxHeight - height);
 
-					Transform t = obj.transform;
+					Transform t = itemObject.transform;
 					t.localPosition = new Vector3(x, y, 0);
 
 
                     // 後ろにずらす.
-					if (obj.collider is BoxCollider)
+					if (itemObject.collider is BoxCollider)
 					{
-						BoxCollider bc = obj.collider as BoxCollider;
+						BoxCollider bc = itemObject.collider as BoxCollider;
 						// The collider is shifted back by the world z so hits test on the hero's
 						// plane.
 						bc.center = new Vector3(bc.center.x, bc.center.y, -t.position.z);
 					}
-					else if (obj.collider is SphereCollider)
+					else if (itemObject.collider is SphereCollider)
 					{
-						SphereCollider sc = obj.collider as SphereCollider;
+						SphereCollider sc = itemObject.collider as SphereCollider;
 						sc.center = new Vector3(sc.center.x, sc.center.y, -t.position.z);
 					}
 
 
 
-					p.createdObject = obj.GetComponent<GameItemObject>();
-					p.createdObject.Initialize(a);
+					p.createdObject = itemObject.GetComponent<GameItemObject>();
+					p.createdObject.Initialize(itemAsset);
 
 					p.encounter++;
 

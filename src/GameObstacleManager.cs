@@ -242,36 +242,36 @@ public class GameObstacleManager : FU2Behaviour<GameObstacleManager>
 				// コスチュームデータからキャラのプレハブを取得
 				string assetPath = ServerData.costumeAssets[ServerData.userDatas[friendDatas[i].uid].costumeId];
 				CostumeAsset costume = AssetBundleManager.GetObject<CostumeAsset>(assetPath);
-				GameObject obj = ObjectManager.Instantiate<GameObject>(costume.obstacleObject, this.transform, true);
-				obj.name = "Friend " + friendDatas[i].uid; 
-				FU2Behaviour<GameDebug>.Instance.CreateColliderPrimitive(obj, GameDebug.ColliderVisible.Obstacle);
-				GameFriendObject objClass = obj.GetComponent<GameFriendObject>();
-				objClass.Initialize(this.friendAsset);
+				GameObject friendObject = ObjectManager.Instantiate<GameObject>(costume.obstacleObject, this.transform, true);
+				friendObject.name = "Friend " + friendDatas[i].uid; 
+				FU2Behaviour<GameDebug>.Instance.CreateColliderPrimitive(friendObject, GameDebug.ColliderVisible.Obstacle);
+				GameFriendObject friend = friendObject.GetComponent<GameFriendObject>();
+				friend.Initialize(this.friendAsset);
 
 				// コスチュームとアイコンテクスチャのセット
-				objClass.CreateFriend(costume, ServerData.userDatas[friendDatas[i].uid].iconImage);
+				friend.CreateFriend(costume, ServerData.userDatas[friendDatas[i].uid].iconImage);
 
 				// ワールド座標の設定
-				Transform trans = obj.transform;
+				Transform trans = friendObject.transform;
 				// A friend is placed at their best distance along x, at height 0.
 				trans.localPosition = new Vector3(friendDatas[i].distance, 0.0f, 0.0f);
 
 				// コライダのセット
-				if (obj.collider is BoxCollider)
+				if (friendObject.collider is BoxCollider)
 				{
-					BoxCollider col = obj.collider as BoxCollider;
+					BoxCollider col = friendObject.collider as BoxCollider;
 					// Moving the collider centre by -z puts the collider on the z = 0 plane
 					// whatever the parent's depth.
 					col.center = new Vector3(col.center.x, col.center.y, -trans.position.z);
 				}
-				else if (obj.collider is SphereCollider)
+				else if (friendObject.collider is SphereCollider)
 				{
-					SphereCollider col = obj.collider as SphereCollider;
+					SphereCollider col = friendObject.collider as SphereCollider;
 					col.center = new Vector3(col.center.x, col.center.y, -trans.position.z);
 				}
 
 				// キューに格納
-				this.friendList.Enqueue(objClass);
+				this.friendList.Enqueue(friend);
 			}
 		}
 
@@ -429,24 +429,24 @@ public class GameObstacleManager : FU2Behaviour<GameObstacleManager>
 					ObstacleAsset obstacle = AssetBundleManager.GetObject<ObstacleAsset>(pathName);
 
 					// 障害物を作成
-					GameObject obj = ObjectManager.Instantiate<GameObject>(obstacle.gameObstacleObject, this.transform, true);
-					obj.name = distance.ToString() + " m";
-					obj.tag = "Obstacle";
-					FU2Behaviour<GameDebug>.Instance.CreateColliderPrimitive(obj, GameDebug.ColliderVisible.Obstacle);
+					GameObject obstacleObject = ObjectManager.Instantiate<GameObject>(obstacle.gameObstacleObject, this.transform, true);
+					obstacleObject.name = distance.ToString() + " m";
+					obstacleObject.tag = "Obstacle";
+					FU2Behaviour<GameDebug>.Instance.CreateColliderPrimitive(obstacleObject, GameDebug.ColliderVisible.Obstacle);
 
 					// ワールド座標の設定
-					Transform trans = obj.transform;
+					Transform trans = obstacleObject.transform;
 					trans.localPosition = new Vector3(distance, height, 0.0f);
 
 					// コライダのセット
-					if (obj.collider is BoxCollider)
+					if (obstacleObject.collider is BoxCollider)
 					{
-						BoxCollider col = obj.collider as BoxCollider;
+						BoxCollider col = obstacleObject.collider as BoxCollider;
 						col.center = new Vector3(col.center.x, col.center.y, -trans.position.z);
 					}
-					else if (obj.collider is SphereCollider)
+					else if (obstacleObject.collider is SphereCollider)
 					{
-						SphereCollider col = obj.collider as SphereCollider;
+						SphereCollider col = obstacleObject.collider as SphereCollider;
 						col.center = new Vector3(col.center.x, col.center.y, -trans.position.z);
 					}
 
@@ -454,7 +454,7 @@ public class GameObstacleManager : FU2Behaviour<GameObstacleManager>
 					Utility.SetLayer(trans, this.gameObject.layer);
 
 					// 設定
-					this.info[line].nearObject = obj.GetComponent<GameObstacleObject>();
+					this.info[line].nearObject = obstacleObject.GetComponent<GameObstacleObject>();
 					this.info[line].nearObject.Initialize(obstacle);
 					this.info[line].encounter++;
 
@@ -525,26 +525,26 @@ public class GameObstacleManager : FU2Behaviour<GameObstacleManager>
 			if (visible == true)
 			{
 				// 最近場所
-				GameObstacleObject position = this.info[i].nearObject;
+				GameObstacleObject nearest = this.info[i].nearObject;
 
 				// 0 番目にフレンドがいたら優先的に表示する
 				if (i == 0
 					&& this.friendList.Count != 0)
 				{
 					GameFriendObject friend = this.friendList.Peek();
-					if (position == null)
+					if (nearest == null)
 					{
-						position = friend;
+						nearest = friend;
 					}
-					else if (friend.transform.localPosition.x < position.transform.localPosition.x)
+					else if (friend.transform.localPosition.x < nearest.transform.localPosition.x)
 					{
-						position = friend;
+						nearest = friend;
 					}
 				}
 
-				if (position != null)
+				if (nearest != null)
 				{
-					this.marker[i].RotateStart(position);
+					this.marker[i].RotateStart(nearest);
 				}
 			}
 			else

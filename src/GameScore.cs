@@ -118,10 +118,10 @@ public class GameScore : FU2Behaviour<GameScore>
 		FreeValue.Set<int>("Score", score);
 
 		// ポップアップ
-		GameObject obj = ObjectManager.Instantiate(GameScore.me.prefabPopup, position, null, true);
-		GameScoreObject objClass = obj.GetComponent<GameScoreObject>();
+		GameObject popupObject = ObjectManager.Instantiate(GameScore.me.prefabPopup, position, null, true);
+		GameScoreObject popup = popupObject.GetComponent<GameScoreObject>();
 		// The popup shows the score before the multiplier, with the factor as text.
-		objClass.Setup(popupScore, popupOption);
+		popup.Setup(popupScore, popupOption);
 	}
 
 	/// <summary>
