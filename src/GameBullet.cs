@@ -961,8 +961,8 @@ public class GameBullet : FU2Behaviour<GameBullet>, IGameMakerObject
 		int runFinish = FreeValue.Get<int>( "GetRunFinish" );
 		if ( runFinish > 0 )
 		{
-			float tmpDistance = asset.CorrectParamater( CostumeAsset.UseParameter.RunDistance, runDistance );
-			Utility.Operation.AddPositionX( transform, tmpDistance * runFinish );
+			float oneBookDistance = asset.CorrectParamater( CostumeAsset.UseParameter.RunDistance, runDistance );
+			Utility.Operation.AddPositionX( transform, oneBookDistance * runFinish );
 			SetDistance( Mathf.FloorToInt( Mathf.Abs( transform.localPosition.x ) ) );
 			FreeValue.Set( "GetRunFinish", 0 );
 		}
@@ -1294,17 +1294,17 @@ public class GameBullet : FU2Behaviour<GameBullet>, IGameMakerObject
 	/// <summary>
 	/// アクションエフェクトを付け替える
 	/// </summary>
-	/// <param name='flag'>
+	/// <param name='infinity'>
 	/// 無限アクション中ならtrue
 	/// </param>
-	public void ChangeActionEffect( bool flag )
+	public void ChangeActionEffect( bool infinity )
 	{
 		// アクション中の場合にアクション中のエフェクトを付け替える
 		if ( createdActionEffect != null )
 		{
 			ObjectManager.Destroy( createdActionEffect );
 			createdActionEffect = null;
-			if ( flag )
+			if ( infinity )
 			{
 				createdActionEffect = ObjectManager.Instantiate( actionInfinityEffect, transform, true );
 			}

@@ -218,23 +218,23 @@ public class GameCamera : FU2Behaviour<GameCamera>
 				position.x += bulletPos.x - safeMaxPos.x;
 			}
 
-			float set = position.y;
+			float followY = position.y;
 
 			if (bulletPos.y < bottomPosition)
 			{
-				set = bottomPosition;
+				followY = bottomPosition;
 			}
 			else
 			{
 				if (bulletPos.y > followLimit)
 				{
-					set = topPosition;
+					followY = topPosition;
 				}
 				else
 				{
 					// Linear map of hero height to camera height, e.g. bottom 0, top 6, limit 14,
 					// hero at 7 gives 3.
-					set = bottomPosition + (bulletPos.y / followLimit) * (topPosition - bottomPosition);
+					followY = bottomPosition + (bulletPos.y / followLimit) * (topPosition - bottomPosition);
 				}
 			}
 
@@ -242,12 +242,12 @@ public class GameCamera : FU2Behaviour<GameCamera>
 			// it is back on the follow height.
 			if (isZoomReturn)
 			{
-				position.y = Mathf.MoveTowards(position.y, set, zoomReturn * Time.deltaTime);
-				isZoomReturn = position.y != set;
+				position.y = Mathf.MoveTowards(position.y, followY, zoomReturn * Time.deltaTime);
+				isZoomReturn = position.y != followY;
 			}
 			else
 			{
-				position.y = set;
+				position.y = followY;
 			}
 
 			if (Application.isPlaying)

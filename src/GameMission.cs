@@ -170,9 +170,9 @@ public class GameMission : FU2Behaviour<GameMission>
 			&& this.nortificationAnimation.isPlaying == false)
 		{
 			// 課題を通知
-			LinkedListNode<string> nlaterNode = this.notifyList.First;
+			LinkedListNode<string> firstNode = this.notifyList.First;
 			// The id must be present in Mission contents, or the dictionary lookup throws.
-			Mission.ContentData missionData = Mission.Instance.contents[nlaterNode.Value];
+			Mission.ContentData missionData = Mission.Instance.contents[firstNode.Value];
 			this.nortificationLabel.text = missionData.body;
 			this.nortificationAnimation.Play(this.nortificationAnimationInName);
 			this.notifyVisible = true;

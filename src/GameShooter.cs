@@ -109,8 +109,8 @@ public class GameShooter : FU2Behaviour<GameShooter> {
 
 	protected override void OnResume()
 	{
-		var obj = ObjectManager.Instantiate( prefab, transform, syncLocalPosition : true );
-		boneAnimation = obj.GetComponentInChildren<SmoothMoves.BoneAnimation>();
+		var model = ObjectManager.Instantiate( prefab, transform, syncLocalPosition : true );
+		boneAnimation = model.GetComponentInChildren<SmoothMoves.BoneAnimation>();
 
 		this.state = State.Power;
 		this.shootSpeed = this.shootMinSpeed;
@@ -122,9 +122,9 @@ public class GameShooter : FU2Behaviour<GameShooter> {
 
 		// Gauge width grows with the speed range; with defaults (30 - 5) * 15 = 375 before the
 		// costume correction.
-		var f = ( shootMaxSpeed - shootMinSpeed ) * this.guageScale;
-		f = GameBullet.Instance.Costume.CorrectParamater( CostumeAsset.UseParameter.MaxPower, f );
-		Utility.ChangeSliderSize( this.powerGaugeSlider, f );
+		var gaugeSize = ( shootMaxSpeed - shootMinSpeed ) * this.guageScale;
+		gaugeSize = GameBullet.Instance.Costume.CorrectParamater( CostumeAsset.UseParameter.MaxPower, gaugeSize );
+		Utility.ChangeSliderSize( this.powerGaugeSlider, gaugeSize );
 
 		// The gauge starts empty because shootSpeed was just reset to the minimum.
 		this.powerGaugeSlider.sliderValue = ( this.shootSpeed - this.shootMinSpeed ) / ( shootMaxSpeed - shootMinSpeed );
