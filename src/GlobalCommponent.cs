@@ -120,13 +120,13 @@ public class GlobalCommponent : FU2Behaviour<GlobalCommponent> {
 
 	private void OnGetSendActionPointList(WWW response)		//アクションポイント情報取得のサーバ通信
 	{
-		APIResGetSendActionPointList ranking = DWResponse.GetResponse<APIResGetSendActionPointList>(response);
-		if(ranking.IsError)
+		APIResGetSendActionPointList actionPointList = DWResponse.GetResponse<APIResGetSendActionPointList>(response);
+		if(actionPointList.IsError)
 		{
-			ErrorDialogManager.OpneErrorDialog(ranking,RequestGetSendActionPointList);
+			ErrorDialogManager.OpneErrorDialog(actionPointList,RequestGetSendActionPointList);
 			return;
 		}else{
-			ranking.SetServerData();
+			actionPointList.SetServerData();
 		}
 		con_actionPoint = null;
 	}
