@@ -12,7 +12,7 @@ public class GlobalCommponent : FU2Behaviour<GlobalCommponent> {
 	public RealtimeAutoRecovery heart;
 
 	public bool connectionStarted;
-	private	DWConnection	con;			//ランキング情報取得のサーバ通信
+	private	DWConnection	con_weekly;			//ランキング情報取得のサーバ通信
 	private	DWConnection	con_event;			//ランキング情報取得のサーバ通信
 	private DWConnection	con_actionPoint;	//アクションポイント情報取得のサーバ通信
 	
@@ -55,9 +55,9 @@ public class GlobalCommponent : FU2Behaviour<GlobalCommponent> {
             ids[0] = ApplicationCommon.DeviceId;
 		}
 		APIReqGetRanking data = new APIReqGetRanking(RankingType.Weekly,ids);
-		con = DWRequest.Create("ranking/getRanking",data);
-		con.OnResponse += OnGetWeeklyRanking;
-		con.Send();
+		con_weekly = DWRequest.Create("ranking/getRanking",data);
+		con_weekly.OnResponse += OnGetWeeklyRanking;
+		con_weekly.Send();
 	}
 
 	private void OnGetWeeklyRanking(WWW response)		//ランキング情報取得のサーバ通信(週間)
@@ -65,14 +65,14 @@ public class GlobalCommponent : FU2Behaviour<GlobalCommponent> {
 		APIResGetRanking ranking = DWResponse.GetResponse<APIResGetRanking>(response);
 		if(ranking.IsError)
 		{
-			// On error the dialog is given this method as the retry, and con is left set.
+			// On error the dialog is given this method as the retry, and con_weekly is left set.
 			ErrorDialogManager.OpneErrorDialog(ranking,RequestGetWeeklyRanking);
 			return;
 		}else{
 			ranking.SetServerData();
 		}
 		// Cleared only on success, then the next request in the chain is sent.
-		con = null;
+		con_weekly = null;
 		RequestEventRanking();
 	}
 
@@ -134,7 +134,7 @@ public class GlobalCommponent : FU2Behaviour<GlobalCommponent> {
 
 	public bool IsGetWeeklyRanking()
 	{
-		return con != null;
+		return con_weekly != null;
 	}
 
 	public bool IsGetEventRanking()
