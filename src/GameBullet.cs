@@ -1625,8 +1625,7 @@ public class GameBullet : FU2Behaviour<GameBullet>, IGameMakerObject
 	public void MoveSpeed( float speed )
 	{
 		// The current direction is kept. With a zero velocity, the result is zero.
-		Vector3 v = velocity.normalized * speed ;
-		Move( v, true );
+		Move( velocity.normalized * speed, true );
 	}
 
 	/// <summary>
@@ -1636,8 +1635,7 @@ public class GameBullet : FU2Behaviour<GameBullet>, IGameMakerObject
 	public void MoveRate( float rate )
 	{
 		float speed = velocity.magnitude;
-		Vector3 v = velocity.normalized * ( speed * rate );
-		Move( v, true );
+		Move( velocity.normalized * ( speed * rate ), true );
 	}
 
 	/// <summary>
@@ -1650,8 +1648,7 @@ public class GameBullet : FU2Behaviour<GameBullet>, IGameMakerObject
 		float speed = velocity.magnitude;
 		// This ignores the current direction: the angle is measured from up, and only the speed is
 		// kept.
-		Vector3 v = Quaternion.Euler( 0, 0, angle ) * Vector3.up * ( speed * rate );
-		Move( v, true );
+		Move( Quaternion.Euler( 0, 0, angle ) * Vector3.up * ( speed * rate ), true );
 	}
 
 	/// <summary>
