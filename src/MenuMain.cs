@@ -504,7 +504,7 @@ public class MenuMain : FU2Behaviour<MenuMain>
     {
         // Indices into checkedTutorial: 0 game, 1 costume, 2 mission, 3 level-up. These must match
         // the Opne* methods.
-        CheckedTutorial( 0);
+        CheckedTutorial( (int)ServerData.TutorialID.Game);
     }
 
     /// <summary>
@@ -512,7 +512,7 @@ public class MenuMain : FU2Behaviour<MenuMain>
     /// </summary>
     public void CheckedLevelupTutorial()
     {
-        CheckedTutorial( 3);
+        CheckedTutorial( (int)ServerData.TutorialID.Levelup);
         // The real dialog is queued after any tutorial mission-clear dialog CheckedTutorial may
         // have queued, so that one shows first.
         this.queueTutorial.Enqueue( this.levelupDialog);
@@ -524,7 +524,7 @@ public class MenuMain : FU2Behaviour<MenuMain>
     /// </summary>
     public void CheckedCostumeTutorial()
     {
-        CheckedTutorial( 1);
+        CheckedTutorial( (int)ServerData.TutorialID.Costume);
         this.queueTutorial.Enqueue( this.closetDialog);
         ExecuteQueueTutorial();
     }
@@ -534,7 +534,7 @@ public class MenuMain : FU2Behaviour<MenuMain>
     /// </summary>
     public void CheckedMissionTutorial()
     {
-        CheckedTutorial( 2);
+        CheckedTutorial( (int)ServerData.TutorialID.Mission);
         this.queueTutorial.Enqueue( this.missionDialog);
         ExecuteQueueTutorial();
     }
@@ -558,7 +558,7 @@ public class MenuMain : FU2Behaviour<MenuMain>
     {
         // The how-to dialog, and the invite reward when the invited friend has played, are queued
         // only until tutorial 0 has been seen.
-        if (!ServerData.checkedTutorial[0])
+        if (!ServerData.checkedTutorial[(int)ServerData.TutorialID.Game])
         {
             this.queue.Enqueue( this.howto);
             if (ServerData.playedInvitedFriend)
@@ -696,7 +696,7 @@ public class MenuMain : FU2Behaviour<MenuMain>
     /// </summary>
     private void OpneClosetTutorial()
     {
-        if (!ServerData.checkedTutorial[1])
+        if (!ServerData.checkedTutorial[(int)ServerData.TutorialID.Costume])
             this.closetTutorial.EventExecute();
         else
             this.closetDialog.EventExecute();
@@ -707,7 +707,7 @@ public class MenuMain : FU2Behaviour<MenuMain>
     /// </summary>
     private void OpneLevelupTutorial()
     {
-        if (!ServerData.checkedTutorial[3])
+        if (!ServerData.checkedTutorial[(int)ServerData.TutorialID.Levelup])
             this.levelupTutorial.EventExecute();
         else
             this.levelupDialog.EventExecute();
@@ -718,7 +718,7 @@ public class MenuMain : FU2Behaviour<MenuMain>
     /// </summary>
     private void OpneMissionTutorial()
     {
-        if (!ServerData.checkedTutorial[2])
+        if (!ServerData.checkedTutorial[(int)ServerData.TutorialID.Mission])
             this.missionTutorial.EventExecute();
         else
             this.missionDialog.EventExecute();
