@@ -62,20 +62,20 @@ public class MenuScore : FU2Behaviour
 		APIReqEndInGame.AchievementList distance = new APIReqEndInGame.AchievementList();
 		// Each entry pairs an achievement_type code with a count. Types 50 to 52 also carry a
 		// per-item or per-obstacle id in value.
-		distance.achievement_type = 1;
+		distance.achievement_type = (int)AchievementType.TotalDistance;
 		distance.num = FreeValue.Get<int>("Distance");
 		achievement_list.Add(distance);
 		APIReqEndInGame.AchievementList flying_num = new APIReqEndInGame.AchievementList();
-		flying_num.achievement_type = 2;
+		flying_num.achievement_type = (int)AchievementType.TotalPlayCount;
 		// A finished run always counts as exactly one flight.
 		flying_num.num = 1;
 		achievement_list.Add(flying_num);
 		APIReqEndInGame.AchievementList passing_num = new APIReqEndInGame.AchievementList();
-		passing_num.achievement_type = 5;
+		passing_num.achievement_type = (int)AchievementType.TotalPassingFriends;
 		passing_num.num = MissionManager.passingFriendUserIds.Count;
 		achievement_list.Add(passing_num);
 		APIReqEndInGame.AchievementList money = new APIReqEndInGame.AchievementList();
-		money.achievement_type = 6;
+		money.achievement_type = (int)AchievementType.TotalGetCoin;
 		money.num = FreeValue.Get<int>("GetMoney");
 		achievement_list.Add(money);
 		// The bonus entry is sent only when nonzero, unlike the other scalar entries, which are
@@ -83,16 +83,16 @@ public class MenuScore : FU2Behaviour
 		if (MissionManager.Instance.bonusCount != 0)
 		{
 			APIReqEndInGame.AchievementList bonus = new APIReqEndInGame.AchievementList();
-			bonus.achievement_type = 7;
+			bonus.achievement_type = (int)AchievementType.TotalBonusCount;
 			bonus.num = MissionManager.Instance.bonusCount;
 			achievement_list.Add(bonus);
 		}
 		APIReqEndInGame.AchievementList totalScore = new APIReqEndInGame.AchievementList();
-		totalScore.achievement_type = 8;
+		totalScore.achievement_type = (int)AchievementType.TotalScore;
 		totalScore.num = FreeValue.Get<int>("TotalScore");
 		achievement_list.Add(totalScore);
 		APIReqEndInGame.AchievementList getRun = new APIReqEndInGame.AchievementList();
-		getRun.achievement_type = 9;
+		getRun.achievement_type = (int)AchievementType.TotalBook;
 		getRun.num = FreeValue.Get<int>("GetRun");
 		achievement_list.Add(getRun);
 
