@@ -143,10 +143,10 @@ public class MenuMessage : FU2Behaviour<MenuMessage>
             this.someMessage.SetActive( true);
             for (int i = 0, j = ServerData.messageList.Count; i < j; i++)
             {
-                GameObject player = ObjectManager.Instantiate<GameObject>(this.prefabMessage,
+                GameObject message = ObjectManager.Instantiate<GameObject>(this.prefabMessage,
                                                                           this.gridMessage.transform, true);
-                player.GetComponent<PrefabMessage>().Init( i, ServerData.messageList[ i]);
-                player.name = i.ToString();
+                message.GetComponent<PrefabMessage>().Init( i, ServerData.messageList[ i]);
+                message.name = i.ToString();
             }
 
             this.gridMessage.repositionNow = true;
@@ -203,9 +203,9 @@ public class MenuMessage : FU2Behaviour<MenuMessage>
         for (int i = 0, j = this.gridMessage.transform.childCount; i < j; i++)
         {
             Transform child = this.gridMessage.transform.GetChild( i);
-            APIReqOpenReceiveMailList.MailList list = new APIReqOpenReceiveMailList.MailList();
-            list.mail_seq = child.GetComponent<PrefabMessage>().messageId;
-            mailList.Add( list);
+            APIReqOpenReceiveMailList.MailList mail = new APIReqOpenReceiveMailList.MailList();
+            mail.mail_seq = child.GetComponent<PrefabMessage>().messageId;
+            mailList.Add( mail);
             child.gameObject.SetActive( false);
             ObjectManager.Destroy( child.gameObject);
         }

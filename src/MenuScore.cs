@@ -109,23 +109,23 @@ public class MenuScore : FU2Behaviour
 		}
 		if (MissionManager.Instance.hitObstacleCounts.Count != 0)
 		{
-			foreach (var obe in MissionManager.Instance.hitObstacleCounts.Keys)
+			foreach (var obstacleId in MissionManager.Instance.hitObstacleCounts.Keys)
 			{
 				APIReqEndInGame.AchievementList obstacle = new APIReqEndInGame.AchievementList();
 				obstacle.achievement_type = 51;
-				obstacle.value = obe;
-				obstacle.num = MissionManager.Instance.hitObstacleCounts[obe];
+				obstacle.value = obstacleId;
+				obstacle.num = MissionManager.Instance.hitObstacleCounts[obstacleId];
 				achievement_list.Add(obstacle);
 			}
 		}
 		if (MissionManager.Instance.hitItemCounts.Count != 0)
 		{
-			foreach (var itm in MissionManager.Instance.hitItemCounts.Keys)
+			foreach (var itemId in MissionManager.Instance.hitItemCounts.Keys)
 			{
 				APIReqEndInGame.AchievementList item = new APIReqEndInGame.AchievementList();
 				item.achievement_type = 52;
-				item.value = itm;
-				item.num = MissionManager.Instance.hitItemCounts[itm];
+				item.value = itemId;
+				item.num = MissionManager.Instance.hitItemCounts[itemId];
 				achievement_list.Add(item);
 			}
 		}
@@ -206,15 +206,15 @@ public class MenuScore : FU2Behaviour
 			var trans = passingFriendGrid.transform;
 			foreach (var userId in MissionManager.passingFriendUserIds)
 			{
-				var obj = ObjectManager.Instantiate(friendIconPrefab, trans);
+				var iconObject = ObjectManager.Instantiate(friendIconPrefab, trans);
 				// Objects are named by index, presumably so the grid keeps passing order when it
 				// repositions them by name.
-				obj.name = num.ToString();
+				iconObject.name = num.ToString();
 				// Friends with no loaded user data still get a bare icon slot, but no image or
 				// effect.
 				if (ServerData.userDatas.ContainsKey(userId))
 				{
-					var icon = obj.AddComponent<ResultIcon>();
+					var icon = iconObject.AddComponent<ResultIcon>();
 					var iconImage = ServerData.userDatas[userId].iconImage;
 					icon.Show(iconImage, num < useFriendEffectNum ? friendEffectPrefab : null, friendEffectParent, baseDelayTime + num * delayTime);
 				}

@@ -277,17 +277,17 @@ public class MenuTop : FU2Behaviour
 			this.assetTotalSize += p.size;
 		}
 
-		var isLoading = true;
+		var isAllLoaded = true;
 		foreach (var asset in assetInfo.Keys)
 		{
 			if (AssetBundleManager.IsLoaded(asset, assetInfo[asset].version) == false)
 			{
-				isLoading = false;
+				isAllLoaded = false;
 				break;
 			}
 		}
 
-		if (isLoading)
+		if (isAllLoaded)
 		{
 			VisibleManager.Show(downloadGroup);
 		}

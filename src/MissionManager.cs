@@ -73,7 +73,7 @@ public class MissionManager : FU2Behaviour<MissionManager>
 	/// </summary>
 	private void UpdatePassingCount()
 	{
-		var playerPosition = GameBullet.Instance.transform;
+		var playerTransform = GameBullet.Instance.transform;
 		var passedUserIds = new List<int>();
 
 		// ランキングのフレンドを対象に。
@@ -81,7 +81,7 @@ public class MissionManager : FU2Behaviour<MissionManager>
 		{
 			// A friend counts as passed once the player's local x exceeds their ranking distance;
 			// removing them afterwards keeps each friend from being counted twice in one run.
-			if (playerPosition.localPosition.x > friendPositions[userId])
+			if (playerTransform.localPosition.x > friendPositions[userId])
 			{
 				passedUserIds.Add(userId);
 				// Newest passes go to the front; Count is used as this run's passed-friend total.
