@@ -53,8 +53,8 @@ public class PrefabCostumePanel : FU2Behaviour
 		this.costumeId = asset.id;
 		this.cosName.text = asset.displayName;
 		this.descriptionLabel.text = asset.disctiption;
-		this.abilitySlider.sliderValue = (float)lv / (float)asset.paramater.Length;
-		this.booSlider.sliderValue = (float)lv / (float)asset.paramater.Length;
+		this.abilitySlider.sliderValue = (float)lv / asset.paramater.Length;
+		this.booSlider.sliderValue = (float)lv / asset.paramater.Length;
 		this.levelText = this.level.text;
 		if (lv == 0)
 		{
@@ -82,8 +82,8 @@ public class PrefabCostumePanel : FU2Behaviour
 		this.level.text = this.levelText.Replace("[%d]", lv.ToString());
 		this.levelGroup.SetActive(true);
 		CostumeAsset costumeAsset = AssetBundleManager.GetObject<CostumeAsset>(ServerData.costumeAssets[this.costumeId]);
-		this.abilitySlider.sliderValue = (float)lv / (float)costumeAsset.paramater.Length;
-		this.booSlider.sliderValue = (float)lv / (float)costumeAsset.paramater.Length;
+		this.abilitySlider.sliderValue = (float)lv / costumeAsset.paramater.Length;
+		this.booSlider.sliderValue = (float)lv / costumeAsset.paramater.Length;
 		if (this.image != null && costumeAsset.iconLarge != null)
 		{
 			if (lv == 0)

@@ -96,7 +96,7 @@ public class ReplaceTimeFreeValue : ReplaceLabel
             // Ticks 0 is 0001/01/01 00:00:00, so the default format shows 90 seconds as
             // "0001/01/01 00:01:30".
             System.DateTime dt = new System.DateTime(0);
-            dt = dt.AddSeconds((double)FreeValue.Get<int>(paramKey));
+            dt = dt.AddSeconds(FreeValue.Get<int>(paramKey));
             str = dt.ToString(format);
         }
         else
