@@ -271,8 +271,7 @@ public class SceneManager : MonoBehaviour {
         // Assumes every child of this root has a SceneRoot and that every scene name is in
         // SceneList; either lookup failing throws and leaves the state machine stuck in Suspend.
         Transform root = me.gameObject.transform;
-        int childCount = root.childCount;
-        for (int i = 0, last = childCount; i < last; ++i)
+        for (int i = 0, last = root.childCount; i < last; ++i)
         {
             SceneRoot sceneRoot = root.GetChild(i).GetComponent<SceneRoot>();
             if (sceneRoot.SceneName == nextSceneName || nextNeedList.Contains(sceneRoot.SceneName))
@@ -317,7 +316,6 @@ public class SceneManager : MonoBehaviour {
     private static void RegisterResumeScene(string mainSceneName, List<string> needSceneList = null)
     {
         Transform root = me.gameObject.transform;
-        int childCount = root.childCount;
         SceneDefine.SceneDataList sceneList = SceneDefine.SceneList;
         resumeSceneList.Clear();
         if (needSceneList == null)
@@ -325,7 +323,7 @@ public class SceneManager : MonoBehaviour {
             needSceneList = SceneDefine.GetNeedSceneList(mainSceneName);
         }
 
-        for (int i = 0, last = childCount; i < last; ++i)
+        for (int i = 0, last = root.childCount; i < last; ++i)
         {
             SceneRoot sceneRoot = root.GetChild(i).GetComponent<SceneRoot>();
             if (sceneRoot.SceneName == mainSceneName || needSceneList.Contains(sceneRoot.SceneName))
@@ -575,9 +573,8 @@ public class SceneManager : MonoBehaviour {
     public static SceneRoot GetRootScene(string sceneName)
     {
         Transform root = me.gameObject.transform;
-        int childCount = root.childCount;
 
-        for (int i = 0, last = childCount; i < last; ++i)
+        for (int i = 0, last = root.childCount; i < last; ++i)
         {
             SceneRoot sceneRoot = root.GetChild(i).GetComponent<SceneRoot>();
             if (sceneRoot.SceneName == sceneName)
