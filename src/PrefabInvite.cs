@@ -55,14 +55,14 @@ public class PrefabInvite : FU2Behaviour
 
 	public void SendInviteMessage()
 	{
-		int i = ServerData.inviteCount + 1;
+		int inviteNumber = ServerData.inviteCount + 1;
 		if (!string.IsNullOrEmpty(this.snsId))
 		{
 			this.rewards.Clear();
 			this.SetRewards(FU2ScriptableObject<ClientDatabaseDefine>.Instance.rewardUsually);
-			if (i % 10 == 0)
+			if (inviteNumber % 10 == 0)
 			{
-				int cycle = i % (10 * FU2ScriptableObject<ClientDatabaseDefine>.Instance.reward10.Length);
+				int cycle = inviteNumber % (10 * FU2ScriptableObject<ClientDatabaseDefine>.Instance.reward10.Length);
 				if (cycle == 0)
 				{
 					this.SetRewards(FU2ScriptableObject<ClientDatabaseDefine>.Instance.GetInviteReward10(10 * FU2ScriptableObject<ClientDatabaseDefine>.Instance.reward10.Length));

@@ -25,15 +25,15 @@ public class PrefabLastRanking : FU2Behaviour
 	[SerializeField]
 	private GameObject myself = null;
 
-	public void Init(ServerData.RankingObject obj)
+	public void Init(ServerData.RankingObject entry)
 	{
-		this.rank.text = obj.rank.ToString() + this.rank.text;
-		this.score.text = obj.score.ToString() + this.score.text;
-		if (ServerData.userDatas.ContainsKey(obj.uid))
+		this.rank.text = entry.rank.ToString() + this.rank.text;
+		this.score.text = entry.score.ToString() + this.score.text;
+		if (ServerData.userDatas.ContainsKey(entry.uid))
 		{
-			this.nickname.text = ServerData.userDatas[obj.uid].name;
-			this.icon.mainTexture = ServerData.userDatas[obj.uid].iconImage;
+			this.nickname.text = ServerData.userDatas[entry.uid].name;
+			this.icon.mainTexture = ServerData.userDatas[entry.uid].iconImage;
 		}
-		this.myself.SetActive(obj.uid == ServerData.userId);
+		this.myself.SetActive(entry.uid == ServerData.userId);
 	}
 }

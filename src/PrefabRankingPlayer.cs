@@ -83,32 +83,32 @@ public class PrefabRankingPlayer : FU2Behaviour {
 
 
 	/// <summary>
-	/// Init the specified obj and _type.
+	/// Init the specified entry and _type.
 	/// </summary>
-	/// <param name="obj">Object.</param>
+	/// <param name="entry">Ranking entry.</param>
 	/// <param name="_type">Ranking Type</param>
-	public void Init(ServerData.RankingObject obj, RankingType _type = RankingType.Weekly) {
-		this.id = obj.uid;
+	public void Init(ServerData.RankingObject entry, RankingType _type = RankingType.Weekly) {
+		this.id = entry.uid;
 		// Throws if the user data holds no entry for this uid.
-		this.nickname.text = ServerData.userDatas[obj.uid].name;
+		this.nickname.text = ServerData.userDatas[entry.uid].name;
 		// The label's design-time text is kept as a suffix. Calling Init twice on the same row
 		// would prepend the numbers again.
-		this.score.text = obj.score.ToString() + this.score.text;
-		this.rank.text = obj.rank.ToString() + this.rank.text;
+		this.score.text = entry.score.ToString() + this.score.text;
+		this.rank.text = entry.rank.ToString() + this.rank.text;
 
 		// Only ranks 1 to 3 touch the trophy objects. Lower ranks leave them as they are in the
 		// prefab.
-		if (obj.rank == 1) {
+		if (entry.rank == 1) {
 			this.trophyGroup.SetActive(true);
 			this.gold.SetActive(true);
 			this.silver.SetActive(false);
 			this.bronze.SetActive(false);
-		} else if (obj.rank == 2) {
+		} else if (entry.rank == 2) {
 			this.trophyGroup.SetActive(true);
 			this.gold.SetActive(false);
 			this.silver.SetActive(true);
 			this.bronze.SetActive(false);
-		} else if (obj.rank == 3) {
+		} else if (entry.rank == 3) {
 			this.trophyGroup.SetActive(true);
 			this.gold.SetActive(false);
 			this.silver.SetActive(false);
@@ -120,9 +120,9 @@ public class PrefabRankingPlayer : FU2Behaviour {
 
 		// Time is when a heart was last sent to this player. Example: an interval of 3600 with 600
 		// s elapsed restarts the timer at 3000 and shows the sent state.
-		if (obj.time != null) {
-			DateTime limit = DateTime.ParseExact(obj.time, PrefabRankingPlayer.format, null);
-			TimeSpan ts = DateTime.Now-limit;
+		if (entry.time != null) {
+			DateTime sentTime = DateTime.ParseExact(entry.time, PrefabRankingPlayer.format, null);
+			TimeSpan ts = DateTime.Now-sentTime;
 
 			if (ts.TotalSeconds < ServerData.sendHeartInterval) {
 				this.RecoveryTime(ServerData.sendHeartInterval-(int)ts.TotalSeconds);
