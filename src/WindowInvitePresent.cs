@@ -42,11 +42,11 @@ public class WindowInvitePresent : FU2Behaviour {
 		//-----------------------------
 		// スロット通信
 		DWConnection	con	= DWRequest.Create( "tutorial/updateTutorialFlag", param );
-		con.OnResponse +=	OnUpdateTutorialCostumeFinish;
+		con.OnResponse +=	OnUpdateTutorialGameFinish;
 		con.Send( true );
 	}
 
-	private void OnUpdateTutorialCostumeFinish(WWW response)
+	private void OnUpdateTutorialGameFinish(WWW response)
 	{
 		var res = DWResponse.GetResponse<APIResUpdateTutorialFlag>(response);
 		if (res.IsError)
