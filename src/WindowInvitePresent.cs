@@ -22,7 +22,7 @@ public class WindowInvitePresent : FU2Behaviour {
 	private void UpdateTutorialGame() {
 		// The reward is claimed only once, when the tutorial flag is still unset and an invited
 		// friend has played.
-		if(!ServerData.checkedTutorial[0] && ServerData.playedInvitedFriend ) {
+		if(!ServerData.checkedTutorial[(int)ServerData.TutorialID.Game] && ServerData.playedInvitedFriend ) {
 			RequestUpdateTutorialGame();
 		}
 	}
@@ -57,7 +57,7 @@ public class WindowInvitePresent : FU2Behaviour {
 
 		// The local flag and the rewards are applied only after the server reports success; reward
 		// types not listed here are ignored.
-		ServerData.checkedTutorial[0]	= true;
+		ServerData.checkedTutorial[(int)ServerData.TutorialID.Game]	= true;
 		for( int i =0;i <ClientDatabaseDefine.Instance.invitedReward.Length;i++ ) {
 			ClientDatabaseDefine.InviteReward reward = ClientDatabaseDefine.Instance.invitedReward[i];
 			switch( reward.rewardType ) {

@@ -83,24 +83,24 @@ public class WindowMissionClear : FU2Behaviour<WindowMissionClear>
 		switch (reward.type)
 		{
 			case RewardType.Coin:
-				item.item_type = 3;
+				item.item_type = (int)RewardType.Coin;
 				item.item_num = reward.quantity;
 				break;
 			case RewardType.Seal:
-				item.item_type = 1;
+				item.item_type = (int)RewardType.Seal;
 				item.item_num = reward.quantity;
 				break;
 			case RewardType.Heart:
-				item.item_type = 2;
+				item.item_type = (int)RewardType.Heart;
 				item.item_num = reward.quantity;
 				break;
 			case RewardType.Item:
-				item.item_type = 0;
+				item.item_type = (int)RewardType.Item;
 				item.item_id = reward.itemId;
 				item.item_num = reward.quantity;
 				break;
 			case RewardType.Obstacle:
-				item.item_type = 4;
+				item.item_type = (int)RewardType.Obstacle;
 				item.item_id = reward.obstacleId;
 				item.item_num = 1;
 				break;

@@ -48,7 +48,7 @@ public class WindowNameInput : FU2Behaviour
 		{
 			// Code 11010 means a banned word; any other error opens a generic dialog with no
 			// retry.
-			if ( parameter.ret_code == 11010 )
+			if ( parameter.ret_code == (int)APIResponse.ResponseCode.NGWord )
 			{
 				openNGWord.EventExecute();
 			}
