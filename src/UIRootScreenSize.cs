@@ -67,8 +67,8 @@ public class UIRootScreenSize : FU2Behaviour
 		float height = 1;
 		if (RatioKeep != 0)
 		{
-			float widthRatio = (float)Screen.width / (float)ScreenWidth;
-			float heightRatio = (float)Screen.height / (float)ScreenHeight;
+			float widthRatio = (float)Screen.width / ScreenWidth;
+			float heightRatio = (float)Screen.height / ScreenHeight;
 
 			bool isWideScreen = widthRatio > heightRatio;
 

@@ -47,8 +47,8 @@ public class WindowLevelUp : FU2Behaviour<WindowLevelUp> {
 		}
 
 		// Both gauges show the share of levels reached, e.g. level 3 of 10 gives 0.3.
-		helpSlider.sliderValue = (float)ServerData.everyoneLevel/(float)FU2ScriptableObject<ClientDatabaseDefine>.Instance.paramaterEveryone.Length;
-		kanchoSlider.sliderValue = (float)ServerData.everyoneLevel/(float)FU2ScriptableObject<ClientDatabaseDefine>.Instance.paramaterEveryone.Length;
+		helpSlider.sliderValue = (float)ServerData.everyoneLevel/FU2ScriptableObject<ClientDatabaseDefine>.Instance.paramaterEveryone.Length;
+		kanchoSlider.sliderValue = (float)ServerData.everyoneLevel/FU2ScriptableObject<ClientDatabaseDefine>.Instance.paramaterEveryone.Length;
 	}
 
 	void EveryoneLevelUp()
@@ -102,8 +102,8 @@ public class WindowLevelUp : FU2Behaviour<WindowLevelUp> {
 		{
 			groupEveryoneLevel.SetActive(false);
 		}
-		helpSlider.sliderValue = (float)ServerData.everyoneLevel/(float)FU2ScriptableObject<ClientDatabaseDefine>.Instance.paramaterEveryone.Length;
-		kanchoSlider.sliderValue = (float)ServerData.everyoneLevel/(float)FU2ScriptableObject<ClientDatabaseDefine>.Instance.paramaterEveryone.Length;
+		helpSlider.sliderValue = (float)ServerData.everyoneLevel/FU2ScriptableObject<ClientDatabaseDefine>.Instance.paramaterEveryone.Length;
+		kanchoSlider.sliderValue = (float)ServerData.everyoneLevel/FU2ScriptableObject<ClientDatabaseDefine>.Instance.paramaterEveryone.Length;
 	}
 
 	void CheckEveryoneLevelUpMission()

@@ -101,7 +101,7 @@ public class WindowMission : FU2Behaviour<WindowMission>
 		for( int i = 0, ii = parent.childCount; i < ii; ++i )
 		{
 			// 非表示にして消す
-			((Component)gridMission.transform.GetChild(i)).gameObject.SetActive( false );
+			gridMission.transform.GetChild(i).gameObject.SetActive( false );
 			ObjectManager.Destroy( parent.GetChild(i).gameObject );
 		}
 		

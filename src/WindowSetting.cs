@@ -71,7 +71,7 @@ public class WindowSetting : FU2Behaviour
 			AccessoryAsset accessoryAsset = AssetBundleManager.GetObject<AccessoryAsset>(ServerData.accessoryAssets[key]);
 			GameObject child = ObjectManager.Instantiate( prefabItem,gridItemList.transform,true );
 			child.GetComponent<PrefabSettingGameItem>().Init(accessoryAsset);
-			child.name = key.ToString();
+			child.name = key;
 		}
 		gridItemList.repositionNow = true;
 
