@@ -110,8 +110,7 @@ public class UIADView : FU2Behaviour
 	{
 		get
 		{
-			Vector2 size = Vector2.zero;
-			return size;
+			return Vector2.zero;
 		}
 	}
 

@@ -31,7 +31,6 @@ public class WindowEventRanking : FU2Behaviour {
 		} else {
 			myRank		-= 4;
 		}
-		Vector3	ap1	= new Vector3(0.0f,myRank * gridLastRanking.cellHeight,0.0f);
-		lastRankingPanel.MoveRelative(ap1);
+		lastRankingPanel.MoveRelative(new Vector3(0.0f,myRank * gridLastRanking.cellHeight,0.0f));
 	}
 }

@@ -31,8 +31,7 @@ public class WindowLastRanking : FU2Behaviour {
 		// rows, so rank 10 moves 6 cell heights and keeps rows above it in view.
 		if( myrank < 4 ) myrank = 0;
 		else myrank -= 4;
-		Vector3 gridposition = new Vector3(0,myrank*gridLastRanking.cellHeight,0);
-		lastRankingPanel.MoveRelative(gridposition);
+		lastRankingPanel.MoveRelative(new Vector3(0,myrank*gridLastRanking.cellHeight,0));
 	}
 
 	void UpdateLastRankingFlag()
