@@ -358,12 +358,12 @@ public class SoundPlayer : MonoBehaviour {
 	
 	IEnumerator JingleFadeInCoroutine(float volume) {
 		float val = bgmObject.BasicVolume;
-		float time = 1f / FU2ScriptableObject<SoundDefine>.Instance.bgmVolumeInJingleTime;
+		float rate = 1f / FU2ScriptableObject<SoundDefine>.Instance.bgmVolumeInJingleTime;
 
 		// MoveTowards lands exactly on the target, so this exact float comparison does end. The
 		// rate is in volume units per second.
 		while( val != volume ) {
-			val = Mathf.MoveTowards( val, volume, time * realDeltaTime );
+			val = Mathf.MoveTowards( val, volume, rate * realDeltaTime );
 			bgmObject.SetVolume( val );
 			yield return 0;
 		}
@@ -374,12 +374,12 @@ public class SoundPlayer : MonoBehaviour {
 	
 	IEnumerator JingleFadeOutCoroutine(float volume) {
 		float val = bgmObject.BasicVolume;
-		float time = 1f / FU2ScriptableObject<SoundDefine>.Instance.bgmVolumeInJingleTime;
+		float rate = 1f / FU2ScriptableObject<SoundDefine>.Instance.bgmVolumeInJingleTime;
 
 		// BGM is always brought back to full base volume, not to the level it had before the
 		// jingle.
 		while( val != 1f ) {
-			val = Mathf.MoveTowards( val, 1f, time * realDeltaTime );
+			val = Mathf.MoveTowards( val, 1f, rate * realDeltaTime );
 			bgmObject.SetVolume( val );
 			yield return 0;
 		}

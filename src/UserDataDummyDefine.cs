@@ -283,40 +283,40 @@ public class UserDataDummyDefine : FU2ScriptableObject<UserDataDummyDefine> {
 		}
 		//先週のランキング
 		ServerData.lastWeekRanking.Clear();
-		for( int i = 0,s2 = 0;i < lastWeekRankingNum;i++ ) {
+		for( int i = 0,prevScore = 0;i < lastWeekRankingNum;i++ ) {
 			ServerData.RankingObject	robj	= new ServerData.RankingObject();
 			robj.rank		= lastWeekRankingNum - i;
 			//仮でランキング順番をユーザーIDにする
 			robj.uid		= robj.rank;//比較用に値代入
-			robj.score		= s2 + Random.Range(rankingScoreRandomMin,rankingScoreRandomMax);
+			robj.score		= prevScore + Random.Range(rankingScoreRandomMin,rankingScoreRandomMax);
 			robj.distance	= robj.score;
-			s2		= robj.score;
+			prevScore		= robj.score;
 			ServerData.lastWeekRanking.Add(robj);
 		}
 
 		//イベントランキング
 		ServerData.eventRanking.Clear();
-		for( int i = 0,s3 = 0;i < eventRankingNum;i++ ) {
+		for( int i = 0,prevScore = 0;i < eventRankingNum;i++ ) {
 			ServerData.RankingObject	robj	= new ServerData.RankingObject();
 			robj.rank		= eventRankingNum - i;
 			//仮でランキング順番をユーザーIDにする
 			robj.uid		= i;//比較用に値代入
-			robj.score		= s3 + Random.Range(rankingScoreRandomMin,rankingScoreRandomMax);
+			robj.score		= prevScore + Random.Range(rankingScoreRandomMin,rankingScoreRandomMax);
 			robj.distance	= robj.score;
-			s3		= robj.score;
+			prevScore		= robj.score;
 			ServerData.eventRanking.Add(robj);
 		}
 
 		//先週のイベントランキング
 		ServerData.lastEventRanking.Clear();
-		for( int i = 0,s4 = 0;i < lastEventRankingNum;i++ ) {
+		for( int i = 0,prevScore = 0;i < lastEventRankingNum;i++ ) {
 			ServerData.RankingObject	robj	= new ServerData.RankingObject();
 			robj.rank		= lastEventRankingNum - i;
 			//仮でランキング順番をユーザーIDにする
 			robj.uid		= i;//比較用に値代入
-			robj.score		= s4 + Random.Range(rankingScoreRandomMin,rankingScoreRandomMax);
+			robj.score		= prevScore + Random.Range(rankingScoreRandomMin,rankingScoreRandomMax);
 			robj.distance	= robj.score;
-			s4		= robj.score;
+			prevScore		= robj.score;
 			ServerData.lastEventRanking.Add(robj);
 		}
 
@@ -374,19 +374,19 @@ public class UserDataDummyDefine : FU2ScriptableObject<UserDataDummyDefine> {
 		}
 
 		ServerData.messageList.Clear();
-		ServerData.MessageObject messageobj = new ServerData.MessageObject();
-		messageobj.messageId	= 0;
-		messageobj.displayName	= "友だち2";
-		messageobj.messageType	= ServerData.MessageTypes.Friend;
-		ServerData.messageList.Add(messageobj);
+		ServerData.MessageObject friendMessage = new ServerData.MessageObject();
+		friendMessage.messageId	= 0;
+		friendMessage.displayName	= "友だち2";
+		friendMessage.messageType	= ServerData.MessageTypes.Friend;
+		ServerData.messageList.Add(friendMessage);
 
-		ServerData.MessageObject messageobj2 = new ServerData.MessageObject();
-		messageobj2.messageId	= 1;
-		messageobj2.messageType	= ServerData.MessageTypes.ConductSorry;
-		messageobj2.rewardType	= RewardType.Item;
-		messageobj2.itemId		= "0";
-		messageobj2.num			= 2;
-		ServerData.messageList.Add(messageobj2);
+		ServerData.MessageObject sorryMessage = new ServerData.MessageObject();
+		sorryMessage.messageId	= 1;
+		sorryMessage.messageType	= ServerData.MessageTypes.ConductSorry;
+		sorryMessage.rewardType	= RewardType.Item;
+		sorryMessage.itemId		= "0";
+		sorryMessage.num			= 2;
+		ServerData.messageList.Add(sorryMessage);
 		// NewsNum is overwritten with the dummy message count, 2, whatever newsNum set above.
 		FreeValue.Set("NewsNum",ServerData.messageList.Count);
 

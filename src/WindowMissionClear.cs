@@ -21,15 +21,15 @@ public class WindowMissionClear : FU2Behaviour<WindowMissionClear>
 
 		// The ids are deleted at once after being read, so a second resume has none; "today" marks
 		// the daily mission.
-		string[] value = FreeValue.Get<string>( "ClearedMissionIds" ).Split(',');
+		string[] clearedMissionIds = FreeValue.Get<string>( "ClearedMissionIds" ).Split(',');
 		FreeValue.Delete( "ClearedMissionIds" );
 
 		Transform parent = gridMission.transform;
 
-		for(int i=0, ii=value.Length; i<ii; ++i)
+		for(int i=0, ii=clearedMissionIds.Length; i<ii; ++i)
 		{
 			GameObject obj = ObjectManager.Instantiate( prefabMission, parent, true );
-			if(value[i] == "today" )
+			if(clearedMissionIds[i] == "today" )
 			{
 				obj.GetComponent<MissionPanel>().SetMission( ServerData.todayMissionId, MissionPanel.DisplyaMissionType.Today );
 				// Prefixes "a" and "b" set sort order in the grid by name: daily first, then
@@ -39,18 +39,18 @@ public class WindowMissionClear : FU2Behaviour<WindowMissionClear>
 			}
 			else
 			{
-				obj.GetComponent<MissionPanel>().SetMission( value[i], MissionPanel.DisplyaMissionType.Normal );
-				obj.name = value[i];
-				if( Mission.Instance.IsSecretMission( value[i] ) )
+				obj.GetComponent<MissionPanel>().SetMission( clearedMissionIds[i], MissionPanel.DisplyaMissionType.Normal );
+				obj.name = clearedMissionIds[i];
+				if( Mission.Instance.IsSecretMission( clearedMissionIds[i] ) )
 				{
 					obj.name = "b" + obj.name;
 				}
 				// The daily mission is left out of this list; it goes through its own request
 				// below.
 				APIReqUpdateAchievementMissionList.MissionList mission = new APIReqUpdateAchievementMissionList.MissionList();
-				mission.mission_id = value[i];
+				mission.mission_id = clearedMissionIds[i];
 				mission.item_list = new List<ItemParam>();
-				mission.item_list.Add( GetItemParam( Mission.Instance.GetMission( value[i] ).reward ) );
+				mission.item_list.Add( GetItemParam( Mission.Instance.GetMission( clearedMissionIds[i] ).reward ) );
 				missionList.Add(mission);
 			}
 		}
@@ -132,12 +132,12 @@ public class WindowMissionClear : FU2Behaviour<WindowMissionClear>
 
 		// Rewards are added locally only after the server accepts; group entries are skipped here
 		// and granted once below.
-		foreach ( APIReqUpdateAchievementMissionList.MissionList itemList in missionList )
+		foreach ( APIReqUpdateAchievementMissionList.MissionList missionEntry in missionList )
 		{
-			if(itemList.mission_id == "today") continue;
+			if(missionEntry.mission_id == "today") continue;
 			// Substring(0,1) throws on an empty mission id.
-			if ( itemList.mission_id.Substring(0,1) == "g" ) continue;
-			Mission.ContentData mission = Mission.Instance.GetMission( itemList.mission_id );
+			if ( missionEntry.mission_id.Substring(0,1) == "g" ) continue;
+			Mission.ContentData mission = Mission.Instance.GetMission( missionEntry.mission_id );
 			AddReward( mission.reward );
 		}
 		if ( Mission.Instance.IsGroupCleared() )
