@@ -81,28 +81,28 @@ public class ToggleGroup : FU2Behaviour {
 		}
 	}
 
-	public void Add(ToggleObject obj) {
-		children.Add(obj);
+	public void Add(ToggleObject toggle) {
+		children.Add(toggle);
 	}
 
-	public void Remove(ToggleObject obj) {
-		children.Remove(obj);
+	public void Remove(ToggleObject toggle) {
+		children.Remove(toggle);
 	}
 
 	/// <summary>
 	/// トグルの状態が変化する直前に通知されます。
 	/// </summary>
-	/// <param name="obj">変化したTosggleObject</param>
+	/// <param name="toggle">変化したTosggleObject</param>
 	/// <param name="check">チェックにするかどうか</param>
 	/// <returns>このままチェック状態にしてよいかどうか</returns>
-	public bool IsToggleChanged(ToggleObject obj, bool check) {
+	public bool IsToggleChanged(ToggleObject toggle, bool check) {
 		// 自分が有効化されていない場合は、何もしない
 		if (!enabled) {
 			// When disabled, every change is allowed, so the limit is not enforced.
 			return true;
 		}
 
-		lastToggle = obj;
+		lastToggle = toggle;
 
 		// 最大数が設定されているかどうか
 		if (multipleSelect && multipleCount > 0 && check) {
@@ -110,7 +110,7 @@ public class ToggleGroup : FU2Behaviour {
 			foreach (ToggleObject child in children) {
 				// The toggle being checked counts even before its state changes, so the count
 				// already includes the new check.
-				if (child.IsChecked || obj == child) {
+				if (child.IsChecked || toggle == child) {
 					selectCount++;
 				}
 				if (selectCount > multipleCount) {
@@ -129,25 +129,25 @@ public class ToggleGroup : FU2Behaviour {
 	/// <summary>
 	/// ターゲットのトグルの状態が変化したときに呼び出されます。
 	/// </summary>
-	/// <param name="obj">変化したTosggleObject</param>
-	public void OnToggleChanged(ToggleObject obj) {
+	/// <param name="toggle">変化したTosggleObject</param>
+	public void OnToggleChanged(ToggleObject toggle) {
 		// 自分が有効化されていない場合は、何もしない
 		if (!enabled) {
 			return;
 		}
 
 		// ラジオボタンで、オンにした場合、ほかのトグルすべてをオフにする
-		if (!multipleSelect && obj.IsChecked) {
+		if (!multipleSelect && toggle.IsChecked) {
 			// In radio mode, turning one toggle on turns the others off. These writes may fire
 			// this handler again for each child.
 			foreach (ToggleObject child in children) {
-				if (child != obj) {
+				if (child != toggle) {
 					child.IsChecked = false;
 				}
 			}
 		}
 
-		lastToggle = obj;
+		lastToggle = toggle;
 
 		// 選択している個数を算出する
 		selectedCount = 0;

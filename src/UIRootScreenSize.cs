@@ -267,11 +267,11 @@ public class UIRootScreenSize : FU2Behaviour
 	/// 上位コンポーネントを取得.
 	/// ViewPortから使用する事を想定.
 	/// </summary>
-	/// <param name="obj"></param>
+	/// <param name="transform"></param>
 	/// <returns></returns>
-	public static UIRootScreenSize GetComponent(Transform obj)
+	public static UIRootScreenSize GetComponent(Transform transform)
 	{
-		return Utility.FindParentComponent<UIRootScreenSize>(obj);
+		return Utility.FindParentComponent<UIRootScreenSize>(transform);
 	}
 
 
