@@ -124,13 +124,13 @@ public class ResultTests
 	[Fact]
 	public void AFriendIconWithNoDelayShowsOnTheNextFrame()
 	{
-		var obj = new GameObject("icon");
-		UITexture texture = obj.AddComponent<UITexture>();
-		obj.AddComponent<ResultIcon>().Show(new Texture2D(1, 1), null, null, 0f);
+		var icon = new GameObject("icon");
+		UITexture texture = icon.AddComponent<UITexture>();
+		icon.AddComponent<ResultIcon>().Show(new Texture2D(1, 1), null, null, 0f);
 		Engine.Step();
 		Assert.True(texture.enabled);
-		Assert.Null(obj.GetComponent<ResultIcon>());
-		Object.Destroy(obj);
+		Assert.Null(icon.GetComponent<ResultIcon>());
+		Object.Destroy(icon);
 	}
 
 	[Fact]

@@ -135,8 +135,8 @@ public class RunTests
 		System.Action hitWall = () =>
 		{
 			Frames(300, () => bullet.IsOperational && !bullet.ProductionState);
-			var obj = (GameObject)Object.Instantiate(Resources.Load("Obstacle"), bullet.transform.position, Quaternion.identity);
-			obj.GetComponent<GameObstacleObject>().Initialize(wall);
+			var obstacle = (GameObject)Object.Instantiate(Resources.Load("Obstacle"), bullet.transform.position, Quaternion.identity);
+			obstacle.GetComponent<GameObstacleObject>().Initialize(wall);
 			Frames(2, () => false);
 		};
 		bullet.MoveBoost(new Vector3(10, 5, 0), 0.5f);
