@@ -33,7 +33,7 @@ public class HomeTests
 		Assert.NotNull(GameStart.Find("Tutorial(Clone)"));
 
 		GameStart.Command("close Close");
-		Assert.Equal(1, ((int[])game.ServerUser(ServerData.userId, "tutorial"))[0]);
+		Assert.Equal(1, ((int[])game.ServerUser(ServerData.userId, "tutorial"))[(int)ServerData.TutorialID.Game]);
 		game.SocialLogin("home-b", "home-a");
 		GameStart.Command("scene Main");
 		Assert.Null(GameStart.Find("Tutorial(Clone)"));
@@ -135,7 +135,7 @@ public class HomeTests
 	{
 		game.GuestLogin();
 		int me = ServerData.userId;
-		object lastWeek = ((System.Array)game.ServerUser(me, "ranks")).GetValue(1);
+		object lastWeek = ((System.Array)game.ServerUser(me, "ranks")).GetValue((int)RankingType.LastWeekly);
 		lastWeek.GetType().GetField("played").SetValue(lastWeek, true);
 		lastWeek.GetType().GetField("score").SetValue(lastWeek, 1234);
 		game.ServerUser(me, "tutorial", new[] { 1, 1, 1, 1 });
@@ -167,7 +167,7 @@ public class HomeTests
 		Assert.NotNull(GameStart.Find("TutorialMission(Clone)"));
 		GameStart.Command("close Close");
 		Assert.NotNull(GameStart.Find("MissionWindow(Clone)"));
-		Assert.Equal(1, ((int[])game.ServerUser(ServerData.userId, "tutorial"))[2]);
+		Assert.Equal(1, ((int[])game.ServerUser(ServerData.userId, "tutorial"))[(int)ServerData.TutorialID.Mission]);
 		GameStart.Command("close Close");
 
 		GameStart.Command("send MissionButton EventExecute");
