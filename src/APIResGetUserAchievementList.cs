@@ -1,5 +1,3 @@
-using System;
-
 public class APIResGetUserAchievementList : APIResponse
 {
 	public class Param
