@@ -312,7 +312,7 @@ public class MenuMain : FU2Behaviour<MenuMain>
 
     /// <summary>
     /// Static, so it survives across instances of this screen: the today-mission dialog is queued
-    /// at most once per run while this stays false.
+    /// at most once per run, while this is still true.
     /// </summary>
     private static bool isTodayMission = true;
 
