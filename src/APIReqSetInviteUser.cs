@@ -24,27 +24,27 @@ public class APIReqSetInviteUser : APIRequest
 			switch( reward.rewardType )
 			{
 				case RewardType.Item:
-					item_list[ i ].item_type = 0;
+					item_list[ i ].item_type = (int)RewardType.Item;
 					item_list[ i ].item_id = reward.itemId;
 					item_list[ i ].item_num = reward.quantity;
 					break;
 				case RewardType.Seal:
-					item_list[ i ].item_type = 1;
+					item_list[ i ].item_type = (int)RewardType.Seal;
 					item_list[ i ].item_id = string.Empty;
 					item_list[ i ].item_num = reward.quantity;
 					break;
 				case RewardType.Heart:
-					item_list[ i ].item_type = 2;
+					item_list[ i ].item_type = (int)RewardType.Heart;
 					item_list[ i ].item_id = string.Empty;
 					item_list[ i ].item_num = reward.quantity;
 					break;
 				case RewardType.Coin:
-					item_list[ i ].item_type = 3;
+					item_list[ i ].item_type = (int)RewardType.Coin;
 					item_list[ i ].item_id = string.Empty;
 					item_list[ i ].item_num = reward.quantity;
 					break;
 				case RewardType.Obstacle:
-					item_list[ i ].item_type = 4;
+					item_list[ i ].item_type = (int)RewardType.Obstacle;
 					item_list[ i ].item_id = reward.itemId;
 					// An obstacle is always sent with quantity 1, whatever the reward quantity is.
 					item_list[ i ].item_num = 1;

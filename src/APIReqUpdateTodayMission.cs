@@ -28,27 +28,27 @@ public class APIReqUpdateTodayMission : APIRequest
 			switch ( reward.type )
 			{
 				case RewardType.Item:
-					item_list[0].item_type = 0;
+					item_list[0].item_type = (int)RewardType.Item;
 					item_list[0].item_id	= reward.itemId;
 					item_list[0].item_num	= reward.quantity;
 					break;
 				case RewardType.Seal:
-					item_list[0].item_type = 1;
+					item_list[0].item_type = (int)RewardType.Seal;
 					item_list[0].item_id	= string.Empty;
 					item_list[0].item_num	= reward.quantity;
 					break;
 				case RewardType.Heart:
-					item_list[0].item_type = 2;
+					item_list[0].item_type = (int)RewardType.Heart;
 					item_list[0].item_id	= string.Empty;
 					item_list[0].item_num	= reward.quantity;
 					break;
 				case RewardType.Coin:
-					item_list[0].item_type = 3;
+					item_list[0].item_type = (int)RewardType.Coin;
 					item_list[0].item_id	= string.Empty;
 					item_list[0].item_num	= reward.quantity;
 					break;
 				case RewardType.Obstacle:
-					item_list[0].item_type = 4;
+					item_list[0].item_type = (int)RewardType.Obstacle;
 					// Obstacles send obstacleId, not itemId, with quantity 1.
 					item_list[0].item_id	= reward.obstacleId;
 					item_list[0].item_num	= 1;

@@ -13,12 +13,12 @@ public class APIResGetUserItemList : APIResponse
 		ServerData.unlockObstacleIds.Clear();
 		foreach ( ItemParam item in param )
 		{
-			if ( item.item_type == 0 )
+			if ( item.item_type == (int)RewardType.Item )
 			{
 				// Dictionary.Add throws if the same accessory id appears twice.
 				ServerData.accessoryList.Add ( item.item_id, item.item_num );
 			}
-			else if ( item.item_type == 4 )
+			else if ( item.item_type == (int)RewardType.Obstacle )
 			{
 				ServerData.unlockObstacleIds.Add ( item.item_id );
 			}
